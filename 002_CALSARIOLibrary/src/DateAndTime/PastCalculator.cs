@@ -1,0 +1,12 @@
+using System.Windows;
+using CALSARIO.Library.Localization;
+
+namespace CALSARIO.Library.DateAndTime
+{
+    public class PastCalculator
+    {
+        public PastCalculator()
+        {
+        }
+    }
+}

@@ -1,0 +1,53 @@
+using System.Xml.Linq;
+using System;
+using CALSARIO.Library.Controls.InputBoard;
+
+namespace CALSARIO.Library.Feeds
+{
+  public static class Extensions
+  {
+    public static XName ToXName(this string x)
+    {
+      return XName.Get(x);
+    }
+
+    public static string GetValue(this XElement x, string name)
+    {
+      XElement a = x.Element(name.ToXName());
+      if (a != null) return a.Value;
+      return null;
+    }
+
+    public static DateTime? GetDateTimeValue(this XElement x, string name)
+    {
+      XElement a = x.Element(name.ToXName());
+      DateTime dateTime;
+      if (a != null && DateTime.TryParse(a.Value, out dateTime)) return dateTime;
+      return DateTime.Now;
+    }
+    public static Language GetLanguageValue(this XElement x, string name)
+    {
+      XElement a = x.Element(name.ToXName());
+      if (a != null) 
+      {
+        if( a.Value == "DE")
+        {
+          return Language.German;
+        }
+        else
+        {
+          return Language.English;
+        }
+      }
+      return Language.English;
+    }
+
+    public static Guid GetGuidValue(this XElement x, string name)
+    {
+      XElement a = x.Element(name.ToXName());
+      Guid guidValue;
+      if (a != null && Guid.TryParse(a.Value, out guidValue)) return guidValue;
+      return Guid.Empty;
+    }
+  }
+}

@@ -1,0 +1,8 @@
+namespace CALSARIO.Library.LiveTiles
+{
+    public class LiveTileHelper
+    {
+        public LiveTileHelper()
+        {}
+    }
+}

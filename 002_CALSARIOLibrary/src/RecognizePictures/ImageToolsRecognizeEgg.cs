@@ -1,0 +1,14 @@
+using ImageTools;
+using ImageTools.Filtering;
+using ImageTools.Filtering.Convolution;
+
+namespace CALSARIO.Library.RecognizePictures
+{
+	public class ImageToolsRecognizeEgg : ImageToolsRecognizeBase
+	{
+		public ImageToolsRecognizeEgg(ExtendedImage image)
+			: base(image)
+		{
+		}
+	}
+}

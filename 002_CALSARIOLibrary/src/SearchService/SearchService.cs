@@ -1,0 +1,15 @@
+namespace CALSARIO.Library.SearchService
+{
+  public class SearchService
+  {
+    public SearchService()
+    {
+    }
+
+    public SearchServiceResult Search(SearchServiceParameter parameter)
+    {
+      SearchServiceResult result = new SearchServiceResult();
+      return result;
+    }
+  }
+}

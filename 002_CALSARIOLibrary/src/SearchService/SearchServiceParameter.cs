@@ -1,0 +1,8 @@
+namespace CALSARIO.Library.SearchService
+{
+    public class SearchServiceParameter
+    {
+        public SearchServiceParameter()
+        { }
+    }
+}

@@ -1,0 +1,6 @@
+namespace CALSARIO.Library.SearchService
+{
+    public class SearchServiceResult
+    {
+    }
+}

@@ -1,0 +1,124 @@
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Collections.Generic;
+using System;
+
+namespace CALSARIO.Library.ViewModel
+{
+    public class FilterableLazyListViewModel<T> : INotifyPropertyChanged
+    {
+        private int itemsToLoadPerLazyStep = 10;
+
+        public int ItemsToLoadPerLazyStep
+        {
+            get { return itemsToLoadPerLazyStep; }
+            set { itemsToLoadPerLazyStep = value; }
+        }
+
+        private int itemsToLoadInitial = 10;
+
+        public int ItemsToLoadInitial
+        {
+            get { return itemsToLoadInitial; }
+            set { itemsToLoadInitial = value; }
+        }
+
+        private List<T> allItems;
+
+        private readonly List<T> filteredItems = new List<T>();
+
+        private readonly List<T> itemsToShow = new List<T>();
+        public readonly ObservableCollection<T> Items = new ObservableCollection<T>();
+
+        private int currentLastIndex;
+
+        private State CurrentState;
+        private enum State
+        {
+            Normal,
+            Filtered,
+        }
+
+        public FilterableLazyListViewModel(IEnumerable<T> elements = null)
+        {
+            if (elements == null)
+            {
+                allItems = new List<T>();
+            }
+            else
+            {
+                allItems = new List<T>(elements);
+            }
+
+            this.Reset();
+        }
+
+
+        public void Init(IEnumerable<T> elements)
+        {
+            allItems = new List<T>(elements);
+            this.Reset();
+        }
+
+
+        private void Reset()
+        {
+            this.CurrentState = State.Normal;
+
+            this.currentLastIndex = 0;
+
+            this.filteredItems.Clear();
+            this.itemsToShow.Clear();
+        }
+
+        public void Filter(Func<T, bool> filterFunction = null)
+        {
+        }
+
+        public void ResetFilter()
+        {
+            Filter();
+        }
+
+        public void LoadLazyNext()
+        {
+        }
+
+        public bool ExistsMore
+        {
+            get
+            {
+                return this.currentLastIndex < this.itemsToShow.Count-1;
+            }
+        }
+
+        public int CountItems
+        {
+            get
+            {
+                return this.itemsToShow.Count;
+            }
+        }
+
+        public bool IsInFilterState
+        {
+            get
+            {
+                return CurrentState == State.Filtered;
+            }
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+        private void NotifyPropertyChanged(String propertyName)
+        {
+            if (null != PropertyChanged)
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+
+
+    }
+
+
+
+}
