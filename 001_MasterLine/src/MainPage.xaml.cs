@@ -1,8 +1,8 @@
 /*
  * Start page. Each time it is shown, it refreshes the total play time, shows the label for the
  * current edition and, once only, shows the online-play message. Its buttons navigate to game
- * selection or settings, open a prompt holding a HelpControl, start a feedback e-mail, or open the
- * store's publisher and rating pages.
+ * selection, settings or the high scores, open a prompt holding a HelpControl (help), start a
+ * feedback e-mail, or open the store's publisher and rating pages.
  */
 using System;
 using System.Windows;
@@ -69,6 +69,11 @@ namespace Master_Line
 
 		private void highScoreButton_Click(object sender, RoutedEventArgs e)
 		{
+			this.NavigationService.Navigate(new Uri("/HighScores.xaml", UriKind.Relative));
+		}
+
+		private void helpButton_Click(object sender, RoutedEventArgs e)
+		{
 			// The prompt's body is a new HelpControl each time the button is pressed.
 			HelpControl control = new HelpControl();
 
@@ -76,11 +81,6 @@ namespace Master_Line
 			prompt.Body = control;
 
 			prompt.Show();
-		}
-
-		private void helpButton_Click(object sender, RoutedEventArgs e)
-		{
-
 		}
 
 		private void Button_Click(object sender, RoutedEventArgs e)

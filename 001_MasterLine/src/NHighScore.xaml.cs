@@ -8,6 +8,7 @@ using System.Windows.Navigation;
 using Master_Line.Logic;
 using Master_Line.HighScore;
 using CALSARIO.Library;
+using ProgressHelper = CALSARIO.Library.ProgressHelper;
 using Mogade;
 
 namespace Master_Line

@@ -35,7 +35,7 @@ namespace Master_Line
         {
             SettingsManager.Instance.SetAnimationDisabled(disableFieldAnimation.IsChecked.Bool());
             SettingsManager.Instance.SetVibrateWhenImpossible(vibrateOnImpossibleWay.IsChecked.Bool());
-            SettingsManager.Instance.SetUserName(string.IsNullOrEmpty(PlayerName.Text) ? Language.Player : PlayerName.Text);
+            SettingsManager.Instance.SetUserName(string.IsNullOrEmpty(PlayerName.Text) ? Master_Line.Languages.Language.Player : PlayerName.Text);
             SettingsManager.Instance.SetUseOnlineHighscore(useOnlineHighScore.IsChecked.Bool());
  	         base.OnNavigatedFrom(e);
         }

@@ -12,6 +12,7 @@ using Master_Line.Logic;
 using Master_Line.HighScore;
 using Master_Line.Languages;
 using CALSARIO.Library;
+using ProgressHelper = CALSARIO.Library.ProgressHelper;
 using Mogade;
 
 namespace Master_Line.Game

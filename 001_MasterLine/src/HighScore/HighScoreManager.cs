@@ -58,7 +58,7 @@ namespace Master_Line.HighScore
             if (SettingsManager.FileExists(FileName))
             {
                 Scores.Clear();
-                SettingsManager.DoInBinaryReaderContext(FileName, br =>
+                CALSARIO.Library.IO.IsoStore.DoInBinaryReaderContext(FileName, br =>
                 {
                     int highScoresCount = br.ReadInt32();
                     for (int i = 0; i < highScoresCount; i++)
@@ -78,7 +78,7 @@ namespace Master_Line.HighScore
         }
         public void Save()
         {
-            SettingsManager.DoInBinaryWriterContext(FileName, br =>
+            CALSARIO.Library.IO.IsoStore.DoInBinaryWriterContext(FileName, br =>
             {
                 br.Write(Scores.Count);
                 foreach (var kvp in Scores)

@@ -18,7 +18,7 @@ namespace Master_Line.Logic
             GameType = gameType;
             LogicFields = new LogicField[ParameterForGameType.RowCount(gameType), ParameterForGameType.ColCount(gameType)];
 
-            Extensions.TwoDimensionsRowCols(GetRows(), GetCols(), (row, col) =>
+            CALSARIO.Library.Extensions.TwoDimensionsRowCols(GetRows(), GetCols(), (row, col) =>
             {
                 LogicFields[row, col] = new LogicField(row, col);
             });
@@ -95,7 +95,7 @@ namespace Master_Line.Logic
             int cols = br.ReadInt32();
             LogicFields = new LogicField[rows, cols];
 
-            Extensions.TwoDimensionsRowCols(rows, cols, (row, col) =>
+            CALSARIO.Library.Extensions.TwoDimensionsRowCols(rows, cols, (row, col) =>
             {
                 LogicFields[row, col] = new LogicField(br);
             });

@@ -38,7 +38,7 @@ namespace Master_Line.Logic
 		public int Row { get; private set; }
 		public int Col { get; private set; }
 
-		private LogicFieldType fieldType = LogicFieldType.Normal;
+		private LogicFieldType fieldType = LogicFieldType.None;
 
 		public LogicFieldType FieldType
 		{

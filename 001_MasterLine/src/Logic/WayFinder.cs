@@ -49,7 +49,7 @@ namespace Master_Line.Logic
             foreach (var field in Neighbors(from))
             {
                 if (!hs.Contains(field)
-                    && field.FieldType == LogicFieldType.Empty
+                    && field.FieldType == LogicFieldType.None
                     && ExistsWayF(field, to))
                 {
                     LastWayFound.Add(field);
@@ -119,10 +119,10 @@ namespace Master_Line.Logic
             var fieldsToRemoveDic = new Dictionary<LogicField, bool>();
             List<LogicField> fieldsToRemove = new List<LogicField>();
             var directions = DirectionsToArray();
-            Extensions.TwoDimensionsRowCols(Rows, Cols,
+            CALSARIO.Library.Extensions.TwoDimensionsRowCols(Rows, Cols,
                 (row, col) =>
                 {
-                    if (Board[row, col].FieldType != LogicFieldType.Empty)
+                    if (Board[row, col].FieldType != LogicFieldType.None)
                     {
                         foreach (var direction in directions)
                         {
@@ -150,7 +150,7 @@ namespace Master_Line.Logic
 
         private void TryFindFieldsOfSameTypeInARow(LogicField field, Direction direction, List<LogicField> fieldsToRemove)
         {
-            if (field.FieldType != LogicFieldType.Empty)
+            if (field.FieldType != LogicFieldType.None)
             {
                 fieldsToRemove.Add(field);
                 TryToFindFieldsOfSameType(field.FieldType, GetNeighbor(field, direction), direction, fieldsToRemove);
