@@ -5,7 +5,6 @@ using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using Microsoft.Phone.Controls;
 using Coding4Fun.Phone.Controls;
-using CALSARIO.Library.SpecialMarshaling;
 
 namespace CALSARIO.Library.Controls
 {

@@ -1,5 +1,4 @@
 using System.Windows;
-using CALSARIO.Library.Localization;
 
 namespace CALSARIO.Library.DateAndTime
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CALSARIO.Library.SpecialMarshaling;
 using System.IO;
 using CALSARIO.Library.Controls.InputBoard;
 using System.Diagnostics;
