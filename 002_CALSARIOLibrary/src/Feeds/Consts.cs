@@ -1,6 +1,6 @@
 /*
- * Builds feed addresses: the general feed has a fixed address, and an app's own feed puts the
- * app's symbol in the file name.
+ * Builds feed addresses: the general feed has a fixed address under the feed base address, and an
+ * app's own feed puts the app's symbol in the file name.
  */
 using System.Windows;
 using System.Windows.Controls;
@@ -12,8 +12,12 @@ namespace CALSARIO.Library.Feeds
     public static class Consts
     {
         public const string AppSymbolGeneralNews = "All";
-        private const string UriToGeneralNews = @"http://www.feeds-host.example/news/a.xml";
-        private const string UriToSpecificNews = @"http://www.feeds-host.example/news/{0}.xml";
+        private const string DefaultFeedBaseUri = @"http://www.feeds-host.example/news/";
+        // The setting CALSARIO_FEED_BASE_URI (an environment variable, e.g. http://127.0.0.1:8080/)
+        // points the feeds at another host; without it the default address is used.
+        private static string FeedBaseUri { get { return System.Environment.GetEnvironmentVariable("CALSARIO_FEED_BASE_URI") ?? DefaultFeedBaseUri; } }
+        private static string UriToGeneralNews { get { return FeedBaseUri + "a.xml"; } }
+        private static string UriToSpecificNews { get { return FeedBaseUri + "{0}.xml"; } }
 
         public static string GetSpecificNewsUri(string appSymbol)
         {

@@ -2,7 +2,8 @@
  * Downloads a feed as a string with WebClient and, when the download finishes, parses it into
  * FeedEntry objects and passes the sorted list to a callback. GetFeedsAsync stores the callback in
  * a field and then starts the download. The completion handler reads that field, so it calls the
- * callback set by the most recent GetFeedsAsync call. A failed download gives an empty list.
+ * callback set by the most recent GetFeedsAsync call. A failed download or a feed that does not
+ * parse gives an empty list.
  */
 using System;
 using System.Collections.Generic;
@@ -64,6 +65,8 @@ namespace CALSARIO.Library.Feeds
                 }
                 catch (Exception)
                 {
+                    // A feed that does not parse gives an empty list too.
+                    completed(new List<FeedEntry>());
                 }
             }
             else
