@@ -67,6 +67,9 @@ namespace Phone
         private static void IsolatedStorageSettingsReset()
         {
             System.IO.IsolatedStorage.IsolatedStorageSettings.Reset();
+            // The phone gives every app its shared folder for tile images.
+            using (var store = System.IO.IsolatedStorage.IsolatedStorageFile.GetUserStoreForApplication())
+                store.CreateDirectory("Shared/ShellContent");
         }
 
         public void Pump()

@@ -34,6 +34,9 @@ namespace CALSARIO.Library.Animation
                 s.Completed += new EventHandler(s_Completed);
                 s.Begin();
             }
+
+            if (List.Count == 0)
+                Finish();
         }
 
         private void s_Completed(object sender, EventArgs e)
@@ -41,13 +44,16 @@ namespace CALSARIO.Library.Animation
             (sender as Storyboard).Completed -= new EventHandler(s_Completed);
             currentCompletedAnimationCount++;
             if (currentCompletedAnimationCount == List.Count)
+                Finish();
+        }
+
+        private void Finish()
+        {
+            if (doOnFinished != null)
+                doOnFinished();
+            if (OnFinished != null)
             {
-                if (doOnFinished != null)
-                    doOnFinished();
-                if (OnFinished != null)
-                {
-                    OnFinished(this, EventArgs.Empty);
-                }
+                OnFinished(this, EventArgs.Empty);
             }
         }
     }

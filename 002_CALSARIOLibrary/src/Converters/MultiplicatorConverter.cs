@@ -20,7 +20,7 @@ namespace CALSARIO.Library.Converters
             else
                 inValue = (double)value;
 
-            double multipicator = double.Parse(parameter.ToString());
+            double multipicator = double.Parse(parameter.ToString(), culture);
 
             return inValue * multipicator;
         }

@@ -30,7 +30,7 @@ namespace CALSARIO.Library.ImageProcessing
 
             SavePNGToIsolatedStorage(content, pngTargetFileName);
 
-            return new Uri("isostore:/" + pngTargetFileName, UriKind.Relative); 
+            return new Uri("isostore:/" + pngTargetFileName, UriKind.Absolute); 
 
         }
 

@@ -27,7 +27,7 @@ namespace CALSARIO.Library.RecognizePictures
                     Color c = this[x, y];
                     int gray = (int)((c.R + c.G + c.B) / divisior);
                     byte bytegray = (byte)(gray > 255 ? 255 : gray);
-                    this[x, y] = new Color() { R = bytegray, G = bytegray, B = bytegray };
+                    this[x, y] = new Color() { A = c.A, R = bytegray, G = bytegray, B = bytegray };
                 }
             }
         }

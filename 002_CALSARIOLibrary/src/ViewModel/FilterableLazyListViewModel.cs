@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System;
+using System.Linq;
 
 namespace CALSARIO.Library.ViewModel
 {
@@ -73,6 +74,23 @@ namespace CALSARIO.Library.ViewModel
 
         public void Filter(Func<T, bool> filterFunction = null)
         {
+            this.Reset();
+
+            if (filterFunction == null)
+            {
+                this.itemsToShow.AddRange(allItems);
+            }
+            else
+            {
+                this.CurrentState = State.Filtered;
+                this.filteredItems.AddRange(allItems.Where(filterFunction));
+                this.itemsToShow.AddRange(filteredItems);
+            }
+
+            this.Items.Clear();
+            this.Load(this.ItemsToLoadInitial);
+            NotifyPropertyChanged("CountItems");
+            NotifyPropertyChanged("IsInFilterState");
         }
 
         public void ResetFilter()
@@ -82,6 +100,18 @@ namespace CALSARIO.Library.ViewModel
 
         public void LoadLazyNext()
         {
+            this.Load(this.ItemsToLoadPerLazyStep);
+        }
+
+        private void Load(int count)
+        {
+            for (int i = this.Items.Count; i < this.itemsToShow.Count && count > 0; i++, count--)
+            {
+                this.Items.Add(this.itemsToShow[i]);
+            }
+
+            this.currentLastIndex = this.Items.Count - 1;
+            NotifyPropertyChanged("ExistsMore");
         }
 
         public bool ExistsMore

@@ -63,6 +63,7 @@ namespace CALSARIO.Library.ViewModel
             if (ViewData.Contains(entry))
             {
                 ViewData.Remove(entry);
+                currentIndex--;
             }
             if (CompleteData.Contains(entry))
             {

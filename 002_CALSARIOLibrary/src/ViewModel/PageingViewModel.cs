@@ -54,7 +54,7 @@ namespace CALSARIO.Library.ViewModel
 
         private void CalculatePages()
         {
-            PageCount = CompleteData.Count / ElementsPerPage + 1;
+            PageCount = (CompleteData.Count - 1) / ElementsPerPage + 1;
         }
 
         public void ShowPage(int page)          // Show the page "page" of data. page is a normal page number ( from 1-X )
@@ -64,8 +64,8 @@ namespace CALSARIO.Library.ViewModel
             if (page > PageCount)
                 page = PageCount;                                           
 
-            page--;     // Internally page 1 = 0, page 2 = 1 (in CompleteData)
             CurrentPage = page;
+            page--;     // Internally page 1 = 0, page 2 = 1 (in CompleteData)
 
             ElementsInPage.Clear();
 

@@ -174,7 +174,7 @@ namespace CALSARIO.Library.Controls.AppCatalog
         /// <returns></returns>
         public static AppCatalogItem Item(string appName)
         {
-            return Items().Where(a => a.AppName == appName).First();
+            return Items().Where(a => a.AppName == appName).FirstOrDefault();
         }
 
         /// <summary>
