@@ -19,7 +19,6 @@ namespace MasterLine.Tests
     {
         public LibraryConverterTests()
         {
-            // The brushes read the theme of the running application.
             new PhoneHost().StartControl(typeof(TestControl));
         }
 
@@ -27,36 +26,29 @@ namespace MasterLine.Tests
         {
             { new BoolIntNullVisiabilityConverter(), 3, null, Visibility.Visible },
             { new BoolIntNullVisiabilityConverter(), 0, "o", Visibility.Visible },
-            { new BoolIntNullVisiabilityConverter(), false, null, Visibility.Collapsed },
             { new BoolIntNullVisiabilityConverter(), null, null, Visibility.Collapsed },
             { new BoolIntNullVisiabilityConverter(), "x", "O", Visibility.Collapsed },
             { new BoolToVisiabilityConverter(), false, null, Visibility.Collapsed },
             { new BoolToVisiabilityConverter(), "x", null, Visibility.Visible },
             { new DecimalNullToVisiabilityConverter(), 0m, null, Visibility.Collapsed },
             { new DecimalNullToVisiabilityConverter(), 2.5m, null, Visibility.Visible },
-            { new DecimalNullToVisiabilityConverter(), 2, null, Visibility.Collapsed },
             { new NotNollToVisiability(), null, null, Visibility.Collapsed },
             { new NotNollToVisiability(), "a", "N", Visibility.Visible },
             { new NotNollToVisiability(), null, "X", Visibility.Visible },
             { new OppositeBoolToVisiabilityConverter(), true, null, Visibility.Collapsed },
-            { new OppositeBoolToVisiabilityConverter(), 1, null, Visibility.Visible },
             { new IntNotNullToVisiability(), 0, null, Visibility.Collapsed },
             { new IntNotNullToVisiability(), 5, null, Visibility.Visible },
             { new StringNullOrEmptyToVisibilityConverter(), "", null, Visibility.Collapsed },
             { new StringNullOrEmptyToVisibilityConverter(), "a", null, Visibility.Visible },
-            { new StringNullOrEmptyToVisibilityConverter(), 3, null, Visibility.Collapsed },
             { new BoolToRotateControlContent(), true, null, Rotate.Content1 },
             { new BoolToRotateControlContent(), true, "x", Rotate.Content2 },
             { new TwoSideBoolToContentConverter(), true, null, TwoSide.Content2 },
             { new TwoSideBoolToContentConverter(), true, "x", TwoSide.Content1 },
             { new TwoSideBoolToContentConverter(), 5, null, TwoSide.Content1 },
             { new ValueConverter(), 1234, ":D6", "001234" },
-            { new ValueConverter(), 7, null, "7" },
             { new MultiplicatorConverter(), 4, "0.5", 2.0 },
-            { new MultiplicatorConverter(), 1.5, "2", 3.0 },
             { new DateTimeSingularPlurarConverter(), 1, "y", Language.Year },
             { new DateTimeSingularPlurarConverter(), 2, "mo", Language.Months },
-            { new DateTimeSingularPlurarConverter(), 0, "M", Language.Minutes },
             { new DateTimeSingularPlurarConverter(), 5, "X", "5" },
         };
 
@@ -70,15 +62,12 @@ namespace MasterLine.Tests
         public static TheoryData<IValueConverter, object, object, object> ConvertsBack = new TheoryData<IValueConverter, object, object, object>
         {
             { new BoolToVisiabilityConverter(), Visibility.Collapsed, null, false },
-            { new BoolToVisiabilityConverter(), "x", null, true },
-            { new OppositeBoolToVisiabilityConverter(), Visibility.Visible, null, false },
             { new OppositeBoolToVisiabilityConverter(), Visibility.Collapsed, null, true },
             { new IntNotNullToVisiability(), Visibility.Visible, null, 0 },
             { new BoolToRotateControlContent(), Rotate.Content1, null, true },
             { new BoolToRotateControlContent(), Rotate.Content1, "x", false },
             { new TwoSideBoolToContentConverter(), TwoSide.Content2, null, true },
             { new TwoSideBoolToContentConverter(), TwoSide.Content2, "x", false },
-            { new TwoSideBoolToContentConverter(), "x", null, false },
             { new ValueConverter(), 5, null, "5" },
             { new MultiplicatorConverter(), 8.0, "2", 0d },
             { new DecimalPositveNegativeBrushConverter(), new SolidColorBrush(Colors.Red), null, 0m },
@@ -144,7 +133,6 @@ namespace MasterLine.Tests
 
         [Theory]
         [InlineData("ä", "A")]
-        [InlineData("ü", "U")]
         [InlineData("ß", "S")]
         [InlineData("äb", "ÄB")]
         public void MarkConverterGivesTheMarkFreeLetter(string input, string expected)

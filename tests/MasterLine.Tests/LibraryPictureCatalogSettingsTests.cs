@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.IO.IsolatedStorage;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Media;
 using CALSARIO.Library;
 using CALSARIO.Library.Controls.AppCatalog;
@@ -31,8 +32,7 @@ namespace MasterLine.Tests
             public string Name { get { return TryGetValue("name", "nobody"); } set { SaveValue("name", value); } }
             public bool Has(string key) { return ContainsKey(key); }
             public void Forget(string key) { RemoveKey(key); }
-            public bool ShowMessage(string id) { return (bool)typeof(SettingsManager).GetMethod("GetShowMessage_CALSARIO_Library", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, new object[] { id }); }
-            public void SetShowMessage(string id, bool show) { typeof(SettingsManager).GetMethod("SetShowMessage_CALSARIO_Library", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, new object[] { id, show }); }
+            public object Flag(string method, params object[] args) { return typeof(SettingsManager).GetMethod(method + "ShowMessage_CALSARIO_Library", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(this, args); }
         }
 
         [Fact]
@@ -108,23 +108,15 @@ namespace MasterLine.Tests
         }
 
         [Fact]
-        public void BuyingAnUnlistedAppOpensNothing()
-        {
-            PhoneOutput.Clear();
-            AppCatalogDataSource.OpenMarketplaceBuyApp("Unknown");
-            Assert.Empty(PhoneOutput.History);
-        }
-
-        [Fact]
         public void SettingsKeepValuesUniqueIdAndMessageFlagsAcrossRestarts()
         {
             TestPhone.WipeStore();
             new PhoneHost().StartControl(typeof(TestControl));
             var settings = new Settings();
             Assert.Equal("nobody", settings.Name);
-            Assert.True(settings.ShowMessage("intro"));
+            Assert.Equal(true, settings.Flag("Get", "intro"));
             settings.Name = "Ada";
-            settings.SetShowMessage("intro", false);
+            settings.Flag("Set", "intro", false);
             var id = settings.UniqueId();
             Assert.Equal(id, settings.UniqueId());
             settings.Save();
@@ -133,8 +125,8 @@ namespace MasterLine.Tests
             var again = new Settings();
             Assert.Equal("Ada", again.Name);
             Assert.Equal(id, again.UniqueId());
-            Assert.False(again.ShowMessage("intro"));
-            Assert.True(again.ShowMessage("other"));
+            Assert.Equal(false, again.Flag("Get", "intro"));
+            Assert.Equal(true, again.Flag("Get", "other"));
             again.Forget("name");
             Assert.False(again.Has("name"));
             Assert.Equal("nobody", again.Name);

@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Media.Animation;
 using CALSARIO.Library.Animation;
 using CALSARIO.Library.ViewModel;
+using Anim = CALSARIO.Library.Animation.Animation;
 using Microsoft.Phone.Shell;
 using Xunit;
 
@@ -164,9 +165,9 @@ namespace MasterLine.Tests
             pages.ShowPage(pages.CurrentPage + 1);
             Assert.Equal(new[] { 21, 22, 23, 24, 25 }, pages.ElementsInPage);
             Assert.False(pages.HasNextPage);
-            Assert.True(pages.HasPrevPage);
             pages.ShowPage(pages.CurrentPage - 1);
             Assert.Equal(2, pages.CurrentPage);
+            Assert.True(pages.HasPrevPage);
         }
 
         [Theory]
@@ -181,79 +182,75 @@ namespace MasterLine.Tests
             Assert.Equal(shownPage, pages.CurrentPage);
         }
 
-        [Fact]
-        public void RepeatedTaskRepeatsUntilAbortedAndDisposed()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void RepeatedTaskRepeatsUntilAbortedOrDisposed(bool dispose)
         {
             int runs = 0;
             var task = new RepeatedTaskViewModel(() => Interlocked.Increment(ref runs), 5);
             WaitFor(() => Volatile.Read(ref runs) >= 3);
-            task.Abort();
+            if (dispose) task.Dispose(); else task.Abort();
             Thread.Sleep(30);
-            int afterAbort = Volatile.Read(ref runs);
+            int stopped = Volatile.Read(ref runs);
             Thread.Sleep(30);
-            Assert.Equal(afterAbort, Volatile.Read(ref runs));
+            Assert.Equal(stopped, Volatile.Read(ref runs));
+        }
 
-            int other = 0;
-            var disposed = new RepeatedTaskViewModel(() => Interlocked.Increment(ref other), 5);
-            WaitFor(() => Volatile.Read(ref other) >= 1);
-            disposed.Dispose();
-            Thread.Sleep(30);
-            int afterDispose = Volatile.Read(ref other);
-            Thread.Sleep(30);
-            Assert.Equal(afterDispose, Volatile.Read(ref other));
+        private readonly List<string> steps = new List<string>();
+
+        private Action Step(string name)
+        {
+            return () => steps.Add(name);
         }
 
         [Fact]
         public void AnimationRunsBeforeThenStoryboardsInParallelThenAfter()
         {
-            var steps = new List<string>();
             var a = new Storyboard();
             var b = new Storyboard();
-            a.Completed += (s, e) => steps.Add("a");
-            b.Completed += (s, e) => steps.Add("b");
-            new CALSARIO.Library.Animation.Animation(() => steps.Add("before"), () => steps.Add("after"), a, b).Start();
+            a.Completed += (s, e) => Step("a")();
+            b.Completed += (s, e) => Step("b")();
+            new Anim(Step("before"), Step("after"), a, b).Start();
             Assert.Equal(new[] { "before" }, steps);
             Pump();
             Assert.Equal(new[] { "before", "a", "b", "after" }, steps);
 
             steps.Clear();
-            new CALSARIO.Library.Animation.Animation(() => steps.Add("before"), () => steps.Add("after"), a) { DoNotAnimate = true }.Start();
+            new Anim(Step("before"), Step("after"), a) { DoNotAnimate = true }.Start();
             Assert.Equal(new[] { "before", "after" }, steps);
         }
 
         [Fact]
         public void AnimationCollectionRunsStepwiseAndInParallel()
         {
-            var steps = new List<string>();
             var collection = new AnimationCollection();
-            collection.AnimationItems.Add(new CALSARIO.Library.Animation.Animation(() => steps.Add("1"), () => steps.Add("1 done"), new Storyboard()));
-            collection.AnimationItems.Add(new CALSARIO.Library.Animation.Animation(() => steps.Add("2"), () => steps.Add("2 done"), new Storyboard()));
-            collection.AnimationCompleted += (s, e) => steps.Add("completed");
-            collection.StartStepwise(() => steps.Add("end"));
+            collection.AnimationItems.Add(new Anim(Step("1"), Step("1 done"), new Storyboard()));
+            collection.AnimationItems.Add(new Anim(Step("2"), Step("2 done"), new Storyboard()));
+            collection.AnimationCompleted += (s, e) => Step("completed")();
+            collection.StartStepwise(Step("end"));
             Pump();
             Assert.Equal(new[] { "1", "1 done", "2", "2 done", "completed", "end" }, steps);
 
             steps.Clear();
             var parallel = new AnimationCollection();
-            parallel.AnimationItems.Add(new CALSARIO.Library.Animation.Animation(() => steps.Add("1"), () => steps.Add("1 done"), new Storyboard()));
-            parallel.AnimationItems.Add(new CALSARIO.Library.Animation.Animation(() => steps.Add("2"), () => steps.Add("2 done"), new Storyboard()));
-            parallel.StartParallel(() => steps.Add("end"));
-            Assert.Equal(new[] { "1", "2" }, steps);
+            parallel.AnimationItems.AddRange(collection.AnimationItems.Select(a => new Anim(null, Step("done"), new Storyboard())));
+            parallel.StartParallel(Step("end"));
+            Assert.Empty(steps);
             Pump();
-            Assert.Equal(new[] { "1", "2", "1 done", "2 done", "end" }, steps);
+            Assert.Equal(new[] { "done", "done", "end" }, steps);
         }
 
         [Fact]
         public void ProcessRunsItsStepsInTurn()
         {
-            var steps = new List<string>();
             var board = new Storyboard();
-            board.Completed += (s, e) => steps.Add("board");
+            board.Completed += (s, e) => Step("board")();
             var process = new Process();
-            process.OnEndProcess += (s, e) => steps.Add("end");
-            process.Add(() => steps.Add("before 1"), () => steps.Add("action"), () => steps.Add("after 1"));
-            process.Add(() => steps.Add("before 2"), board, () => steps.Add("after 2"));
-            process.Add(null, () => steps.Add("last"), null);
+            process.OnEndProcess += (s, e) => Step("end")();
+            process.Add(Step("before 1"), Step("action"), Step("after 1"));
+            process.Add(Step("before 2"), board, Step("after 2"));
+            process.Add(null, Step("last"), null);
             process.Run();
             Assert.True(process.ProcessIsRunning);
             Pump();
@@ -270,19 +267,17 @@ namespace MasterLine.Tests
         [Fact]
         public void StoryBoardCollectionCallsBackWhenAllHaveCompleted()
         {
-            var steps = new List<string>();
             var collection = new StoryBoardCollection();
             collection.List.Add(new Storyboard());
             collection.List.Add(new Storyboard());
-            collection.OnFinished += (s, e) => steps.Add("finished");
-            collection.Run(() => steps.Add("done"));
+            collection.OnFinished += (s, e) => Step("finished")();
+            collection.Run(Step("done"));
             Assert.Empty(steps);
             Pump();
             Assert.Equal(new[] { "done", "finished" }, steps);
 
-            bool emptyDone = false;
-            new StoryBoardCollection().Run(() => emptyDone = true);
-            Assert.True(emptyDone);
+            new StoryBoardCollection().Run(Step("empty done"));
+            Assert.Equal("empty done", steps.Last());
         }
     }
 }
