@@ -38,4 +38,10 @@ namespace CALSARIO.Library
 
         public T3 Value3 { get; set; }
     }
+    public class StringTuple : Tuple<string, string>
+    {
+        public StringTuple(string value1, string value2) : base(value1, value2)
+        {
+        }
+    }
 }

@@ -90,6 +90,7 @@ namespace Phone
             switch (parts[0])
             {
                 case "tap": Tap(Arg(parts, 1)); break;
+                case "slide": HostServices.RaiseSlide(line.Trim().Split(' ').Skip(1).Where(a => a.Length > 0).Select(a => Find(a) as UIElement).ToArray()); Pump(); break;
                 case "text": Text(Arg(parts, 1), parts.Length > 2 ? parts[2] : ""); break;
                 case "key": Key(Arg(parts, 1), (Key)Enum.Parse(typeof(Key), Arg(parts, 2), true)); break;
                 case "open": Frame.Navigate(new Uri(Arg(parts, 1), UriKind.Relative)); Pump(); break;

@@ -395,13 +395,14 @@ namespace System.Windows.Controls
     public class RadioButton : ToggleButton
     {
         public string GroupName { get; set; }
-        protected override void OnToggle()
+        protected override void OnToggle() { IsChecked = true; }
+        internal override void OnDependencyPropertyChanged(DependencyProperty dp, object oldValue, object newValue)
         {
-            IsChecked = true;
             var panel = Parent as Panel;
-            if (panel != null)
+            if (dp == IsCheckedProperty && (bool?)newValue == true && panel != null)
                 foreach (var other in panel.Children.OfType<RadioButton>().Where(r => r != this && r.GroupName == GroupName))
                     other.IsChecked = false;
+            base.OnDependencyPropertyChanged(dp, oldValue, newValue);
         }
     }
 

@@ -59,6 +59,19 @@ namespace Microsoft.Phone
             }
         }
 
+        /// <summary>A finger slides over the elements in turn and then off: MouseEnter and MouseLeave on each element it enters and leaves.</summary>
+        public static void RaiseSlide(params UIElement[] path)
+        {
+            var under = new List<UIElement>();
+            foreach (var target in path.Concat(new UIElement[] { null }))
+            {
+                var now = target == null ? new List<UIElement>() : Route(target).ToList();
+                foreach (var e in under.Where(x => !now.Contains(x))) e.RaiseMouseLeave(new MouseEventArgs { OriginalSource = e });
+                foreach (var e in Enumerable.Reverse(now).Where(x => !under.Contains(x))) e.RaiseMouseEnter(new MouseEventArgs { OriginalSource = target });
+                under = now;
+            }
+        }
+
         public static void RaiseKeyDown(UIElement source, Key key)
         {
             var args = new KeyEventArgs { Key = key, OriginalSource = source };

@@ -10,7 +10,7 @@ namespace CALSARIO.Library.Controls
     public ButtonHighlightController()
     {
       InitializeComponent();
-      this.Visibility = System.Windows.Visibility.Collapsed;
+      this.border.Visibility = System.Windows.Visibility.Collapsed;
     }
 
     private MyButton[] MyButtons { get; set; }

@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using CALSARIO.Library.Controls.InputBoard;
 using Orientation = CALSARIO.Library.Controls.InputBoard.Orientation;
+using SpecialKey = CALSARIO.Library.Controls.VirtualKeyboard.SpecialKey;
 
 namespace CALSARIO.Library.Controls
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using SpecialKey = CALSARIO.Library.Controls.VirtualKeyboard.SpecialKey;
 
 namespace CALSARIO.Library.Controls
 {

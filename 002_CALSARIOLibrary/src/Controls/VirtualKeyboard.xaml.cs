@@ -21,6 +21,18 @@ namespace CALSARIO.Library.Controls
 
         public new InputBoard.Language Language { get; private set; }
 
+        /// <summary>
+        /// Sondertasten der Tastaturen und der Wortleiste.
+        /// </summary>
+        public enum SpecialKey
+        {
+            Backspace,
+            SynonymPlus,
+            Help,
+            GoLeftOrUp,
+            GoRightOrDown
+        }
+
         public void SetLanguage(InputBoard.Language language)
         {
             if (language == InputBoard.Language.German)

@@ -5,6 +5,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using CALSARIO.Library.Controls.InputBoard;
+using SpecialKey = CALSARIO.Library.Controls.VirtualKeyboard.SpecialKey;
 namespace CALSARIO.Library.Controls
 {
     public partial class VirtualKeyboardEx : UserControl
@@ -111,8 +112,8 @@ namespace CALSARIO.Library.Controls
             b = new KeyEntry("B", DoOnClick);
             n = new KeyEntry("N", DoOnClick);
             m = new KeyEntry("M", DoOnClick);
-            sz = new KeyEntry("-", DoOnClick);
-            bs = new KeyEntry("ß", DoOnClick);
+            sz = new KeyEntry("ß", DoOnClick);
+            bs = new KeyEntry("-", DoOnClick);
             left = new KeyEntry("◄", DoOnClick, SpecialKey.GoLeftOrUp);
             right = new KeyEntry("►", DoOnClick, SpecialKey.GoRightOrDown);
 

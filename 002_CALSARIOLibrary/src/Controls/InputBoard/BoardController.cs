@@ -184,6 +184,7 @@ namespace CALSARIO.Library.Controls.InputBoard
             {
                 stopwatch.Stop();
                 PlayTime = PlayTime.Add(stopwatch.Elapsed);
+                stopwatch = null;
             }
         }
 

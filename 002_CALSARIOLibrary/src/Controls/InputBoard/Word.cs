@@ -34,11 +34,7 @@ namespace CALSARIO.Library.Controls.InputBoard
             {
                 if(removeInSynonymWords)
                 {
-                    foreach (var synonym in Synonyms)
-                    {
-                        if (synonym.Synonyms.Contains(this))
-                            synonym.Synonyms.Remove(this);
-                    }
+                    w.Synonyms.Remove(this);
                 }
                 Synonyms.Remove(w);
             }
