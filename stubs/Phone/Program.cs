@@ -17,7 +17,7 @@ namespace Phone
             if (args.Length >= 2 && args[0] == "--control")
             {
                 var library = typeof(CALSARIO.Library.Extensions).Assembly;
-                var type = library.GetTypes().FirstOrDefault(t => t.FullName == args[1] || t.Name == args[1]);
+                var type = library.GetTypes().FirstOrDefault(t => (t.FullName == args[1] || t.Name == args[1]) && typeof(System.Windows.UIElement).IsAssignableFrom(t));
                 if (type == null)
                 {
                     Console.Error.WriteLine("No library control named " + args[1]);
