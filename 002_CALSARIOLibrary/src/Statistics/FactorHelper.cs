@@ -30,7 +30,7 @@ namespace CALSARIO.Library.Statistics
         public FactorHelper(params double[] initialValues)
         {
             this.Values = initialValues;
-            if (initialValues != null)
+            if (initialValues != null && initialValues.Length > 0)
             {
                 this.Min = initialValues.Min();
                 this.Max = initialValues.Max();
@@ -58,7 +58,7 @@ namespace CALSARIO.Library.Statistics
 
         public double FactorForValue(double value, bool factorIs0dWhenValueIs0d = true)
         {
-            if (Max == 0)
+            if (Max == 0 || MinMaxDiff == 0)
             {
                 return 0;
             }

@@ -74,7 +74,7 @@ namespace CALSARIO.Library.Statistics
             double[] returnValue = new double[countMultipleElements];
             for (int i = 0; i < countMultipleElements; i++)
             {
-                returnValue[i] = sums[i] / counts[i];
+                returnValue[i] = counts[i] == 0 ? sums[i] : sums[i] / counts[i];
             }
             return returnValue;
         }
@@ -194,7 +194,7 @@ namespace CALSARIO.Library.Statistics
                     sum = 0.0;
                     for (int j = i - window; j <= i + window; j++)
                     {
-                        if (input[j] != 0.0)
+                        if (input[j] != 0.0 || !ignore0d)
                         {
                             sum += input[j];
                             count++;
