@@ -11,6 +11,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
+using System.Windows.Media;
 using System.Windows.Shapes;
 using Microsoft.Phone;
 using Microsoft.Phone.Controls;
@@ -179,6 +180,8 @@ namespace Phone
                 Pump();
                 return;
             }
+            // A finger on a user control lands on its content.
+            while (target is UserControl && ((UserControl)target).Content != null) target = ((UserControl)target).Content;
             HostServices.RaiseTap(target as UIElement);
             Pump();
         }
@@ -236,7 +239,8 @@ namespace Phone
             var sb = new StringBuilder();
             var page = CurrentPage;
             sb.AppendLine("== " + (Frame.CurrentSource != null ? Frame.CurrentSource.OriginalString : page != null ? page.GetType().Name : "(no page)"));
-            if (SystemTray.ProgressIndicator != null && SystemTray.ProgressIndicator.IsVisible)
+            var progress = SystemTray.ProgressIndicator;
+            if (progress != null && progress.IsVisible && (progress.IsIndeterminate || progress.Value > 0 || !string.IsNullOrEmpty(progress.Text)))
                 sb.AppendLine("   [progress]" + (string.IsNullOrEmpty(SystemTray.ProgressIndicator.Text) ? "" : " " + SystemTray.ProgressIndicator.Text));
             if (page != null) Print(page, 0, sb);
             var phonePage = page as PhoneApplicationPage;
@@ -272,9 +276,32 @@ namespace Phone
             if (fe != null && !string.IsNullOrEmpty(fe.Name)) line.Append(" ").Append(fe.Name);
             var text = TextOf(d);
             if (text != null) line.Append(" \"").Append(text.Replace("\n", "\\n")).Append('"');
+            line.Append(Looks(d));
             sb.AppendLine(line.ToString());
             foreach (var c in Children(d))
                 Print(c, depth + 1, sb);
+        }
+
+        /// <summary>What text does not tell: a shape's fill, a border's background, the place in a board grid, a turn.</summary>
+        private static string Looks(DependencyObject d)
+        {
+            var s = "";
+            var shape = d as Shape;
+            if (shape != null && shape.Opacity > 0 && shape.Fill is SolidColorBrush) s += " fill=" + ColorName(((SolidColorBrush)shape.Fill).Color);
+            var border = d as Border;
+            if (border != null && border.Background is SolidColorBrush) s += " background=" + ColorName(((SolidColorBrush)border.Background).Color);
+            var grid = HostServices.Parent(d) as Grid;
+            if (grid != null && grid.RowDefinitions.Count > 1 && grid.ColumnDefinitions.Count > 1)
+                s += " @" + Grid.GetRow((FrameworkElement)d) + "," + Grid.GetColumn((FrameworkElement)d);
+            var turn = ((UIElement)d).RenderTransform as CompositeTransform;
+            if (turn != null && turn.Rotation != 0) s += " turned " + turn.Rotation + "°";
+            return s;
+        }
+
+        private static string ColorName(Color c)
+        {
+            var named = typeof(Colors).GetProperties().FirstOrDefault(p => (Color)p.GetValue(null) == c);
+            return named != null ? named.Name : c.ToString();
         }
 
         private static string TextOf(DependencyObject d)

@@ -510,7 +510,7 @@ namespace Master_Line.Logic
             Score = br.ReadInt32();
             GameType = (GameType)br.ReadInt32();
             LogicBoard = new LogicBoard(br);
-            if (br.PeekChar() != -1)
+            if (br.BaseStream.Position < br.BaseStream.Length)
             {
                 IsInCountDownMode = br.ReadBoolean();
                 CountDownLeftTimeSpan = new TimeSpan(br.ReadInt64());
