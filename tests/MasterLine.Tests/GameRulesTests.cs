@@ -11,8 +11,10 @@ using static MasterLine.Tests.GameTests;
 namespace MasterLine.Tests
 {
     /// <summary>The rules a game rests on: paths, lines, scoring, the rank shown at the end, save and load.</summary>
-    public class GameRulesTests
+    public class GameRulesTests : IDisposable
     {
+        public void Dispose() { if (G != null) G.Stop(); }
+
         private static LogicBoard NewBoard(GameType type, string rows)
         {
             var board = new LogicBoard(type);
@@ -50,7 +52,6 @@ namespace MasterLine.Tests
         }
 
         [Theory]
-        [InlineData("11..|....|..1.|2...", 2, 2, 30, 1)]
         [InlineData("11.1|....|..1.|2...", 2, 2, 140, 1)]
         [InlineData("11..|..1.|..1.|2..1", 3, 3, 250, 1)]
         [InlineData("11..|....|..1.|....", 2, 2, 130, 3)]

@@ -15,9 +15,12 @@ using Field = Master_Line.Game.Field;
 namespace MasterLine.Tests
 {
     /// <summary>Playing a game through the phone: modes, moves, lines, time modes, the end dialog, save and resume.</summary>
-    public class GameTests
+    public class GameTests : IDisposable
     {
         internal static Game G { get { return GState.Instance.Game; } }
+
+        /// <summary>No game keeps its clock running into the next test.</summary>
+        public void Dispose() { if (G != null) G.Stop(); }
 
         internal static PhoneHost Play(string modeButton)
         {
@@ -160,6 +163,8 @@ namespace MasterLine.Tests
             Assert.True(G.GameEnded);
             Assert.Equal("00:00:00", ((TextBlock)phone.CurrentPage.FindName("gameTime")).Text);
             Assert.Equal("30 points", TestPhone.TextOf(phone, "score"));
+            // The online ranks come back from the leaderboard on another thread.
+            for (int i = 0; i < 100 && !phone.Screen().Contains("TextBlock Overall"); i++) phone.Wait(0.02);
             Assert.Matches("^[1-9][0-9]*$", TestPhone.TextOf(phone, "Overall"));
             TestPhone.NoErrors();
         }
