@@ -91,6 +91,7 @@ namespace Phone
             {
                 case "tap": Tap(Arg(parts, 1)); break;
                 case "text": Text(Arg(parts, 1), parts.Length > 2 ? parts[2] : ""); break;
+                case "drag": Drag(Arg(parts, 1), Arg(parts, 2)); break;
                 case "key": Key(Arg(parts, 1), (Key)Enum.Parse(typeof(Key), Arg(parts, 2), true)); break;
                 case "open": Frame.Navigate(new Uri(Arg(parts, 1), UriKind.Relative)); Pump(); break;
                 case "back": Back(); break;
@@ -188,6 +189,15 @@ namespace Phone
             var box = (TextBox)Find(idOrName);
             box.Focus();
             box.Text = words;
+            Pump();
+        }
+
+        /// <summary>A drag over an element through points given as "x,y x,y ...".</summary>
+        public void Drag(string idOrName, string points)
+        {
+            var path = points.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split(','))
+                .Select(p => new Point(double.Parse(p[0], System.Globalization.CultureInfo.InvariantCulture), double.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture))).ToArray();
+            HostServices.RaiseDrag(Find(idOrName) as UIElement, path);
             Pump();
         }
 

@@ -484,6 +484,18 @@ namespace System.Windows.Controls
         /// <summary>The items as the control holds them: ItemsSource, or the inline Items.</summary>
         public IEnumerable<object> ItemsList { get { return ItemsSource != null ? ItemsSource.Cast<object>().ToList() : items.ToList(); } }
 
+        /// <summary>The item whose generated element holds the given element, or this control when none does.</summary>
+        internal object ItemOf(DependencyObject d)
+        {
+            for (; d != null && d != this; d = Microsoft.Phone.HostServices.Parent(d))
+            {
+                var parent = Microsoft.Phone.HostServices.Parent(d);
+                if (parent == this || (itemsHost != null && parent == itemsHost))
+                    return ItemsList.Contains(d) ? d : ((FrameworkElement)d).DataContext;
+            }
+            return this;
+        }
+
         protected virtual DependencyObject ContainerFor(object item, FrameworkElement generated) { return generated; }
 
         internal void Regenerate()

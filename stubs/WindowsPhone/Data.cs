@@ -161,6 +161,7 @@ namespace System.Windows.Data
                 fe.Bindings.Add(expr);
                 expr.Refresh();
             }
+            else if (binding.Source != null) expr.Refresh();
             return expr;
         }
     }

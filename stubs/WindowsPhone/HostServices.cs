@@ -59,6 +59,16 @@ namespace Microsoft.Phone
             }
         }
 
+        /// <summary>A finger drags through several points over the element, in one drag.</summary>
+        public static void RaiseDrag(UIElement source, params Point[] path)
+        {
+            foreach (var e in Route(source))
+            {
+                var listener = Microsoft.Phone.Controls.GestureService.Find(e);
+                if (listener != null) { listener.RaiseDrag(e, path); return; }
+            }
+        }
+
         public static void RaiseKeyDown(UIElement source, Key key)
         {
             var args = new KeyEventArgs { Key = key, OriginalSource = source };

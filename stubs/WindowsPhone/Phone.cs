@@ -320,6 +320,15 @@ namespace Microsoft.Phone.Controls
             if (DragDelta != null) DragDelta(sender, new DragDeltaGestureEventArgs { Position = to, HorizontalChange = to.X - from.X, VerticalChange = to.Y - from.Y });
             if (DragCompleted != null) DragCompleted(sender, new DragCompletedGestureEventArgs { Position = to, HorizontalChange = to.X - from.X, VerticalChange = to.Y - from.Y });
         }
+        /// <summary>One drag through several points: a delta for each step, completed at the last point.</summary>
+        internal void RaiseDrag(object sender, Point[] path)
+        {
+            if (DragStarted != null) DragStarted(sender, new DragStartedGestureEventArgs { Position = path[0] });
+            for (int i = 1; i < path.Length; i++)
+                if (DragDelta != null) DragDelta(sender, new DragDeltaGestureEventArgs { Position = path[i], HorizontalChange = path[i].X - path[i - 1].X, VerticalChange = path[i].Y - path[i - 1].Y });
+            var last = path[path.Length - 1];
+            if (DragCompleted != null) DragCompleted(sender, new DragCompletedGestureEventArgs { Position = last, HorizontalChange = last.X - path[0].X, VerticalChange = last.Y - path[0].Y });
+        }
     }
 
     public class GestureEventArgs : System.Windows.Input.GestureEventArgs
@@ -358,6 +367,8 @@ namespace Microsoft.Phone.Controls
 
     public class ListPicker : Selector
     {
+        /// <summary>A tap on an item picks it.</summary>
+        public ListPicker() { Tap += (s, e) => { var item = ItemOf(e.OriginalSource as DependencyObject); if (item != this) SelectedItem = item; }; }
         public object Header { get; set; }
         public DataTemplate FullModeItemTemplate { get; set; }
     }
