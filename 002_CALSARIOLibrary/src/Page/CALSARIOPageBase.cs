@@ -85,7 +85,7 @@ namespace CALSARIO.Library.Page
             else
             {
                 ProgressIndicatorActive = true;
-
+                progressIndicator.Text = text;
                 SystemTray.ProgressIndicator = progressIndicator;
             }
 

@@ -28,11 +28,8 @@ namespace CALSARIO.Library.Controls.Game
 			this.Storyboard.Children.Add(this.DoubleAnimatinoLeft);
 			this.Storyboard.Children.Add(this.DoubleAnimationRotation);
 			Storyboard.SetTargetProperty(this.DoubleAnimationTop, new PropertyPath("(Canvas.Top)"));
-			Storyboard.SetTarget(this.DoubleAnimationTop, this.Host);
 			Storyboard.SetTargetProperty(this.DoubleAnimatinoLeft, new PropertyPath("(Canvas.Left)"));
-			Storyboard.SetTarget(this.DoubleAnimatinoLeft, this.Host);
 			Storyboard.SetTargetProperty(this.DoubleAnimationRotation, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(RotateTransform.Angle)"));
-			Storyboard.SetTarget(this.DoubleAnimationRotation, this.Host);
 			this.Storyboard.Completed += Storyboard_Completed;
 		}
 
@@ -102,6 +99,9 @@ namespace CALSARIO.Library.Controls.Game
 				this.DoubleAnimatinoLeft.Duration = duration;
 				this.DoubleAnimationTop.Duration = duration;
 				this.DoubleAnimationRotation.Duration = duration;
+				Storyboard.SetTarget(this.DoubleAnimationTop, this.Host);
+				Storyboard.SetTarget(this.DoubleAnimatinoLeft, this.Host);
+				Storyboard.SetTarget(this.DoubleAnimationRotation, this.Host);
 				this.Storyboard.Begin();
 			}
 
@@ -111,6 +111,7 @@ namespace CALSARIO.Library.Controls.Game
 		{
 			if (this.CurrentLine != null)
 				this.GameProcessInformation.GameCanvas.Children.Remove(this.CurrentLine);
+			this.CurrentLine = null;
 			this.isInMove = false;
 			this.MoveOnLine();
 		}
