@@ -320,6 +320,7 @@ namespace Microsoft.Phone.Controls
             if (DragDelta != null) DragDelta(sender, new DragDeltaGestureEventArgs { Position = to, HorizontalChange = to.X - from.X, VerticalChange = to.Y - from.Y });
             if (DragCompleted != null) DragCompleted(sender, new DragCompletedGestureEventArgs { Position = to, HorizontalChange = to.X - from.X, VerticalChange = to.Y - from.Y });
         }
+
         /// <summary>One drag through several points: a delta for each step, completed at the last point.</summary>
         internal void RaiseDrag(object sender, Point[] path)
         {
