@@ -49,16 +49,6 @@ namespace Microsoft.Phone
             }
         }
 
-        /// <summary>A finger drags from one point to another over the element (toolkit gesture listeners).</summary>
-        public static void RaiseDrag(UIElement source, Point from, Point to)
-        {
-            foreach (var e in Route(source))
-            {
-                var listener = Microsoft.Phone.Controls.GestureService.Find(e);
-                if (listener != null) { listener.RaiseDrag(e, from, to); return; }
-            }
-        }
-
         /// <summary>A finger slides over the elements in turn and then off: MouseEnter and MouseLeave on each element it enters and leaves.</summary>
         public static void RaiseSlide(params UIElement[] path)
         {
@@ -69,6 +59,16 @@ namespace Microsoft.Phone
                 foreach (var e in under.Where(x => !now.Contains(x))) e.RaiseMouseLeave(new MouseEventArgs { OriginalSource = e });
                 foreach (var e in Enumerable.Reverse(now).Where(x => !under.Contains(x))) e.RaiseMouseEnter(new MouseEventArgs { OriginalSource = target });
                 under = now;
+            }
+        }
+
+        /// <summary>A finger drags through several points over the element, in one drag.</summary>
+        public static void RaiseDrag(UIElement source, params Point[] path)
+        {
+            foreach (var e in Route(source))
+            {
+                var listener = Microsoft.Phone.Controls.GestureService.Find(e);
+                if (listener != null) { listener.RaiseDrag(e, path); return; }
             }
         }
 

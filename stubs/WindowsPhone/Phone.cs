@@ -314,11 +314,14 @@ namespace Microsoft.Phone.Controls
         public event EventHandler<FlickGestureEventArgs> Flick;
         internal void RaiseTap(object sender, GestureEventArgs e) { var h = Tap; if (h != null) h(sender, e); }
         internal bool HasTap { get { return Tap != null; } }
-        internal void RaiseDrag(object sender, Point from, Point to)
+        /// <summary>One drag through several points: a delta for each step, completed at the last point.</summary>
+        internal void RaiseDrag(object sender, Point[] path)
         {
-            if (DragStarted != null) DragStarted(sender, new DragStartedGestureEventArgs { Position = from });
-            if (DragDelta != null) DragDelta(sender, new DragDeltaGestureEventArgs { Position = to, HorizontalChange = to.X - from.X, VerticalChange = to.Y - from.Y });
-            if (DragCompleted != null) DragCompleted(sender, new DragCompletedGestureEventArgs { Position = to, HorizontalChange = to.X - from.X, VerticalChange = to.Y - from.Y });
+            if (DragStarted != null) DragStarted(sender, new DragStartedGestureEventArgs { Position = path[0] });
+            for (int i = 1; i < path.Length; i++)
+                if (DragDelta != null) DragDelta(sender, new DragDeltaGestureEventArgs { Position = path[i], HorizontalChange = path[i].X - path[i - 1].X, VerticalChange = path[i].Y - path[i - 1].Y });
+            var last = path[path.Length - 1];
+            if (DragCompleted != null) DragCompleted(sender, new DragCompletedGestureEventArgs { Position = last, HorizontalChange = last.X - path[0].X, VerticalChange = last.Y - path[0].Y });
         }
     }
 
@@ -358,6 +361,8 @@ namespace Microsoft.Phone.Controls
 
     public class ListPicker : Selector
     {
+        /// <summary>A tap on an item picks it.</summary>
+        public ListPicker() { Tap += (s, e) => { var item = ItemOf(e.OriginalSource as DependencyObject); if (item != this) SelectedItem = item; }; }
         public object Header { get; set; }
         public DataTemplate FullModeItemTemplate { get; set; }
     }
