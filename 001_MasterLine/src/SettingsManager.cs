@@ -121,7 +121,7 @@ namespace Master_Line
 
         public void SetUserName(string name)
         {
-            SaveValue(UserNameKey.MaxLengthControl(30), name);
+            SaveValue(UserNameKey, name.MaxLengthControl(30));
         }
 
         public void AddToAbsolutePlayTime(TimeSpan timeSpan)

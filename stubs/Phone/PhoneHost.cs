@@ -123,7 +123,8 @@ namespace Phone
             }
             foreach (var root in Roots())
             {
-                var e = Visible(root).OfType<FrameworkElement>().FirstOrDefault(f => f.Name == idOrName);
+                var e = Visible(root).OfType<FrameworkElement>().FirstOrDefault(f => f.Name == idOrName)
+                    ?? Visible(root).OfType<Pivot>().SelectMany(p => p.ItemsList.OfType<PivotItem>()).FirstOrDefault(f => f.Name == idOrName);
                 if (e != null) return e;
             }
             throw new ArgumentException("No element " + idOrName);

@@ -65,12 +65,19 @@ namespace Mogade.WindowsPhone
 			private static Response<T> Failure<T>() => new Response<T> { Success = false, Data = default(T) };
 
 			/// <summary>The service has already done its work; the answer arrives later on a
-			/// thread-pool thread, as the real client's web callbacks did.</summary>
+			/// thread-pool thread, as the real client's web callbacks did. Until the callback has
+			/// run, the phone's dispatcher counts it as outside work, as it does a web request.</summary>
 			private static void Answer<T>(Action<Response<T>> callback, Response<T> response)
 			{
 				if (callback == null)
 					return;
-				Task.Run(() => callback(response));
+				var dispatcher = System.Windows.Deployment.Current.Dispatcher;
+				dispatcher.BeginOutsideWork();
+				Task.Run(() =>
+				{
+					try { callback(response); }
+					finally { dispatcher.EndOutsideWork(); }
+				});
 			}
 		}
 	}
