@@ -28,6 +28,7 @@ namespace System.Windows.Data
         public string StringFormat { get; set; }
         public object FallbackValue { get; set; }
         internal bool TemplateBinding;
+        internal Dictionary<string, object> NameScope;
         public Binding() { Mode = BindingMode.OneWay; }
         public Binding(string path) : this() { Path = new PropertyPath(path); }
     }
@@ -50,6 +51,8 @@ namespace System.Windows.Data
         {
             if (Binding.Source != null) return Binding.Source;
             if (Binding.TemplateBinding) return Target.TemplatedParent;
+            object named;
+            if (Binding.ElementName != null && Binding.NameScope != null && Binding.NameScope.TryGetValue(Binding.ElementName, out named)) return named;
             if (Binding.ElementName != null) return Target.FindName(Binding.ElementName);
             if (TargetProperty == FrameworkElement.DataContextProperty)
             {

@@ -458,7 +458,7 @@ namespace System.Windows.Xaml
                 case "TemplateBinding":
                     return new Binding(args[0].Trim()) { TemplateBinding = true };
                 case "Binding":
-                    var b = new Binding();
+                    var b = new Binding { NameScope = ctx.NameScope };
                     foreach (var arg in args)
                     {
                         int eq = arg.IndexOf('=');

@@ -59,6 +59,10 @@ namespace CALSARIO.Library.Controls
 
             var _this = sender as ComplexDateTimeSelect;
 
+            // all fields first, so each setter below builds the whole new date
+
+            _this.day = newValue.Day; _this.month = newValue.Month; _this.year = newValue.Year; _this.hours = newValue.Hour; _this.minutes = newValue.Minute;
+
             _this.Day = newValue.Day;
 
             _this.DaySubvalue = string.Format("{0:dddd}", newValue);
@@ -93,7 +97,7 @@ namespace CALSARIO.Library.Controls
 
             {
 
-                _this.SelectedDateTimeChanged(_this, new RoutedPropertyChangedEventArgs<DateTime>(newValue, newValue));
+                _this.SelectedDateTimeChanged(_this, new RoutedPropertyChangedEventArgs<DateTime>((DateTime)e.OldValue, newValue));
 
             }
 

@@ -38,9 +38,10 @@ namespace CALSARIO.Library.Controls
 
       private void ValueChanged(object sender, RoutedPropertyChangedEventArgs<int> e)
       {
+          var oldTime = this.SelectedTime;
           this.SelectedTime = new TimeSpan(HourControl.Value, MinuteControl.Value, 0);
           if (this.TimeChanged != null)
-              this.TimeChanged(this, new RoutedPropertyChangedEventArgs<TimeSpan>(TimeSpan.Zero, this.SelectedTime));
+              this.TimeChanged(this, new RoutedPropertyChangedEventArgs<TimeSpan>(oldTime, this.SelectedTime));
       }
    }
 }
