@@ -21,21 +21,7 @@ namespace MasterLine.Tests
     /// <summary>Starts and drives the phone for the score and settings tests.</summary>
     internal static class ScorePhone
     {
-        /// <summary>A new start of the phone: a new process holds no loaded high scores.</summary>
-        public static PhoneHost Start(bool freshInstall = true)
-        {
-            typeof(HighScoreManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            return TestPhone.Start(freshInstall);
-        }
-
         public static string Unique(string prefix) { return prefix + Guid.NewGuid().ToString("N").Substring(0, 8); }
-
-        public static IEnumerable<DependencyObject> All(DependencyObject d)
-        {
-            yield return d;
-            foreach (var c in HostServices.Children(d))
-                foreach (var x in All(c)) yield return x;
-        }
 
         /// <summary>Writes a saved game of a 4x4 board (a cell type per row and column, 0 = empty).</summary>
         public static void SaveGame(GameType type, int score, int[,] cells, bool countdown = false)
@@ -84,18 +70,18 @@ namespace MasterLine.Tests
     {
         private static string[] Texts(DependencyObject root)
         {
-            return ScorePhone.All(root).OfType<TextBlock>().Where(t => t.Visibility == Visibility.Visible).Select(t => t.Text).ToArray();
+            return TestPhone.All(root).OfType<TextBlock>().Where(t => t.Visibility == Visibility.Visible).Select(t => t.Text).ToArray();
         }
 
         private static string[] Ranks(PhoneHost phone, string control)
         {
-            return Enumerable.Range(1, 5).Select(i => ((TextBlock)ScorePhone.All(phone.Find(control)).OfType<FrameworkElement>().First(f => f.Name == "rank" + i)).Text).ToArray();
+            return Enumerable.Range(1, 5).Select(i => ((TextBlock)TestPhone.All(phone.Find(control)).OfType<FrameworkElement>().First(f => f.Name == "rank" + i)).Text).ToArray();
         }
 
         [Fact]
         public void ScoresButtonOpensModePageWithIconAndLocalTopFiveBestFirst()
         {
-            var phone = ScorePhone.Start();
+            var phone = TestPhone.Start();
             int rank;
             HighScoreManager.Instance.AddHighScore(GameType.ML_Normal, ScorePhone.Item(300, 300), out rank);
             HighScoreManager.Instance.AddHighScore(GameType.ML_Normal, ScorePhone.Item(500, 120), out rank);
@@ -116,7 +102,7 @@ namespace MasterLine.Tests
         [Fact]
         public void ModePageListsDailyWeeklyOverallFromTheScoresGamesSaved()
         {
-            var phone = ScorePhone.Start();
+            var phone = TestPhone.Start();
             string name = ScorePhone.Unique("Ann");
             ScorePhone.SetName(phone, name);
             phone.Tap("startGameButton");
@@ -135,7 +121,7 @@ namespace MasterLine.Tests
         [Fact]
         public void EndDialogShowsOnlineRanksAndATrophyForEachNewHigh()
         {
-            var phone = ScorePhone.Start();
+            var phone = TestPhone.Start();
             ScorePhone.SetName(phone, ScorePhone.Unique("Bob"));
             GameEndController.EndGame(GameType.ML_Auto_Rotate_Normal, ScorePhone.Item(1800000000, 60));
             phone.Pump();
@@ -157,7 +143,7 @@ namespace MasterLine.Tests
         [InlineData(true, 0)]
         public void EndDialogHasNoOnlinePartWhenOnlineIsOffOrTheScoreIs0(bool online, int score)
         {
-            var phone = ScorePhone.Start();
+            var phone = TestPhone.Start();
             if (!online)
             {
                 phone.Tap("settingsButton");
@@ -174,7 +160,7 @@ namespace MasterLine.Tests
         [Fact]
         public void HighScorePageShowsEachModeAndLoadsOnlinePivotsWhenFirstShown()
         {
-            var phone = ScorePhone.Start();
+            var phone = TestPhone.Start();
             string name = ScorePhone.Unique("Cy");
             ScorePhone.SetName(phone, name);
             GameEndController.EndGame(GameType.ML_Hard, ScorePhone.Item(1600000000, 60));
@@ -196,7 +182,7 @@ namespace MasterLine.Tests
         [Fact]
         public void HighScorePageWithOnlineOffSaysOnlineScoresAreDeactivated()
         {
-            var phone = ScorePhone.Start();
+            var phone = TestPhone.Start();
             phone.Tap("settingsButton");
             phone.Tap("useOnlineHighScore");
             phone.Back();
@@ -210,7 +196,7 @@ namespace MasterLine.Tests
         [Fact]
         public void OnlyTheBestFiveOfAModeAreKeptAndSurviveARestart()
         {
-            var phone = ScorePhone.Start();
+            var phone = TestPhone.Start();
             foreach (var score in new[] { 40, 90, 10, 70, 30, 60 })
             {
                 GameEndController.EndGame(GameType.ML_Hard_Time, ScorePhone.Item(score, 60));
@@ -218,7 +204,7 @@ namespace MasterLine.Tests
             }
             phone.Close();
 
-            phone = ScorePhone.Start(freshInstall: false);
+            phone = TestPhone.Start(freshInstall: false);
             phone.Tap("startGameButton");
             ScorePhone.TapScores(phone, "hardButtonTime");
             Assert.Equal(new[] { 90, 70, 60, 40, 30 }.Select(ScorePhone.Points), Ranks(phone, "HighScoreItems"));
@@ -234,7 +220,7 @@ namespace MasterLine.Tests
         [InlineData(999, 500, 1)]  // best: first
         public void AddHighScoreRanksByScoreThenShorterPlayTimeAndKeepsFive(int score, int seconds, int expected)
         {
-            ScorePhone.Start();
+            TestPhone.Start();
             int rank;
             foreach (var s in new[] { 100, 500, 50, 300, 400 })
                 HighScoreManager.Instance.AddHighScore(GameType.ML_Easy, ScorePhone.Item(s, 60), out rank);
@@ -251,7 +237,7 @@ namespace MasterLine.Tests
         [Fact]
         public void HighScoresDatIsReadBackAsWritten()
         {
-            ScorePhone.Start();
+            TestPhone.Start();
             int rank;
             HighScoreManager.Instance.AddHighScore(GameType.ML_Normal_Time, new HighScoreItem { Score = 1234, PlayTime = new TimeSpan(0, 1, 2, 3, 456), PlayDate = new DateTime(2025, 12, 24, 18, 30, 5) }, out rank);
             HighScoreManager.Instance.AddHighScore(GameType.ML_Normal_Time, ScorePhone.Item(77, 7), out rank);
@@ -265,7 +251,7 @@ namespace MasterLine.Tests
             Assert.Equal(4 + 2 * 8 + 3 * 20, bytes.Length);
             Assert.Equal(2, BitConverter.ToInt32(bytes, 0));
 
-            ScorePhone.Start(freshInstall: false);
+            TestPhone.Start(freshInstall: false);
             var first = HighScoreManager.Instance.HighScoreItemForGameTypeAndRank(GameType.ML_Normal_Time, 1);
             Assert.Equal(1234, first.Score);
             Assert.Equal(new TimeSpan(0, 1, 2, 3, 456), first.PlayTime);
@@ -278,7 +264,7 @@ namespace MasterLine.Tests
         [Fact]
         public void OnlineCallbacksReportFailureAsNullDataOrMinus1Pages()
         {
-            ScorePhone.Start();
+            TestPhone.Start();
             var noBoard = (GameType)0;
             var answers = new List<object>();
             OnlineHighScoreManager.GetLeaderBoardsAsync(noBoard, (t, s) => { lock (answers) answers.Add(s ?? (object)"null list"); });

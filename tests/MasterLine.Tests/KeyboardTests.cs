@@ -10,28 +10,13 @@ using CALSARIO.Library.Controls.InputBoard;
 using Microsoft.Phone;
 using Phone;
 using Xunit;
+using static MasterLine.Tests.TestPhone;
 
 namespace MasterLine.Tests
 {
     /// <summary>The library's on-screen keyboards, buttons, the orientation strip and the wiki search, hosted on the phone.</summary>
     public class KeyboardTests
     {
-        internal static T Host<T>(out PhoneHost phone) where T : UIElement
-        {
-            Deployment.Current.Dispatcher.UnhandledExceptions.Clear();
-            PhoneOutput.Clear();
-            phone = new PhoneHost();
-            phone.StartControl(typeof(T));
-            return (T)phone.CurrentPage.Content;
-        }
-
-        internal static IEnumerable<DependencyObject> All(DependencyObject d)
-        {
-            yield return d;
-            foreach (var c in HostServices.Children(d))
-                foreach (var x in All(c)) yield return x;
-        }
-
         internal static TextBlock Text(DependencyObject root, string text)
         {
             return All(root).OfType<TextBlock>().First(t => t.Text == text);

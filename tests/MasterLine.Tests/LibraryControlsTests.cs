@@ -18,20 +18,13 @@ using Microsoft.Phone.Controls;
 using Microsoft.Phone.Shell;
 using Phone;
 using Xunit;
+using static MasterLine.Tests.TestPhone;
 
 namespace MasterLine.Tests
 {
     /// <summary>The library's controls and page helpers, hosted on a page as the phone holds them.</summary>
     public class LibraryControlsTests
     {
-        private static T Host<T>(out PhoneHost phone) where T : UIElement
-        {
-            Deployment.Current.Dispatcher.UnhandledExceptions.Clear();
-            phone = new PhoneHost();
-            phone.StartControl(typeof(T));
-            return (T)phone.CurrentPage.Content;
-        }
-
         private static T Part<T>(PhoneHost phone, string name) where T : class
         {
             return phone.Find(name) as T;

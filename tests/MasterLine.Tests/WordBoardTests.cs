@@ -8,6 +8,7 @@ using CALSARIO.Library.Controls;
 using CALSARIO.Library.Controls.InputBoard;
 using Phone;
 using Xunit;
+using static MasterLine.Tests.TestPhone;
 using static MasterLine.Tests.KeyboardTests;
 using Orientation = CALSARIO.Library.Controls.InputBoard.Orientation;
 
