@@ -43,6 +43,7 @@ namespace Phone
         /// <summary>Starts the app: creates it, raises Launching and opens the start page.</summary>
         public void Start(Type appType, string startPage = "/MainPage.xaml")
         {
+            SetPhoneRegion();
             IsolatedStorageSettingsReset();
             App = (Application)Activator.CreateInstance(appType);
             PhoneApplicationService.Current.RaiseLaunching();
@@ -53,6 +54,7 @@ namespace Phone
         /// <summary>Hosts one new control of the given type on an empty page (the library's example).</summary>
         public void StartControl(Type controlType)
         {
+            SetPhoneRegion();
             IsolatedStorageSettingsReset();
             App = new Application();
             App.ApplicationLifetimeObjects.Add(new PhoneApplicationService());
@@ -63,6 +65,13 @@ namespace Phone
             controlFrame.Content = page;
             HostServices.Load(page);
             Pump();
+        }
+
+        /// <summary>A phone always has a region; a machine without one (the invariant culture) gets en-US.</summary>
+        private static void SetPhoneRegion()
+        {
+            if (System.Globalization.CultureInfo.CurrentCulture.Name.Length == 0)
+                System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.DefaultThreadCurrentCulture = new System.Globalization.CultureInfo("en-US");
         }
 
         private static void IsolatedStorageSettingsReset()
