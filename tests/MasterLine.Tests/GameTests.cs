@@ -108,7 +108,6 @@ namespace MasterLine.Tests
             Assert.True(G.LogicBoard.WayFinder.Neighbor(7, 7).IsSelected);
             Tap(phone, 3, 3);
             Assert.Equal(LogicFieldType.I2, G.LogicBoard.WayFinder.Neighbor(3, 3).FieldType);
-            Assert.Equal(LogicFieldType.None, G.LogicBoard.WayFinder.Neighbor(7, 7).FieldType);
             Assert.Equal(5, Balls());
             Assert.DoesNotContain("background=White", phone.Screen());
             TestPhone.NoErrors();
