@@ -8,6 +8,5 @@ namespace Microsoft.Advertising.Mobile.UI
     {
         public string ApplicationId { get; set; }
         public string AdUnitId { get; set; }
-        public bool IsAutoRefreshEnabled { get; set; }
     }
 }

@@ -14,9 +14,7 @@ namespace Coding4Fun.Phone.Controls
 
     public class PopUpEventArgs<T, TPopUpResult> : EventArgs
     {
-        public T Result { get; set; }
         public TPopUpResult PopUpResult { get; set; }
-        public Exception Error { get; set; }
     }
 
     public class MessagePrompt : UserControl
@@ -84,6 +82,5 @@ namespace Coding4Fun.Phone.Controls
 
     public class RoundButton : Button
     {
-        public object ImageSource { get; set; }
     }
 }

@@ -331,7 +331,7 @@ namespace Phone
         private static string TextOf(DependencyObject d)
         {
             var tb = d as TextBlock;
-            if (tb != null) return tb.ShownText;
+            if (tb != null) return tb.Text;
             var box = d as TextBox;
             if (box != null) return box.Text;
             var check = d as ToggleButton;

@@ -14,8 +14,6 @@ using System.Windows.Media;
 namespace System.Windows.Controls
 {
     public enum Orientation { Vertical, Horizontal }
-    public enum ScrollBarVisibility { Disabled, Auto, Hidden, Visible }
-    public enum SelectionMode { Single, Multiple, Extended }
 
     public class UIElementCollection : Collection<UIElement>
     {
@@ -54,7 +52,6 @@ namespace System.Windows.Controls
     public class RowDefinition : DependencyObject
     {
         public GridLength Height { get; set; }
-        public double MinHeight { get; set; }
         public double ActualHeight { get { return Height.Value; } }
         public RowDefinition() { Height = new GridLength(1, GridUnitType.Star); }
     }
@@ -62,7 +59,6 @@ namespace System.Windows.Controls
     public class ColumnDefinition : DependencyObject
     {
         public GridLength Width { get; set; }
-        public double MinWidth { get; set; }
         public double ActualWidth { get { return Width.Value; } }
         public ColumnDefinition() { Width = new GridLength(1, GridUnitType.Star); }
     }
@@ -77,7 +73,6 @@ namespace System.Windows.Controls
         private readonly List<ColumnDefinition> columns = new List<ColumnDefinition>();
         public IList<RowDefinition> RowDefinitions { get { return rows; } }
         public IList<ColumnDefinition> ColumnDefinitions { get { return columns; } }
-        public bool ShowGridLines { get; set; }
         public static void SetRow(FrameworkElement element, int value) { element.SetValue(RowProperty, value); }
         public static int GetRow(FrameworkElement element) { return (int)element.GetValue(RowProperty); }
         public static void SetColumn(FrameworkElement element, int value) { element.SetValue(ColumnProperty, value); }
@@ -93,22 +88,14 @@ namespace System.Windows.Controls
         public Orientation Orientation { get; set; }
     }
 
-    public class WrapPanel : Panel
-    {
-        public Orientation Orientation { get; set; }
-    }
-
     public class Canvas : Panel
     {
         public static readonly DependencyProperty LeftProperty = DependencyProperty.RegisterAttached("Left", typeof(double), typeof(Canvas), null);
         public static readonly DependencyProperty TopProperty = DependencyProperty.RegisterAttached("Top", typeof(double), typeof(Canvas), null);
-        public static readonly DependencyProperty ZIndexProperty = DependencyProperty.RegisterAttached("ZIndex", typeof(int), typeof(Canvas), null);
         public static void SetLeft(UIElement element, double length) { element.SetValue(LeftProperty, length); }
         public static double GetLeft(UIElement element) { return (double)element.GetValue(LeftProperty); }
         public static void SetTop(UIElement element, double length) { element.SetValue(TopProperty, length); }
         public static double GetTop(UIElement element) { return (double)element.GetValue(TopProperty); }
-        public static void SetZIndex(UIElement element, int value) { element.SetValue(ZIndexProperty, value); }
-        public static int GetZIndex(UIElement element) { return (int)element.GetValue(ZIndexProperty); }
     }
 
     [ContentProperty("Child")]
@@ -118,7 +105,7 @@ namespace System.Windows.Controls
         public UIElement Child
         {
             get { return child; }
-            set { if (child is FrameworkElement) ((FrameworkElement)child).Parent = null; child = value; if (value is FrameworkElement) ((FrameworkElement)value).AttachTo(this); if (IsLoaded && value != null) Tree.Load(value); }
+            set { if (child is FrameworkElement) ((FrameworkElement)child).Parent = null; child = value; Adopt(value); }
         }
         public Brush Background { get; set; }
         public Brush BorderBrush { get; set; }
@@ -128,12 +115,11 @@ namespace System.Windows.Controls
         internal override IEnumerable<DependencyObject> TreeChildren { get { return child == null ? Enumerable.Empty<DependencyObject>() : new DependencyObject[] { child }; } }
     }
 
-    [ContentProperty("Inlines")]
+    [ContentProperty("Text")]
     public class TextBlock : FrameworkElement
     {
         public static readonly DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(TextBlock), new PropertyMetadata(""));
         public static readonly DependencyProperty ForegroundProperty = DependencyProperty.Register("Foreground", typeof(Brush), typeof(TextBlock), null);
-        private readonly InlineCollection inlines = new InlineCollection();
         public string Text { get { return (string)GetValue(TextProperty); } set { SetValue(TextProperty, value ?? ""); } }
         public Brush Foreground { get { return (Brush)GetValue(ForegroundProperty); } set { SetValue(ForegroundProperty, value); } }
         public double FontSize { get; set; }
@@ -143,19 +129,7 @@ namespace System.Windows.Controls
         public TextWrapping TextWrapping { get; set; }
         public TextAlignment TextAlignment { get; set; }
         public Thickness Padding { get; set; }
-        public InlineCollection Inlines { get { return inlines; } }
-        /// <summary>What a reader sees: the Text, or the runs when there are inlines.</summary>
-        public string ShownText
-        {
-            get
-            {
-                if (inlines.Count == 0) return Text;
-                return string.Concat(inlines.Select(i => i is System.Windows.Documents.Run ? ((System.Windows.Documents.Run)i).Text : i is System.Windows.Documents.LineBreak ? "\n" : ""));
-            }
-        }
     }
-
-    public class InlineCollection : Collection<System.Windows.Documents.Inline> { }
 
     public abstract class Control : FrameworkElement
     {
@@ -175,13 +149,8 @@ namespace System.Windows.Controls
         public double FontSize { get; set; }
         public FontFamily FontFamily { get; set; }
         public FontWeight FontWeight { get; set; }
-        public HorizontalAlignment HorizontalContentAlignment { get; set; }
-        public VerticalAlignment VerticalContentAlignment { get; set; }
         public ControlTemplate Template { get { return (ControlTemplate)GetValue(TemplateProperty); } set { SetValue(TemplateProperty, value); } }
-        public int TabIndex { get; set; }
-        public bool IsTabStop { get; set; }
         protected object DefaultStyleKey { get; set; }
-        public event DependencyPropertyChangedEventHandler IsEnabledChanged;
 
         public bool Focus()
         {
@@ -223,15 +192,7 @@ namespace System.Windows.Controls
 
         internal virtual IEnumerable<DependencyObject> ContentChildren { get { return Enumerable.Empty<DependencyObject>(); } }
 
-        internal override void OnDependencyPropertyChanged(DependencyProperty dp, object oldValue, object newValue)
-        {
-            base.OnDependencyPropertyChanged(dp, oldValue, newValue);
-            if (dp == IsEnabledProperty && IsEnabledChanged != null)
-                IsEnabledChanged(this, new DependencyPropertyChangedEventArgs(dp, oldValue, newValue));
-        }
     }
-
-    public delegate void DependencyPropertyChangedEventHandler(object sender, DependencyPropertyChangedEventArgs e);
 
     [ContentProperty("Content")]
     public class ContentControl : Control
@@ -269,12 +230,7 @@ namespace System.Windows.Controls
 
         internal override void OnDependencyPropertyChanged(DependencyProperty dp, object oldValue, object newValue)
         {
-            if (dp == ContentProperty)
-            {
-                var fe = newValue as FrameworkElement;
-                if (fe != null) fe.AttachTo(this);
-                if (fe != null && IsLoaded) Tree.Load(fe);
-            }
+            if (dp == ContentProperty) Adopt(newValue);
             base.OnDependencyPropertyChanged(dp, oldValue, newValue);
         }
 
@@ -291,12 +247,7 @@ namespace System.Windows.Controls
         public DataTemplate ContentTemplate { get; set; }
         internal override void OnDependencyPropertyChanged(DependencyProperty dp, object oldValue, object newValue)
         {
-            if (dp == ContentProperty)
-            {
-                var fe = newValue as FrameworkElement;
-                if (fe != null) fe.AttachTo(this);
-                if (fe != null && IsLoaded) Tree.Load(fe);
-            }
+            if (dp == ContentProperty) Adopt(newValue);
             base.OnDependencyPropertyChanged(dp, oldValue, newValue);
         }
         internal override IEnumerable<DependencyObject> TreeChildren
@@ -307,16 +258,6 @@ namespace System.Windows.Controls
 
     public class ScrollViewer : ContentControl
     {
-        public ScrollBarVisibility VerticalScrollBarVisibility { get; set; }
-        public ScrollBarVisibility HorizontalScrollBarVisibility { get; set; }
-        public double VerticalOffset { get; private set; }
-        public void ScrollToVerticalOffset(double offset) { VerticalOffset = offset; }
-    }
-
-    public class Image : FrameworkElement
-    {
-        public ImageSource Source { get; set; }
-        public Stretch Stretch { get; set; }
     }
 
     public class Page : UserControl
@@ -336,37 +277,22 @@ namespace System.Windows.Controls
     {
         private static object focused;
         public static object GetFocusedElement() { return focused; }
-        internal static void SetFocus(object element)
-        {
-            var old = focused as UIElement;
-            focused = element;
-            if (old != null && old != element) old.RaiseLostFocus();
-            var now = element as UIElement;
-            if (now != null && old != element) now.RaiseGotFocus();
-        }
+        internal static void SetFocus(object element) { focused = element; }
     }
 
     public abstract class ButtonBase : ContentControl
     {
         public event RoutedEventHandler Click;
-        public System.Windows.Input.ICommand Command { get; set; }
-        public object CommandParameter { get; set; }
         protected virtual void OnClick()
         {
             var h = Click;
             if (h != null) h(this, new RoutedEventArgs { OriginalSource = this });
-            if (Command != null && Command.CanExecute(CommandParameter)) Command.Execute(CommandParameter);
         }
         /// <summary>What the user's tap does.</summary>
         public void PerformClick() { if (IsEnabled) OnClick(); }
     }
 
     public class Button : ButtonBase { }
-    public class HyperlinkButton : ButtonBase
-    {
-        public Uri NavigateUri { get; set; }
-    }
-
     public class ToggleButton : ButtonBase
     {
         public static readonly DependencyProperty IsCheckedProperty = DependencyProperty.Register("IsChecked", typeof(bool?), typeof(ToggleButton), new PropertyMetadata(false));
@@ -413,27 +339,15 @@ namespace System.Windows.Controls
     {
         public static readonly DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(TextBox), new PropertyMetadata(""));
         public string Text { get { return (string)GetValue(TextProperty); } set { SetValue(TextProperty, value ?? ""); } }
-        public int MaxLength { get; set; }
-        public bool IsReadOnly { get; set; }
-        public bool AcceptsReturn { get; set; }
         public TextWrapping TextWrapping { get; set; }
         public TextAlignment TextAlignment { get; set; }
         public InputScope InputScope { get; set; }
-        public int SelectionStart { get; set; }
-        public int SelectionLength { get; set; }
         public event TextChangedEventHandler TextChanged;
-        public void SelectAll() { }
-        public void Select(int start, int length) { }
         internal override void OnDependencyPropertyChanged(DependencyProperty dp, object oldValue, object newValue)
         {
             base.OnDependencyPropertyChanged(dp, oldValue, newValue);
             if (dp == TextProperty && TextChanged != null) TextChanged(this, new TextChangedEventArgs { OriginalSource = this });
         }
-    }
-
-    public class PasswordBox : Control
-    {
-        public string Password { get; set; }
     }
 
     public class InputScope { }
@@ -463,7 +377,6 @@ namespace System.Windows.Controls
         public ItemCollection Items { get { return items; } }
         public DataTemplate ItemTemplate { get; set; }
         public ItemsPanelTemplate ItemsPanel { get; set; }
-        public string DisplayMemberPath { get; set; }
 
         internal override void OnDependencyPropertyChanged(DependencyProperty dp, object oldValue, object newValue)
         {
@@ -518,7 +431,7 @@ namespace System.Windows.Controls
                 }
                 else
                 {
-                    var text = DisplayMemberPath != null && item != null ? Xaml.XamlLoader.GetMember(item, DisplayMemberPath) : item;
+                    var text = item;
                     element = new TextBlock { Text = Convert.ToString(text), DataContext = item };
                 }
                 var container = ContainerFor(item, element) ?? element;
@@ -570,28 +483,8 @@ namespace System.Windows.Controls
 
     public class ListBox : Selector
     {
-        public SelectionMode SelectionMode { get; set; }
-        public void ScrollIntoView(object item) { }
     }
 
-    public class ListBoxItem : ContentControl { }
-
-    public class ComboBox : Selector { }
-
-    public class ProgressBar : Control
-    {
-        public double Value { get; set; }
-        public double Minimum { get; set; }
-        public double Maximum { get; set; }
-        public bool IsIndeterminate { get; set; }
-    }
-
-    public class Slider : Control
-    {
-        public double Value { get; set; }
-        public double Minimum { get; set; }
-        public double Maximum { get; set; }
-    }
 }
 
 namespace System.Windows.Controls.Primitives
@@ -609,10 +502,6 @@ namespace System.Windows.Controls.Primitives
             get { return child; }
             set { child = value; var fe = value as FrameworkElement; if (fe != null) fe.AttachTo(this); }
         }
-        public double HorizontalOffset { get; set; }
-        public double VerticalOffset { get; set; }
-        public event EventHandler Opened;
-        public event EventHandler Closed;
         public bool IsOpen
         {
             get { return isOpen; }
@@ -622,8 +511,6 @@ namespace System.Windows.Controls.Primitives
                 isOpen = value;
                 lock (open) { if (value) open.Add(this); else open.Remove(this); }
                 if (value && child != null) Tree.Load(child);
-                var h = value ? Opened : Closed;
-                if (h != null) h(this, EventArgs.Empty);
             }
         }
         internal override IEnumerable<DependencyObject> TreeChildren { get { return child == null ? Enumerable.Empty<DependencyObject>() : new DependencyObject[] { child }; } }

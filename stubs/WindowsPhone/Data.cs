@@ -24,9 +24,6 @@ namespace System.Windows.Data
         public string ElementName { get; set; }
         public BindingMode Mode { get; set; }
         public IValueConverter Converter { get; set; }
-        public object ConverterParameter { get; set; }
-        public string StringFormat { get; set; }
-        public object FallbackValue { get; set; }
         internal bool TemplateBinding;
         internal Dictionary<string, object> NameScope;
         public Binding() { Mode = BindingMode.OneWay; }
@@ -44,8 +41,6 @@ namespace System.Windows.Data
         internal Binding Binding;
         private object observed;
         private bool updating;
-
-        public object DataItem { get; private set; }
 
         private object Root()
         {
@@ -82,12 +77,8 @@ namespace System.Windows.Data
                 value = Xaml.XamlLoader.GetMember(value, part);
             }
             Observe(owner, last);
-            DataItem = src;
             if (Binding.Converter != null)
-                value = Binding.Converter.Convert(value, TargetType, Binding.ConverterParameter, CultureInfo.CurrentCulture);
-            else if (Binding.StringFormat != null && value != null)
-                value = string.Format(CultureInfo.CurrentCulture, Binding.StringFormat.Contains("{") ? Binding.StringFormat : "{0:" + Binding.StringFormat + "}", value);
-            if (value == null && src == null && Binding.FallbackValue != null) value = Binding.FallbackValue;
+                value = Binding.Converter.Convert(value, TargetType, null, CultureInfo.CurrentCulture);
             updating = true;
             try
             {
@@ -140,7 +131,7 @@ namespace System.Windows.Data
             if (owner == null || parts.Length == 0) return;
             var value = TargetObject.GetValue(TargetProperty);
             if (Binding.Converter != null)
-                value = Binding.Converter.ConvertBack(value, typeof(object), Binding.ConverterParameter, CultureInfo.CurrentCulture);
+                value = Binding.Converter.ConvertBack(value, typeof(object), null, CultureInfo.CurrentCulture);
             updating = true;
             try { Xaml.XamlLoader.SetMember(owner, parts.Last(), value, null); }
             finally { updating = false; }

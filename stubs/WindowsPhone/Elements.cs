@@ -74,8 +74,6 @@ namespace System.Windows
         public GridLength(double pixels) : this(pixels, GridUnitType.Pixel) { }
         public GridLength(double value, GridUnitType type) : this() { Value = value; GridUnitType = type; }
         public static GridLength Auto { get { return new GridLength(1, GridUnitType.Auto); } }
-        public bool IsStar { get { return GridUnitType == GridUnitType.Star; } }
-        public bool IsAuto { get { return GridUnitType == GridUnitType.Auto; } }
     }
 
     public struct Duration
@@ -98,7 +96,6 @@ namespace System.Windows
     {
         public static FontWeight Normal { get { return new FontWeight { Weight = 400 }; } }
         public static FontWeight Bold { get { return new FontWeight { Weight = 700 }; } }
-        public static FontWeight SemiBold { get { return new FontWeight { Weight = 600 }; } }
     }
 
     public struct FontStyle { }
@@ -162,35 +159,22 @@ namespace System.Windows
 
         public event MouseEventHandler MouseEnter;
         public event MouseEventHandler MouseLeave;
-        public event MouseEventHandler MouseMove;
         public event MouseButtonEventHandler MouseLeftButtonDown;
         public event MouseButtonEventHandler MouseLeftButtonUp;
         public event EventHandler<GestureEventArgs> Tap;
-        public event EventHandler<GestureEventArgs> DoubleTap;
         public event KeyEventHandler KeyDown;
-        public event KeyEventHandler KeyUp;
-        public event RoutedEventHandler GotFocus;
-        public event RoutedEventHandler LostFocus;
 
         public void Measure(Size availableSize) { DesiredSize = availableSize; }
         public void Arrange(Rect finalRect) { RenderSize = new Size(finalRect.Width, finalRect.Height); }
-        public void UpdateLayout() { }
-        public void InvalidateArrange() { }
-        public void InvalidateMeasure() { }
-        public bool CaptureMouse() { return true; }
-        public void ReleaseMouseCapture() { }
 
         public GeneralTransform TransformToVisual(UIElement visual) { return new MatrixTransform(); }
 
         internal void RaiseMouseEnter(MouseEventArgs e) { var h = MouseEnter; if (h != null) h(this, e); }
         internal void RaiseMouseLeave(MouseEventArgs e) { var h = MouseLeave; if (h != null) h(this, e); }
-        internal void RaiseMouseMove(MouseEventArgs e) { var h = MouseMove; if (h != null) h(this, e); }
         internal void RaiseMouseLeftButtonDown(MouseButtonEventArgs e) { var h = MouseLeftButtonDown; if (h != null) h(this, e); }
         internal void RaiseMouseLeftButtonUp(MouseButtonEventArgs e) { var h = MouseLeftButtonUp; if (h != null) h(this, e); }
         internal void RaiseTap(GestureEventArgs e) { var h = Tap; if (h != null) h(this, e); }
         internal void RaiseKeyDown(KeyEventArgs e) { var h = KeyDown; if (h != null) h(this, e); }
-        internal void RaiseGotFocus() { var h = GotFocus; if (h != null) h(this, new RoutedEventArgs { OriginalSource = this }); }
-        internal void RaiseLostFocus() { var h = LostFocus; if (h != null) h(this, new RoutedEventArgs { OriginalSource = this }); }
         internal bool HasMouseHandlers { get { return MouseLeftButtonDown != null || MouseLeftButtonUp != null || Tap != null; } }
     }
 
@@ -218,17 +202,11 @@ namespace System.Windows
         public double Height { get { return (double)GetValue(HeightProperty); } set { SetValue(HeightProperty, value); } }
         public double ActualWidth { get { return double.IsNaN(Width) ? 480 : Width; } }
         public double ActualHeight { get { return double.IsNaN(Height) ? 800 : Height; } }
-        public double MinWidth { get; set; }
-        public double MinHeight { get; set; }
-        public double MaxWidth { get; set; }
-        public double MaxHeight { get; set; }
         public Thickness Margin { get { return (Thickness)GetValue(MarginProperty); } set { SetValue(MarginProperty, value); } }
         public HorizontalAlignment HorizontalAlignment { get; set; }
         public VerticalAlignment VerticalAlignment { get; set; }
         public FlowDirection FlowDirection { get; set; }
         public Style Style { get { return (Style)GetValue(StyleProperty); } set { SetValue(StyleProperty, value); } }
-        public Cursor Cursor { get; set; }
-        public System.Windows.Markup.XmlLanguage Language { get; set; }
 
         public ResourceDictionary Resources
         {
@@ -238,9 +216,7 @@ namespace System.Windows
         internal bool HasResources { get { return resources != null; } }
 
         public event RoutedEventHandler Loaded;
-        public event RoutedEventHandler Unloaded;
         public event SizeChangedEventHandler SizeChanged;
-        public event EventHandler LayoutUpdated;
 
         internal override DependencyObject InheritanceParent { get { return Parent ?? TemplatedParent; } }
 
@@ -277,6 +253,15 @@ namespace System.Windows
         {
             Parent = parent;
             if (parent != null) Tree.RefreshBindings(this);
+        }
+
+        /// <summary>A new child of this element: attached here, and loaded when this is loaded.</summary>
+        internal void Adopt(object child)
+        {
+            var fe = child as FrameworkElement;
+            if (fe == null) return;
+            fe.AttachTo(this);
+            if (IsLoaded) Tree.Load(fe);
         }
 
         internal virtual void OnLoaded()
@@ -343,7 +328,6 @@ namespace System.Windows
 
     public class DataTemplate : FrameworkTemplate
     {
-        public DependencyObject LoadContent() { return Instantiate(null); }
     }
 
     public class ControlTemplate : FrameworkTemplate
@@ -376,7 +360,6 @@ namespace System.Windows
     public class SilverlightHostSettings
     {
         public bool EnableFrameRateCounter { get; set; }
-        public bool EnableRedrawRegions { get; set; }
     }
 
     public class SilverlightHost
@@ -401,8 +384,6 @@ namespace System.Windows
         public UIElement RootVisual { get; set; }
 
         public event EventHandler<ApplicationUnhandledExceptionEventArgs> UnhandledException;
-        public event EventHandler Startup;
-        public event EventHandler Exit;
 
         public static void LoadComponent(object component, Uri resourceLocator)
         {
@@ -498,11 +479,6 @@ namespace System.Windows.Markup
         public ContentPropertyAttribute(string name) { Name = name; }
     }
 
-    public class XmlLanguage
-    {
-        public string IetfLanguageTag { get; private set; }
-        public static XmlLanguage GetLanguage(string tag) { return new XmlLanguage { IetfLanguageTag = tag }; }
-    }
 }
 
 namespace System.Windows.Ink { internal class InkNamespace { } }

@@ -76,17 +76,9 @@ namespace System.Windows.Media
         public Point EndPoint { get; set; }
     }
 
-    public class RadialGradientBrush : GradientBrush { }
-
     public enum Stretch { None, Fill, Uniform, UniformToFill }
 
     public class ImageSource : DependencyObject { }
-
-    public class ImageBrush : Brush
-    {
-        public ImageSource ImageSource { get; set; }
-        public Stretch Stretch { get; set; }
-    }
 
     public class FontFamily
     {
@@ -96,7 +88,6 @@ namespace System.Windows.Media
     }
 
     public class CacheMode : DependencyObject { }
-    public class BitmapCache : CacheMode { }
     public class Projection : DependencyObject { }
 
     public class PlaneProjection : Projection
@@ -143,12 +134,6 @@ namespace System.Windows.Media
         public double Y { get { return (double)GetValue(YProperty); } set { SetValue(YProperty, value); } }
     }
 
-    public class SkewTransform : Transform
-    {
-        public double AngleX { get; set; }
-        public double AngleY { get; set; }
-    }
-
     public class CompositeTransform : Transform
     {
         public static readonly DependencyProperty RotationProperty = DependencyProperty.Register("Rotation", typeof(double), typeof(CompositeTransform), null);
@@ -172,11 +157,6 @@ namespace System.Windows.Media
     }
 
     public abstract class Geometry : DependencyObject { }
-
-    public class RectangleGeometry : Geometry
-    {
-        public Rect Rect { get; set; }
-    }
 
     public abstract class PathSegment : DependencyObject { }
 
@@ -270,11 +250,6 @@ namespace System.Windows.Shapes
         public Geometry Data { get; set; }
     }
 
-    public class Polygon : Shape
-    {
-        private readonly List<Point> points = new List<Point>();
-        public IList<Point> Points { get { return points; } set { points.Clear(); points.AddRange(value); } }
-    }
 }
 
 namespace System.Windows.Documents
@@ -294,7 +269,6 @@ namespace System.Windows.Documents
         public string Text { get; set; }
     }
 
-    public class LineBreak : Inline { }
 }
 
 namespace System.Windows.Media.Animation
@@ -320,7 +294,6 @@ namespace System.Windows.Media.Animation
         public static readonly DependencyProperty TargetPropertyProperty = DependencyProperty.RegisterAttached("TargetProperty", typeof(PropertyPath), typeof(Storyboard), null);
         public Duration Duration { get; set; }
         public TimeSpan? BeginTime { get; set; }
-        public bool AutoReverse { get; set; }
         public RepeatBehavior RepeatBehavior { get; set; }
         public FillBehavior FillBehavior { get; set; }
         public event EventHandler Completed;
@@ -330,33 +303,18 @@ namespace System.Windows.Media.Animation
         internal virtual object FinalValue { get { return DependencyProperty.UnsetValue; } }
     }
 
-    public interface IEasingFunction { }
-    public class EasingFunctionBase : DependencyObject, IEasingFunction { }
-    public class CubicEase : EasingFunctionBase { }
-    public class ExponentialEase : EasingFunctionBase { }
-
     public class DoubleAnimation : Timeline
     {
         public double? From { get; set; }
         public double? To { get; set; }
-        public double? By { get; set; }
-        public IEasingFunction EasingFunction { get; set; }
         internal override object FinalValue
         {
             get
             {
-                if (AutoReverse && From.HasValue) return From.Value;
                 if (To.HasValue) return To.Value;
                 return DependencyProperty.UnsetValue;
             }
         }
-    }
-
-    public class ColorAnimation : Timeline
-    {
-        public Color? From { get; set; }
-        public Color? To { get; set; }
-        internal override object FinalValue { get { return To.HasValue ? (object)To.Value : DependencyProperty.UnsetValue; } }
     }
 
     public abstract class DoubleKeyFrame : DependencyObject
@@ -367,11 +325,7 @@ namespace System.Windows.Media.Animation
 
     public class EasingDoubleKeyFrame : DoubleKeyFrame
     {
-        public IEasingFunction EasingFunction { get; set; }
     }
-
-    public class LinearDoubleKeyFrame : DoubleKeyFrame { }
-    public class DiscreteDoubleKeyFrame : DoubleKeyFrame { }
 
     [ContentProperty("KeyFrames")]
     public class DoubleAnimationUsingKeyFrames : Timeline
@@ -433,9 +387,6 @@ namespace System.Windows.Media.Animation
         }
 
         public void Stop() { Deployment.Current.Dispatcher.Storyboards.Remove(this); }
-        public void Pause() { }
-        public void Resume() { }
-        public void SkipToFill() { }
 
         /// <summary>Sets each animation's final value on its target, then raises Completed.</summary>
         internal void Complete()
@@ -485,8 +436,6 @@ namespace System.Windows.Input
         Unknown = 255
     }
 
-    public class Cursor { }
-
     public class MouseEventArgs : RoutedEventArgs
     {
         internal Point Position;
@@ -512,5 +461,4 @@ namespace System.Windows.Input
         public Point GetPosition(UIElement relativeTo) { return Position; }
     }
 
-    public static class Touch { }
 }

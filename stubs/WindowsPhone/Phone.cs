@@ -84,7 +84,6 @@ namespace System.Windows.Navigation
         private readonly Microsoft.Phone.Controls.PhoneApplicationFrame frame;
         internal NavigationService(Microsoft.Phone.Controls.PhoneApplicationFrame frame) { this.frame = frame; }
         public bool CanGoBack { get { return frame.CanGoBack; } }
-        public bool CanGoForward { get { return false; } }
         public Uri CurrentSource { get { return frame.CurrentSource; } }
         public Uri Source { get { return frame.CurrentSource; } }
         public IEnumerable<JournalEntry> BackStack { get { return frame.BackStack; } }
@@ -111,8 +110,6 @@ namespace Microsoft.Phone.Controls
         public event NavigatedEventHandler Navigated;
         public event NavigatingCancelEventHandler Navigating;
         public event NavigationFailedEventHandler NavigationFailed;
-        public event EventHandler<ObscuredEventArgs> Obscured;
-        public event EventHandler Unobscured;
 
         public bool CanGoBack { get { return backStack.Count > 0; } }
         public Uri CurrentSource { get { return current == null ? null : current.Source; } }
@@ -230,8 +227,6 @@ namespace Microsoft.Phone.Controls
         }
     }
 
-    public class ObscuredEventArgs : EventArgs { }
-
     public class TransitionFrame : PhoneApplicationFrame { }
 
     public class PhoneApplicationPage : Page
@@ -264,8 +259,6 @@ namespace Microsoft.Phone.Controls
     public class Pivot : Selector
     {
         public object Title { get; set; }
-        public event EventHandler<PivotItemEventArgs> LoadingPivotItem;
-        public event EventHandler<PivotItemEventArgs> LoadedPivotItem;
         internal override void OnLoaded()
         {
             base.OnLoaded();
@@ -273,25 +266,10 @@ namespace Microsoft.Phone.Controls
         }
     }
 
-    public class PivotItemEventArgs : EventArgs
-    {
-        public PivotItem Item { get; private set; }
-    }
-
-    public class PanoramaItem : ContentControl
-    {
-        public object Header { get; set; }
-    }
-
-    public class Panorama : Selector
-    {
-        public object Title { get; set; }
-    }
 
     public class WebBrowser : Control
     {
         public Uri Source { get; set; }
-        public bool IsScriptEnabled { get; set; }
         public event EventHandler<NavigationEventArgs> Navigated;
         public void Navigate(Uri uri)
         {
@@ -306,12 +284,9 @@ namespace Microsoft.Phone.Controls
     public class GestureListener : DependencyObject
     {
         public event EventHandler<GestureEventArgs> Tap;
-        public event EventHandler<GestureEventArgs> DoubleTap;
-        public event EventHandler<GestureEventArgs> Hold;
         public event EventHandler<DragStartedGestureEventArgs> DragStarted;
         public event EventHandler<DragDeltaGestureEventArgs> DragDelta;
         public event EventHandler<DragCompletedGestureEventArgs> DragCompleted;
-        public event EventHandler<FlickGestureEventArgs> Flick;
         internal void RaiseTap(object sender, GestureEventArgs e) { var h = Tap; if (h != null) h(sender, e); }
         internal bool HasTap { get { return Tap != null; } }
         /// <summary>One drag through several points: a delta for each step, completed at the last point.</summary>
@@ -344,8 +319,6 @@ namespace Microsoft.Phone.Controls
         public double VerticalChange { get; internal set; }
     }
 
-    public class FlickGestureEventArgs : GestureEventArgs { }
-
     public static class GestureService
     {
         public static readonly DependencyProperty GestureListenerProperty = DependencyProperty.RegisterAttached("GestureListener", typeof(GestureListener), typeof(GestureService), null);
@@ -364,14 +337,8 @@ namespace Microsoft.Phone.Controls
         /// <summary>A tap on an item picks it.</summary>
         public ListPicker() { Tap += (s, e) => { var item = ItemOf(e.OriginalSource as DependencyObject); if (item != this) SelectedItem = item; }; }
         public object Header { get; set; }
-        public DataTemplate FullModeItemTemplate { get; set; }
     }
 
-    public class ToggleSwitch : ContentControl
-    {
-        public object Header { get; set; }
-        public bool? IsChecked { get; set; }
-    }
 }
 
 namespace Microsoft.Phone.Shell
@@ -389,7 +356,6 @@ namespace Microsoft.Phone.Shell
         public static PhoneApplicationService Current { get; private set; }
         public PhoneApplicationService() { Current = this; State = new Dictionary<string, object>(); }
         public IdleDetectionMode UserIdleDetectionMode { get; set; }
-        public IdleDetectionMode ApplicationIdleDetectionMode { get; set; }
         public IDictionary<string, object> State { get; private set; }
         public event EventHandler<LaunchingEventArgs> Launching;
         public event EventHandler<ActivatedEventArgs> Activated;
@@ -427,8 +393,6 @@ namespace Microsoft.Phone.Shell
         public static bool IsVisible { get; set; }
         public static void SetIsVisible(DependencyObject element, bool value) { element.SetValue(IsVisibleProperty, value); }
         public static bool GetIsVisible(DependencyObject element) { return (bool)element.GetValue(IsVisibleProperty); }
-        public static void SetProgressIndicator(DependencyObject element, ProgressIndicator value) { ProgressIndicator = value; }
-        public static ProgressIndicator GetProgressIndicator(DependencyObject element) { return ProgressIndicator; }
     }
 
     public interface IApplicationBarMenuItem
@@ -480,10 +444,6 @@ namespace Microsoft.Phone.Shell
         public IList MenuItems { get { return menuItems; } }
     }
 
-    public class ShellTile
-    {
-        public static IEnumerable<ShellTile> ActiveTiles { get { return new ShellTile[0]; } }
-    }
 }
 
 namespace Microsoft.Phone.Tasks
@@ -493,7 +453,6 @@ namespace Microsoft.Phone.Tasks
     public class EmailComposeTask
     {
         public string To { get; set; }
-        public string Cc { get; set; }
         public string Subject { get; set; }
         public string Body { get; set; }
         public void Show() { Microsoft.Phone.PhoneOutput.Show("E-mail: to " + To + ", subject \"" + Subject + "\"" + (string.IsNullOrEmpty(Body) ? "" : ", body \"" + Body + "\"")); }
@@ -518,11 +477,6 @@ namespace Microsoft.Phone.Tasks
         public void Show() { Microsoft.Phone.PhoneOutput.Show("Store: detail page of " + ContentType + " \"" + ContentIdentifier + "\""); }
     }
 
-    public class WebBrowserTask
-    {
-        public Uri Uri { get; set; }
-        public void Show() { Microsoft.Phone.PhoneOutput.Show("Browser: " + Uri); }
-    }
 }
 
 namespace Microsoft.Devices

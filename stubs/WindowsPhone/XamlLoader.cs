@@ -471,10 +471,7 @@ namespace System.Windows.Xaml
                             case "ElementName": b.ElementName = v; break;
                             case "Mode": b.Mode = (BindingMode)Enum.Parse(typeof(BindingMode), v); break;
                             case "Converter": b.Converter = (IValueConverter)Evaluate(v, obj, el, ctx); break;
-                            case "ConverterParameter": b.ConverterParameter = v.StartsWith("{") ? Evaluate(v, obj, el, ctx) : v; break;
-                            case "StringFormat": b.StringFormat = v.Trim('\''); break;
                             case "Source": b.Source = Evaluate(v, obj, el, ctx); break;
-                            case "FallbackValue": b.FallbackValue = v; break;
                         }
                     }
                     return b;
@@ -673,9 +670,7 @@ namespace System.Windows.Xaml
             if (type == typeof(PropertyPath)) return new PropertyPath(s);
             if (typeof(ImageSource).IsAssignableFrom(type)) return new System.Windows.Media.Imaging.BitmapImage(new Uri(s, UriKind.RelativeOrAbsolute));
             if (typeof(Geometry).IsAssignableFrom(type)) return new PathGeometry();
-            if (type == typeof(System.Windows.Input.Cursor)) return new System.Windows.Input.Cursor();
             if (type == typeof(InputScope)) return new InputScope();
-            if (type == typeof(TextDecorationCollection)) return null;
             throw new InvalidOperationException("Cannot convert \"" + s + "\" to " + type);
         }
 
@@ -699,6 +694,4 @@ namespace System.Windows.Xaml
             return (Color)p.GetValue(null);
         }
     }
-
-    public class TextDecorationCollection { }
 }

@@ -146,10 +146,12 @@ namespace MasterLine.Tests
         {
             var select = Host<ComplexDateTimeSelect>();
             var changes = new List<DateTime>();
-            select.SelectedDateTimeChanged += (s, e) => changes.Add(e.NewValue);
+            var old = DateTime.MinValue;
+            select.SelectedDateTimeChanged += (s, e) => { changes.Add(e.NewValue); old = e.OldValue; };
             select.SelectedDateTime = new DateTime(2024, 2, 10, 8, 30, 0);
             select.SelectedDateTime = new DateTime(2024, 3, 31, 8, 30, 0);
             Assert.Equal(new DateTime(2024, 3, 31, 8, 30, 0), select.SelectedDateTime);
+            Assert.Equal(new DateTime(2024, 2, 10, 8, 30, 0), old);
             Assert.Equal(new[] { "31", "3", "2024", "8", "30" },
                 new[] { "DayControl", "MonthControl", "YearControl", "HourControl", "MinuteControl" }.Select(n => Shows(Picker(n))));
 

@@ -61,7 +61,11 @@ namespace CALSARIO.Library.Controls
 
             // all fields first, so each setter below builds the whole new date
 
-            _this.day = newValue.Day; _this.month = newValue.Month; _this.year = newValue.Year; _this.hours = newValue.Hour; _this.minutes = newValue.Minute;
+            _this.day = newValue.Day;
+            _this.month = newValue.Month;
+            _this.year = newValue.Year;
+            _this.hours = newValue.Hour;
+            _this.minutes = newValue.Minute;
 
             _this.Day = newValue.Day;
 

@@ -47,8 +47,6 @@ namespace CALSARIO.Library.Controls
         {
             DateTime date = (DateTime)e.NewValue;
             DateTimeSelect dts = sender as DateTimeSelect;
-            // all fields first, so the pickers' ValueChanged below builds the whole new date
-            dts.dayValue = date.Day; dts.monthValue = date.Month; dts.yearValue = date.Year;
             dts.DayValue = date.Day;
             dts.DaySubValue = string.Format("{0:dddd}",date);
             dts.MonthValue = date.Month;
