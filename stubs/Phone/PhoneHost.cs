@@ -138,8 +138,7 @@ namespace Phone
             }
             foreach (var root in Roots())
             {
-                var e = Visible(root).OfType<FrameworkElement>().FirstOrDefault(f => f.Name == idOrName)
-                    ?? Visible(root).OfType<Pivot>().SelectMany(p => p.ItemsList.OfType<PivotItem>()).FirstOrDefault(f => f.Name == idOrName);
+                var e = Visible(root).OfType<FrameworkElement>().FirstOrDefault(f => f.Name == idOrName);
                 if (e != null) return e;
             }
             throw new ArgumentException("No element " + idOrName);
@@ -163,12 +162,11 @@ namespace Phone
 
         private static IEnumerable<DependencyObject> Children(DependencyObject d)
         {
+            // A pivot shows all its items' headers and only the selected item's content.
             var pivot = d as Pivot;
-            if (pivot != null)
-            {
-                var selected = pivot.SelectedItem as DependencyObject;
-                return selected == null ? new DependencyObject[0] : new[] { selected };
-            }
+            if (pivot != null) return pivot.ItemsList.OfType<PivotItem>();
+            var item = d as PivotItem;
+            if (item != null && HostServices.Parent(item) is Pivot && ((Pivot)HostServices.Parent(item)).SelectedItem != item) return new DependencyObject[0];
             return HostServices.Children(d);
         }
 
@@ -318,7 +316,8 @@ namespace Phone
             if (grid != null && grid.RowDefinitions.Count > 1 && grid.ColumnDefinitions.Count > 1)
                 s += " @" + Grid.GetRow((FrameworkElement)d) + "," + Grid.GetColumn((FrameworkElement)d);
             var turn = ((UIElement)d).RenderTransform as CompositeTransform;
-            if (turn != null && turn.Rotation != 0) s += " turned " + turn.Rotation + "°";
+            if (turn != null && HostServices.IsAnimated(turn)) s += " turning";
+            else if (turn != null && turn.Rotation != 0) s += " turned " + turn.Rotation + "°";
             return s;
         }
 

@@ -72,6 +72,13 @@ namespace Microsoft.Phone
             }
         }
 
+        /// <summary>True while a storyboard that repeats forever animates the object.</summary>
+        public static bool IsAnimated(DependencyObject d)
+        {
+            lock (System.Windows.Media.Animation.Storyboard.Running)
+                return System.Windows.Media.Animation.Storyboard.Running.Any(sb => sb.Animates(d));
+        }
+
         public static void RaiseKeyDown(UIElement source, Key key)
         {
             var args = new KeyEventArgs { Key = key, OriginalSource = source };

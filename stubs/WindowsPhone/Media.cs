@@ -386,13 +386,30 @@ namespace System.Windows.Media.Animation
             if (!d.Storyboards.Contains(this)) d.Storyboards.Add(this);
         }
 
-        public void Stop() { Deployment.Current.Dispatcher.Storyboards.Remove(this); }
+        public void Stop()
+        {
+            Deployment.Current.Dispatcher.Storyboards.Remove(this);
+            lock (Running) Running.Remove(this);
+        }
+
+        /// <summary>Begun storyboards that repeat forever: they keep running until stopped.</summary>
+        internal static readonly List<Storyboard> Running = new List<Storyboard>();
+
+        internal bool Animates(DependencyObject target)
+        {
+            return children.Any(t => (t.Target ?? Resolve(Storyboard.GetTargetName(t))) == target);
+        }
 
         /// <summary>Sets each animation's final value on its target, then raises Completed.</summary>
         internal void Complete()
         {
+            if (RepeatBehavior.IsForever)
+            {
+                lock (Running) if (!Running.Contains(this)) Running.Add(this);
+                return;
+            }
             Apply(this, null, null);
-            if (!RepeatBehavior.IsForever) RaiseCompleted();
+            RaiseCompleted();
         }
 
         private void Apply(Timeline t, DependencyObject inheritedTarget, PropertyPath inheritedPath)

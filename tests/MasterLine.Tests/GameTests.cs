@@ -77,8 +77,8 @@ namespace MasterLine.Tests
         [InlineData("easyButtonRotated", 4, "turned 45°", 0)]
         [InlineData("normalButtonRotated", 6, "turned 45°", 0)]
         [InlineData("hardButtonRotated", 8, "turned 45°", 0)]
-        [InlineData("easyButtonAutoRotated", 4, "turned 360°", 0)]
-        [InlineData("normalButtonAutoRotated", 6, "turned 360°", 0)]
+        [InlineData("easyButtonAutoRotated", 4, "turning", 0)]
+        [InlineData("normalButtonAutoRotated", 6, "turning", 0)]
         public void EachModeStartsWithABoardOfItsSizeAndThreeBalls(string button, int size, string turn, int countdown)
         {
             var phone = Play(button);
