@@ -301,6 +301,13 @@ namespace System.Windows.Media.Animation
         internal void RaiseCompleted() { var h = Completed; if (h != null) h(this, EventArgs.Empty); }
         /// <summary>The value the animation ends on, or UnsetValue.</summary>
         internal virtual object FinalValue { get { return DependencyProperty.UnsetValue; } }
+
+        /// <summary>The value of the latest key frame, or UnsetValue when there is none.</summary>
+        internal static object LastFrame<T>(IEnumerable<T> frames, Func<T, KeyTime> time, Func<T, object> value)
+        {
+            var last = frames.OrderBy(k => time(k).TimeSpan).ToList();
+            return last.Count == 0 ? DependencyProperty.UnsetValue : value(last[last.Count - 1]);
+        }
     }
 
     public class DoubleAnimation : Timeline
@@ -332,14 +339,7 @@ namespace System.Windows.Media.Animation
     {
         private readonly List<DoubleKeyFrame> keyFrames = new List<DoubleKeyFrame>();
         public IList<DoubleKeyFrame> KeyFrames { get { return keyFrames; } }
-        internal override object FinalValue
-        {
-            get
-            {
-                var last = keyFrames.OrderBy(k => k.KeyTime.TimeSpan).LastOrDefault();
-                return last == null ? DependencyProperty.UnsetValue : (object)last.Value;
-            }
-        }
+        internal override object FinalValue { get { return LastFrame(keyFrames, k => k.KeyTime, k => k.Value); } }
     }
 
     public abstract class ObjectKeyFrame : DependencyObject
@@ -355,14 +355,7 @@ namespace System.Windows.Media.Animation
     {
         private readonly List<ObjectKeyFrame> keyFrames = new List<ObjectKeyFrame>();
         public IList<ObjectKeyFrame> KeyFrames { get { return keyFrames; } }
-        internal override object FinalValue
-        {
-            get
-            {
-                var last = keyFrames.OrderBy(k => k.KeyTime.TimeSpan).LastOrDefault();
-                return last == null ? DependencyProperty.UnsetValue : last.Value;
-            }
-        }
+        internal override object FinalValue { get { return LastFrame(keyFrames, k => k.KeyTime, k => k.Value); } }
     }
 
     [ContentProperty("Children")]
