@@ -72,10 +72,11 @@ namespace MasterLine.Tests
         {
             var picker = Host<NumericUpDownSelect>();
             picker.MaxValue = 12;
-            picker.StringFormatValue = "00";
             picker.Value = 5;
             var changes = new List<int>();
             picker.ValueChanged += (s, e) => changes.Add(e.NewValue);
+            picker.StringFormatValue = "00";
+            Assert.Equal("05", Shows(picker));
 
             Tap(picker, PlusBig);
             Tap(picker, PlusSmall);
@@ -181,6 +182,21 @@ namespace MasterLine.Tests
             Assert.Equal(new TimeSpan(10, 0, 0), changes.Last().OldValue);
             Assert.Equal(new TimeSpan(10, 10, 0), changes.Last().NewValue);
             TestPhone.NoErrors();
+        }
+
+        [Fact]
+        public void TimeSelectPickersWrapOverTheirZeroBasedRangesBothWays()
+        {
+            var select = Host<TimeSelect>();
+            select.SelectedTime = new TimeSpan(23, 59, 0);
+            Tap(Picker("MinuteControl"), PlusSmall);
+            Tap(Picker("HourControl"), PlusSmall);
+            Assert.Equal(TimeSpan.Zero, select.SelectedTime);
+            Tap(Picker("MinuteControl"), MinusSmall);
+            Tap(Picker("HourControl"), MinusSmall);
+            Tap(Picker("HourControl"), MinusSmall);
+            Tap(Picker("HourControl"), PlusBig);
+            Assert.Equal(new TimeSpan(8, 59, 0), select.SelectedTime);
         }
 
         [Fact]

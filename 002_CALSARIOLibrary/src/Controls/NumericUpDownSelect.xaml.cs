@@ -65,7 +65,7 @@ namespace CALSARIO.Library.Controls
                     { 
                         // Refresh
                         var dep = (sender as NumericUpDownSelect);
-                        dep.Value = dep.Value;
+                        ShowValue(dep, dep.Value);
                     }
                 )));
 
@@ -97,6 +97,15 @@ namespace CALSARIO.Library.Controls
         {
             NumericUpDownSelect _control = sender as NumericUpDownSelect;
             var value = (int)e.NewValue;
+            ShowValue(_control, value);
+            if (_control.ValueChanged != null)
+            {
+                _control.ValueChanged(_control, new RoutedPropertyChangedEventArgs<int>(e.OldValue != null ? (int)e.OldValue : 0, value));
+            }
+        }
+
+        private static void ShowValue(NumericUpDownSelect _control, int value)
+        {
             if (string.IsNullOrEmpty(_control.StringFormatValue))
             {
                 if (_control.ValueConverter == null)
@@ -118,10 +127,6 @@ namespace CALSARIO.Library.Controls
                 {
                     _control.ValueAsText = string.Empty;
                 }
-            }
-            if (_control.ValueChanged != null)
-            {
-                _control.ValueChanged(_control, new RoutedPropertyChangedEventArgs<int>(e.OldValue != null ? (int)e.OldValue : 0, value));
             }
         }
 
@@ -242,7 +247,7 @@ namespace CALSARIO.Library.Controls
             {
                 if (this.ValueOverflow)
                 {
-                    int _newValue = (this.Value + value) % this.MaxValue;
+                    int _newValue = (this.Value + value) % (this.MaxValue - this.MinValue + 1);
 
                     if (_newValue < this.MinValue)
                     {
@@ -272,7 +277,7 @@ namespace CALSARIO.Library.Controls
 
                     while (_newValue < this.MinValue)
                     {
-                        _newValue += this.MaxValue;
+                        _newValue += this.MaxValue - this.MinValue + 1;
                     }
 
                     this.Value = _newValue;
