@@ -376,6 +376,7 @@ namespace System.Windows.Controls
         public IEnumerable ItemsSource { get { return (IEnumerable)GetValue(ItemsSourceProperty); } set { SetValue(ItemsSourceProperty, value); } }
         public ItemCollection Items { get { return items; } }
         public DataTemplate ItemTemplate { get; set; }
+        public string DisplayMemberPath { get; set; }
         public ItemsPanelTemplate ItemsPanel { get; set; }
 
         internal override void OnDependencyPropertyChanged(DependencyProperty dp, object oldValue, object newValue)
@@ -433,6 +434,7 @@ namespace System.Windows.Controls
                 {
                     var text = item;
                     element = new TextBlock { Text = Convert.ToString(text), DataContext = item };
+                    if (DisplayMemberPath != null) ((TextBlock)element).SetBinding(TextBlock.TextProperty, new System.Windows.Data.Binding(DisplayMemberPath));
                 }
                 var container = ContainerFor(item, element) ?? element;
                 if (itemsHost != null) itemsHost.Children.Add((UIElement)container);

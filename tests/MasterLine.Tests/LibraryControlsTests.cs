@@ -199,15 +199,16 @@ namespace MasterLine.Tests
         [Theory]
         [InlineData(typeof(SelectAccentColorControl))]
         [InlineData(typeof(SelectAccentColorControlExt))]
-        public void PickedAccentColourLandsInSelectedAccentBrush(Type type)
+        public void AccentColourPickerListsTheColourNamesAndThePickLandsInSelectedAccentBrush(Type type)
         {
             var phone = new PhoneHost();
             phone.StartControl(type);
             dynamic control = phone.CurrentPage.Content;
             var picker = (ListPicker)phone.Find("Colors");
+            PhoneAccentBrushes.AccentBrushesNameTuple[] brushes = control.Brushes;
+            Assert.Equal(brushes.Select(b => b.Name), HostServices.Children(picker).Select(t => ((TextBlock)t).Text));
             var third = HostServices.Children(picker).ElementAt(2);
             phone.Tap(third);
-            PhoneAccentBrushes.AccentBrushesNameTuple[] brushes = control.Brushes;
             Assert.Same(brushes[2], control.SelectedAccentBrush);
             TestPhone.NoErrors();
         }
@@ -251,6 +252,23 @@ namespace MasterLine.Tests
             Assert.Equal(new Point(160, 180), board.PositionOfElement(element));
             Assert.Empty(canvas.Children.OfType<Line>());
             Assert.Empty(mover.MovingLine);
+            TestPhone.NoErrors();
+        }
+
+        [Fact]
+        public void RemoveMovingLinesLeavesNoLineOfTheElementDrawn()
+        {
+            PhoneHost phone;
+            var board = Host<GameBoard>(out phone);
+            var canvas = (Canvas)board.FindName("drawingArea");
+            var element = new GameElementHost();
+            board.AddElement(element);
+            phone.Execute("drag drawingArea 100,100 160,100 160,180");
+            var mover = new MovableGameElement(new GameProcessInformation { GameCanvas = canvas }, canvas, new Point(100, 100)) { Host = element, DistanceinPixelPerMillisecond = 1 };
+            foreach (var l in canvas.Children.OfType<Line>().ToList()) mover.AddMovingLine(l);
+            mover.RemoveMovingLines();
+            phone.Pump();
+            Assert.Empty(canvas.Children.OfType<Line>());
             TestPhone.NoErrors();
         }
 

@@ -140,6 +140,21 @@ namespace MasterLine.Tests
         }
 
         [Fact]
+        public void FilterableListShowsItsItemsUnfilteredAfterTheConstructorAndInit()
+        {
+            var list = new FilterableLazyListViewModel<int>(Enumerable.Range(1, 25)) { ItemsToLoadPerLazyStep = 5 };
+            Assert.Equal(Enumerable.Range(1, 10), list.Items);
+            list.LoadLazyNext();
+            Assert.Equal(15, list.Items.Count);
+            list.Filter(i => i % 2 == 0);
+            list.ResetFilter();
+            list.Init(new[] { 7, 8, 9 });
+            Assert.Equal(new[] { 7, 8, 9 }, list.Items);
+            Assert.Equal(3, list.CountItems);
+            Assert.False(list.ExistsMore);
+        }
+
+        [Fact]
         public void FilterWithNoMatchReplacesTheShownItemsByNone()
         {
             var list = new FilterableLazyListViewModel<int>(Enumerable.Range(1, 5));

@@ -51,14 +51,14 @@ namespace CALSARIO.Library.ViewModel
                 allItems = new List<T>(elements);
             }
 
-            this.Reset();
+            this.ResetFilter();
         }
 
 
         public void Init(IEnumerable<T> elements)
         {
             allItems = new List<T>(elements);
-            this.Reset();
+            this.ResetFilter();
         }
 
 

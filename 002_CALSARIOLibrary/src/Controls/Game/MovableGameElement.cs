@@ -125,6 +125,8 @@ namespace CALSARIO.Library.Controls.Game
 					this.GameProcessInformation.GameCanvas.Children.Remove(line);
 				}
 				this.MovingLine.Clear(); 
+				if (CurrentLine != null)
+					this.GameProcessInformation.GameCanvas.Children.Remove(CurrentLine);
 				CurrentLine = null;
 				this.MoveOnLine(true);
 			}
