@@ -1,14 +1,19 @@
-// Stand-in for the Mogade online leaderboard service / client, written from its callers, keeping scores in process.
+// Stand-in for the Mogade online leaderboard service / client, written from its callers, keeping scores in a file.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Serialization;
 
 namespace Mogade
 {
 	/// <summary>
-	/// The "online" service: one store per process, shared by every client, that keeps every
-	/// saved score per leaderboard id. Scopes are judged against the local clock at the time of
-	/// each call: Daily = same calendar day as now, Weekly = the last 7 days, Overall = all.
+	/// The "online" service: one store, shared by every client and kept across starts, that keeps
+	/// every saved score per leaderboard id. The store is one plain file, a JSON line per saved
+	/// score in order of saving: the path in MOGADE_SCORES_FILE, else Mogade/scores.jsonl under
+	/// the machine's local application data; a missing file is an empty store. Scopes are judged
+	/// against the local clock at the time of each call: Daily = same calendar day as now, Weekly = the last 7 days, Overall = all.
 	/// A leaderboard holds one entry per user name per scope, his best (ties go to the earlier
 	/// score). All access goes through one lock.
 	/// </summary>
@@ -17,23 +22,43 @@ namespace Mogade
 		private static readonly LeaderboardScope[] AllScopes = { LeaderboardScope.Daily, LeaderboardScope.Weekly, LeaderboardScope.Overall };
 
 		private static readonly object Gate = new object();
-		private static readonly Dictionary<string, List<StoredScore>> Boards = new Dictionary<string, List<StoredScore>>(StringComparer.Ordinal);
-		private static long sequence;
+
+		private static string StorePath
+		{
+			get
+			{
+				string path = Environment.GetEnvironmentVariable("MOGADE_SCORES_FILE");
+				return string.IsNullOrEmpty(path)
+					? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Mogade", "scores.jsonl")
+					: path;
+			}
+		}
 
 		private sealed class StoredScore
 		{
-			public StoredScore(Score score, long order)
-			{
-				Score = score;
-				Order = order;
-			}
+			public string Board { get; set; }
 
-			public Score Score { get; }
+			public Score Score { get; set; }
 
-			/// <summary>Order of saving, to break ties between equal points and dates.</summary>
-			public long Order { get; }
+			/// <summary>Order of saving (the line in the file), to break ties between equal points and dates.</summary>
+			[JsonIgnore]
+			public long Order { get; set; }
 
+			[JsonIgnore]
 			public string User => UserKey(Score.UserName);
+		}
+
+		/// <summary>The scores saved to one leaderboard, read from the store. Call under the lock.</summary>
+		private static List<StoredScore> Board(string leaderboardId)
+		{
+			string path = StorePath;
+			if (!File.Exists(path))
+				return new List<StoredScore>();
+			return File.ReadLines(path)
+				.Where(line => line.Length > 0)
+				.Select((line, order) => { StoredScore stored = JsonSerializer.Deserialize<StoredScore>(line); stored.Order = order; return stored; })
+				.Where(stored => stored.Board == leaderboardId)
+				.ToList();
 		}
 
 		/// <summary>Stores a copy of the score (stamped with now if its date is default) and
@@ -48,11 +73,7 @@ namespace Mogade
 
 			lock (Gate)
 			{
-				if (!Boards.TryGetValue(leaderboardId, out List<StoredScore> board))
-				{
-					board = new List<StoredScore>();
-					Boards.Add(leaderboardId, board);
-				}
+				List<StoredScore> board = Board(leaderboardId);
 
 				var ranks = new Ranks();
 				var highs = new Highs();
@@ -97,7 +118,9 @@ namespace Mogade
 					}
 				}
 
-				board.Add(new StoredScore(copy, ++sequence));
+				string path = Path.GetFullPath(StorePath);
+				Directory.CreateDirectory(Path.GetDirectoryName(path));
+				File.AppendAllText(path, JsonSerializer.Serialize(new StoredScore { Board = leaderboardId, Score = copy }) + "\n");
 				return new SavedScore { Ranks = ranks, Highs = highs };
 			}
 		}
@@ -130,10 +153,7 @@ namespace Mogade
 		/// <summary>Each user's best score in the scope, best first. Call under the lock.</summary>
 		private static IEnumerable<StoredScore> Entries(string leaderboardId, LeaderboardScope scope, DateTime now)
 		{
-			if (!Boards.TryGetValue(leaderboardId, out List<StoredScore> board))
-				return Enumerable.Empty<StoredScore>();
-
-			return board
+			return Board(leaderboardId)
 				.Where(stored => InScope(stored.Score.Dated, scope, now))
 				.GroupBy(stored => stored.User, StringComparer.Ordinal)
 				.Select(group => group.OrderByDescending(s => s.Score.Points).ThenBy(s => s.Score.Dated).ThenBy(s => s.Order).First())

@@ -29,6 +29,8 @@ namespace MasterLine.Tests
             Deployment.Current.Dispatcher.PumpUntilIdle(System.TimeSpan.FromSeconds(5));
             Deployment.Current.Dispatcher.UnhandledExceptions.Clear();
             if (freshInstall) WipeStore();
+            // Each test's online scores in a leaderboard store of its own.
+            if (freshInstall) System.Environment.SetEnvironmentVariable("MOGADE_SCORES_FILE", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "MasterLine.Tests", System.Guid.NewGuid() + ".jsonl"));
             // A new start of the phone is a new process: no high scores loaded yet.
             typeof(Master_Line.HighScore.HighScoreManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             PhoneOutput.Clear();

@@ -1,4 +1,4 @@
-// Stand-in for the Mogade online leaderboard service / client, written from its callers, keeping scores in process.
+// Stand-in for the Mogade online leaderboard service / client, written from its callers, keeping scores in a file.
 using System;
 
 namespace Mogade.WindowsPhone
