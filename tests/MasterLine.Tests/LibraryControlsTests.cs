@@ -234,8 +234,8 @@ namespace MasterLine.Tests
             TestPhone.NoErrors();
         }
 
-        [Fact]
-        public void MovableGameElementWalksTheQueuedLinesOneAfterAnother()
+        /// <summary>An element on a GameBoard, given the two lines a drag drew from it (right, then down) to walk.</summary>
+        private static (PhoneHost phone, GameBoard board, GameElementHost element, Canvas canvas, List<Line> lines, MovableGameElement mover) ElementGivenTwoDraggedLines()
         {
             PhoneHost phone;
             var board = Host<GameBoard>(out phone);
@@ -247,6 +247,13 @@ namespace MasterLine.Tests
             var info = new GameProcessInformation { GameCanvas = canvas };
             var mover = new MovableGameElement(info, canvas, new Point(100, 100)) { Host = element, DistanceinPixelPerMillisecond = 1 };
             foreach (var l in lines) mover.AddMovingLine(l);
+            return (phone, board, element, canvas, lines, mover);
+        }
+
+        [Fact]
+        public void MovableGameElementWalksTheQueuedLinesOneAfterAnother()
+        {
+            var (phone, board, element, canvas, lines, mover) = ElementGivenTwoDraggedLines();
             Assert.Equal(new[] { lines[1] }, mover.MovingLine);
             phone.Pump();
             Assert.Equal(new Point(160, 180), board.PositionOfElement(element));
@@ -258,14 +265,7 @@ namespace MasterLine.Tests
         [Fact]
         public void RemoveMovingLinesLeavesNoLineOfTheElementDrawn()
         {
-            PhoneHost phone;
-            var board = Host<GameBoard>(out phone);
-            var canvas = (Canvas)board.FindName("drawingArea");
-            var element = new GameElementHost();
-            board.AddElement(element);
-            phone.Execute("drag drawingArea 100,100 160,100 160,180");
-            var mover = new MovableGameElement(new GameProcessInformation { GameCanvas = canvas }, canvas, new Point(100, 100)) { Host = element, DistanceinPixelPerMillisecond = 1 };
-            foreach (var l in canvas.Children.OfType<Line>().ToList()) mover.AddMovingLine(l);
+            var (phone, _, _, canvas, _, mover) = ElementGivenTwoDraggedLines();
             mover.RemoveMovingLines();
             phone.Pump();
             Assert.Empty(canvas.Children.OfType<Line>());
