@@ -19,6 +19,7 @@ namespace Master_Line
         private bool loadedPivotTime;
         private bool loadedPivotRotated;
         private bool loadedPivotAutoRotated;
+        private int pendingLeaderBoards;
 
         public HighScores()
         {
@@ -77,6 +78,7 @@ namespace Master_Line
                     {
                         loadedPivotNormal = true;
 
+                        pendingLeaderBoards += 3;
                         CALSARIO.Library.ProgressHelper.Show();
                         OnlineHighScoreManager.GetLeaderBoardsAsync(GameType.ML_Easy, ShowLeaderBoard, LeaderboardScope.Overall);
                         OnlineHighScoreManager.GetLeaderBoardsAsync(GameType.ML_Normal, ShowLeaderBoard, LeaderboardScope.Overall);
@@ -89,6 +91,7 @@ namespace Master_Line
                     {
                         loadedPivotTime = true;
 
+                        pendingLeaderBoards += 3;
                         CALSARIO.Library.ProgressHelper.Show();
                         OnlineHighScoreManager.GetLeaderBoardsAsync(GameType.ML_Easy_Time, ShowLeaderBoard, LeaderboardScope.Overall);
                         OnlineHighScoreManager.GetLeaderBoardsAsync(GameType.ML_Normal_Time, ShowLeaderBoard, LeaderboardScope.Overall);
@@ -101,6 +104,7 @@ namespace Master_Line
                     {
                         loadedPivotRotated = true;
 
+                        pendingLeaderBoards += 2;
                         OnlineHighScoreManager.GetLeaderBoardsAsync(GameType.ML_Rotated_Easy, ShowLeaderBoard, LeaderboardScope.Overall);
                         OnlineHighScoreManager.GetLeaderBoardsAsync(GameType.ML_Rotated_Normal, ShowLeaderBoard, LeaderboardScope.Overall);
 
@@ -113,6 +117,7 @@ namespace Master_Line
                     {
                         loadedPivotAutoRotated = true;
 
+                        pendingLeaderBoards += 2;
                         OnlineHighScoreManager.GetLeaderBoardsAsync(GameType.ML_Auto_Rotate_Easy, ShowLeaderBoard, LeaderboardScope.Overall);
                         OnlineHighScoreManager.GetLeaderBoardsAsync(GameType.ML_Auto_Rotate_Normal, ShowLeaderBoard, LeaderboardScope.Overall);
 
@@ -126,9 +131,9 @@ namespace Master_Line
 
         private void ShowLeaderBoard(GameType gameType, LeaderboardScores scores)
         {
-            if (scores != null)
+            Dispatcher.BeginInvoke(new Action(() =>
             {
-                Dispatcher.BeginInvoke(new Action(() =>
+                if (scores != null)
                 {
                     switch (gameType)
                     {
@@ -163,13 +168,14 @@ namespace Master_Line
                             ItemsOnlineTimeHard.ItemsSource = scores.Scores;
                             break;
                     }
+                }
 
-                    if (gameType == GameType.ML_Hard_Time || gameType == GameType.ML_Hard || gameType == GameType.ML_Rotated_Normal || gameType == GameType.ML_Auto_Rotate_Normal)
-                    {
-                        CALSARIO.Library.ProgressHelper.Hide();
-                    }
-                }));
-            }
+                // Hidden when the last answer of all the requested leaderboards is in, a failed one (null) too.
+                if (--pendingLeaderBoards == 0)
+                {
+                    CALSARIO.Library.ProgressHelper.Hide();
+                }
+            }));
         }
     }
 }

@@ -79,14 +79,19 @@ namespace Master_Line
         private void ContinueGame(GameType gameType)
         {
             GState.IsInInitMode = false;
+            bool loaded = false;
             if (SettingsManager.SaveGameFileExists(gameType))
             {
                 SettingsManager.DoInSaveGameBinaryReader(gameType, (br => 
                     {                        
                         GState.Instance.Game = new Master_Line.Logic.Game(br);
+                        loaded = true;
                         this.NavigationService.Navigate(new Uri("/Game/GamePage.xaml", UriKind.RelativeOrAbsolute));
                     }), false);
             }
+            // A save that can't be read starts a new game of the type.
+            if (!loaded)
+                StartNewGame(gameType);
         }
 
         private void easyButtonTime_Click(object sender, RoutedEventArgs e)

@@ -32,7 +32,16 @@ namespace MasterLine.Tests
         {
             var board = NewBoard(GameType.ML_Easy, rows);
             var wf = board.WayFinder;
-            Assert.Equal(exists, wf.ExistsWay(wf.Neighbor(0, 0), wf.Neighbor(toRow, toCol)));
+            LogicField from = wf.Neighbor(0, 0), to = wf.Neighbor(toRow, toCol);
+            Assert.Equal(exists, wf.ExistsWay(from, to));
+            // The way found runs from the start to the target, a neighbour a step, each cell once.
+            var way = wf.LastWayFound;
+            if (exists)
+            {
+                Assert.Equal(new[] { from, to }, new[] { way[0], way[way.Count - 1] });
+                Assert.Equal(way.Count, way.Distinct().Count());
+                Assert.All(way.Skip(1).Select((f, i) => Math.Abs(f.Row - way[i].Row) + Math.Abs(f.Col - way[i].Col)), d => Assert.Equal(1, d));
+            }
         }
 
         [Theory]

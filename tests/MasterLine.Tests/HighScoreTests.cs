@@ -180,6 +180,17 @@ namespace MasterLine.Tests
         }
 
         [Fact]
+        public void HighScorePageHidesTheProgressWhenTheOnlineListsFailToLoad()
+        {
+            var phone = TestPhone.Start();
+            Master_Line.SettingsManager.Instance.HighScoreRecordsToDisplay = 0;
+            phone.Tap("highScoreButton");
+            phone.Tap("PivotOnlineRotated");
+            Assert.DoesNotContain("[progress]", phone.Screen());
+            TestPhone.NoErrors();
+        }
+
+        [Fact]
         public void HighScorePageWithOnlineOffSaysOnlineScoresAreDeactivated()
         {
             var phone = TestPhone.Start();

@@ -123,6 +123,7 @@ namespace Master_Line.Game
         {
             if (GState.Instance.Game != null && GState.Instance.Game.IsInStepAnimation)
             {
+                GState.Instance.Game.OnIsInStepAnimationChanged -= Game_OnIsInStepAnimationChanged;
                 GState.Instance.Game.OnIsInStepAnimationChanged += Game_OnIsInStepAnimationChanged;
                 e.Cancel = true;
             }

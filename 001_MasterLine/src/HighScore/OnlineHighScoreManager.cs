@@ -134,8 +134,8 @@ namespace Master_Line.HighScore
 		}
 
 		/// <summary>
-		/// The page count is the record count, integer-divided by the page size, plus one: 45
-		/// records at 20 per page gives 45 / 20 + 1 = 3.
+		/// The page count is the record count divided by the page size, rounded up: 45 records at
+		/// 20 per page gives 3, 40 records gives 2.
 		/// </summary>
 		public static void GetPages(GameType gameType, Action<GameType, int> callback, LeaderboardScope scope)
 		{
@@ -143,7 +143,7 @@ namespace Master_Line.HighScore
 			{
 				if (v.Success)
 				{
-					callback(gameType, v.Data / SettingsManager.Instance.HighScoreRecordsToDisplay + 1);
+					callback(gameType, (v.Data + SettingsManager.Instance.HighScoreRecordsToDisplay - 1) / SettingsManager.Instance.HighScoreRecordsToDisplay);
 				}
 				else
 				{

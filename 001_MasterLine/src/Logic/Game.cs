@@ -334,7 +334,7 @@ namespace Master_Line.Logic
                 Score += 100;
                 if (IsInCountDownMode)
                 {
-                    CountDownLeftTimeSpan += ParameterForGameType.TimeSpanToAddForSolvingRow(GameType, Score);
+                    CountDownLeftTimeSpan += ParameterForGameType.TimeSpanToAddForSolvingRow(GameType, 100);
                 }
                 DistributeRandomFieldTypes(NextStep5);
             }

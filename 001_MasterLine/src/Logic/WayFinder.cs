@@ -52,7 +52,8 @@ namespace Master_Line.Logic
                     && field.FieldType == LogicFieldType.None
                     && ExistsWayF(field, to))
                 {
-                    LastWayFound.Add(field);
+                    if (field != to)
+                        LastWayFound.Insert(1, field);
                     return true;
                 }
             }
