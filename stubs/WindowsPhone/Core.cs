@@ -44,7 +44,12 @@ namespace System.Windows
         public static DependencyProperty Register(string name, Type propertyType, Type ownerType, PropertyMetadata typeMetadata)
         {
             var dp = new DependencyProperty { Name = name, PropertyType = propertyType, OwnerType = ownerType, Metadata = typeMetadata };
-            lock (all) all.Add(dp);
+            lock (all)
+            {
+                // As Silverlight does, a name is registered once per owner type.
+                if (all.Any(p => p.OwnerType == ownerType && p.Name == name)) throw new ArgumentException("Value does not fall within the expected range.");
+                all.Add(dp);
+            }
             return dp;
         }
 

@@ -14,13 +14,13 @@ namespace CALSARIO.Library.Controls
         /// Defaults to the literal text HeaderText until a value is set.
         /// </summary>
         public static readonly DependencyProperty HeaderTextProperty =
-            DependencyProperty.Register("HeaderText", typeof(string), typeof(SelectAccentColorControl), new PropertyMetadata("HeaderText"));
+            DependencyProperty.Register("HeaderText", typeof(string), typeof(SelectAccentColorControlExt), new PropertyMetadata("HeaderText"));
 
         /// <summary>
         /// Defaults to PhoneAccentBrushes.Accent, so a selection exists before the user picks one.
         /// </summary>
         public static readonly DependencyProperty SelectedAccentBrushProperty =
-            DependencyProperty.Register("SelectedAccentBrush", typeof(PhoneAccentBrushes.AccentBrushesNameTuple), typeof(SelectAccentColorControl), new PropertyMetadata(PhoneAccentBrushes.Accent));
+            DependencyProperty.Register("SelectedAccentBrush", typeof(PhoneAccentBrushes.AccentBrushesNameTuple), typeof(SelectAccentColorControlExt), new PropertyMetadata(PhoneAccentBrushes.Accent));
 
 
 
