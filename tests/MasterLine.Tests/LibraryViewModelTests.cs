@@ -254,6 +254,14 @@ namespace MasterLine.Tests
             Assert.Empty(steps);
             Pump();
             Assert.Equal(new[] { "done", "done", "end" }, steps);
+
+            steps.Clear();
+            var mixed = new AnimationCollection();
+            mixed.AnimationItems.Add(new Anim(null, Step("animated"), new Storyboard()));
+            mixed.AnimationItems.Add(new Anim(null, Step("not animated")) { DoNotAnimate = true });
+            mixed.StartParallel(Step("end"));
+            Pump();
+            Assert.Equal(new[] { "not animated", "animated", "end" }, steps);
         }
 
         [Fact]

@@ -46,25 +46,26 @@ namespace CALSARIO.Library.Animation
             }
             else
             {
+                int running = AnimationItems.Count;
                 for (int i = 0; i < AnimationItems.Count; i++)
                 {
-                    if (i == AnimationItems.Count - 1)
+                    AnimationItems[i].afterAnimation = new Action(() =>
                     {
-                        var anim = AnimationItems[i];
-
-                        anim.afterAnimation = new Action(() =>
+                        if (--running > 0)
                         {
-                            if (AnimationCompleted != null)
-                            {
-                                AnimationCompleted(this, EventArgs.Empty);
-                            }
+                            return;
+                        }
 
-                            if (doAfter != null)
-                            {
-                                doAfter();
-                            }
-                        });
-                    }
+                        if (AnimationCompleted != null)
+                        {
+                            AnimationCompleted(this, EventArgs.Empty);
+                        }
+
+                        if (doAfter != null)
+                        {
+                            doAfter();
+                        }
+                    });
 
                     AnimationItems[i].Start();
                 }
