@@ -167,6 +167,8 @@ namespace MasterLine.Tests
             var screen = phone.Screen();
             Assert.Equal(6, screen.Split('\n').Count(l => l.Contains("representingText")));
             Assert.Contains("representingText \"S\"", screen);
+            var grid = (Grid)cells.FindName("fieldGrid");
+            Assert.Equal(new[] { 3, 4 }, new[] { grid.RowDefinitions.Count, grid.ColumnDefinitions.Count });
             TestPhone.NoErrors();
         }
 

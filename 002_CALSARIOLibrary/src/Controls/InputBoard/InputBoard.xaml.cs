@@ -32,6 +32,8 @@ namespace CALSARIO.Library.Controls.InputBoard
 			this.fieldGrid.Children.Clear();
 			this.PlayBoard = new SingleField[parameter.Rows, parameter.Cols];
 			//Definition of Rows and Cols
+			this.fieldGrid.ColumnDefinitions.Clear();
+			this.fieldGrid.RowDefinitions.Clear();
 			parameter.Cols.Do(row => this.fieldGrid.ColumnDefinitions.Add(new ColumnDefinition {Width = new GridLength(parameter.BoardPixeWidth)}));
 			parameter.Rows.Do(col => this.fieldGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(parameter.BoardPixelHeight) }));
 			
