@@ -484,7 +484,7 @@ namespace MasterLine.Tests
             var geometry = (PathGeometry)new PathCreatorValueConverter().Convert(new[] { 0.5, 1.0 }, typeof(Geometry), "100;10;true", CultureInfo.InvariantCulture);
             var closed = geometry.Figures.Single();
             Assert.Equal(new Point(0, 50), closed.StartPoint);
-            Assert.Equal(new[] { new Point(10, 0), new Point(10, 0), new Point(0, 0), new Point(0, 50) },
+            Assert.Equal(new[] { new Point(10, 0), new Point(10, 100), new Point(0, 100), new Point(0, 50) },
                 closed.Segments.Cast<LineSegment>().Select(s => s.Point));
             Assert.Equal("", new PathCreatorValueConverter().Convert(new[] { 0.5 }, typeof(Geometry), "100;10", CultureInfo.InvariantCulture));
         }

@@ -45,11 +45,11 @@ namespace CALSARIO.Library.GraphPath
             if (closePath && endPoint.HasValue)
             {
                 Point dEndPoint = endPoint.Value;
-                Point newEnd1 = new Point(dEndPoint.X, 0d);
+                Point newEnd1 = new Point(dEndPoint.X, height);
                 pf.Segments.Add(Line(newEnd1));
                 if (startPoint.HasValue)
                 {
-                    Point newEnd2 = new Point(startPoint.Value.X, 0d);
+                    Point newEnd2 = new Point(startPoint.Value.X, height);
                     pf.Segments.Add(Line(newEnd2));
                     pf.Segments.Add(Line(startPoint.Value));
                 }
