@@ -27,7 +27,7 @@ namespace CALSARIO.Library.Animation
 		public void Start()
 		{
 			counter = 0;
-			if (this.DoNotAnimate)
+			if (this.DoNotAnimate || this.StoryBoards == null || this.StoryBoards.Length == 0)
 			{
 				if (this.doBeforeFirstAnimation != null)
 					this.doBeforeFirstAnimation();

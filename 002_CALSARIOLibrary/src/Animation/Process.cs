@@ -142,7 +142,7 @@ namespace CALSARIO.Library.Animation
       {
         item.doBefore();
       }
-      if (NoAnimation)
+      if (NoAnimation || item.storyBoards.Length == 0)
       {
         if (currentAnimationItem.doAfter != null)
         {
