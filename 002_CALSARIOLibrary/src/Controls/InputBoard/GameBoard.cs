@@ -91,7 +91,7 @@ namespace CALSARIO.Library.Controls.InputBoard
         {
             StringBuilder sb = new StringBuilder();
             sb.Append(Environment.NewLine);
-            sb.Append(new string('-', (this.Board.GetLength(0) * 2) + 1));
+            sb.Append(new string('-', (this.Board.GetLength(1) * 2) + 1));
             sb.Append(Environment.NewLine);
             for (int i = 0; i < this.Board.GetLength(0); i++)
             {
@@ -102,7 +102,7 @@ namespace CALSARIO.Library.Controls.InputBoard
                     sb.Append("|");
                 }
                 sb.Append(Environment.NewLine);
-                sb.Append(new string('-', (this.Board.GetLength(0) * 2) + 1));
+                sb.Append(new string('-', (this.Board.GetLength(1) * 2) + 1));
                 sb.Append(Environment.NewLine);
             }
             return sb.ToString();
