@@ -42,7 +42,11 @@ namespace CALSARIO.Library.GameLogic
        public bool GameStarted { get; private set; }
        public virtual void Start()
        {
+           if (timer != null)
+               timer.Stop();
            this.GameStarted = true;
+           // A session still running is added to the total before the reset.
+           this.startTimeSpan = this.startTimeSpan.Add(stopWatch.Elapsed);
            stopWatch.Reset();
            this.stopWatch.Start();
            timer = new DispatcherTimer();
