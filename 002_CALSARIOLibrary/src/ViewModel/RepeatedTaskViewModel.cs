@@ -45,6 +45,7 @@ namespace CALSARIO.Library.ViewModel
       try
       {
         Abort();
+        Thread.IsBackground = true;
         Thread = null;
       }
       catch (Exception)
