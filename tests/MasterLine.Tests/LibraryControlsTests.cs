@@ -275,13 +275,15 @@ namespace MasterLine.Tests
         // ------------------------------------------------------------ text box
 
         [Theory]
-        [InlineData(true, Key.Enter, true)]
-        [InlineData(true, Key.A, false)]
-        [InlineData(false, Key.Enter, false)]
-        public void EnterLeavesTheTextBoxOnlyWhenUnfocusOnEnterIsSet(bool unfocusOnEnter, Key key, bool leaves)
+        [InlineData(true, Key.Enter, true, false)]
+        [InlineData(true, Key.A, false, false)]
+        [InlineData(false, Key.Enter, false, false)]
+        [InlineData(true, Key.Enter, true, true)]
+        public void EnterLeavesTheTextBoxOnlyWhenUnfocusOnEnterIsSet(bool unfocusOnEnter, Key key, bool leaves, bool inPanel)
         {
             PhoneHost phone;
-            var box = Host<TextBox>(out phone);
+            var box = new TextBox();
+            if (inPanel) Host<StackPanel>(out phone).Children.Add(box); else box = Host<TextBox>(out phone);
             box.Name = "box";
             TextBoxExtensions.SetUnfocusOnEnter(box, unfocusOnEnter);
             phone.Text("box", "Hallo");

@@ -29,9 +29,11 @@ namespace CALSARIO.Library.ControlsExtensions
 				if (e.Key != Key.Enter)
 					return;
 				var textBox = (sender as TextBox);
-				var parent = textBox.Parent != null ? textBox.Parent as Control : null;
+				var parent = textBox.Parent as FrameworkElement;
+				while (parent != null && !(parent is Control))
+					parent = parent.Parent as FrameworkElement;
 				if (parent != null)
-					parent.Focus();
+					((Control)parent).Focus();
 				
 			}
 
