@@ -372,12 +372,15 @@ namespace MasterLine.Tests
             int testThread = Thread.CurrentThread.ManagedThreadId, workThread = 0, finishedOn = 0, directOn = 0;
             manager.AddThread(() => { workThread = Thread.CurrentThread.ManagedThreadId; gate.Wait(); }, "load", () => finishedOn = Thread.CurrentThread.ManagedThreadId);
             manager.AddThread(() => gate.Wait(), "save", () => directOn = Thread.CurrentThread.ManagedThreadId, null, false);
-            Assert.Equal(2, manager.CountActiveThreads);
-            Assert.Equal(new[] { "load", "save" }, manager.ActiveThreadsDescriptions().OrderBy(d => d));
+            bool aborted = false;
+            manager.AddThread(() => { gate.Wait(); throw new IOException(); }, "fails", null, () => aborted = true, false);
+            Assert.Equal(3, manager.CountActiveThreads);
+            Assert.Equal(new[] { "fails", "load", "save" }, manager.ActiveThreadsDescriptions().OrderBy(d => d));
 
             gate.Set();
             SpinWait.SpinUntil(() => manager.CountActiveThreads == 0, 2000);
             Assert.Equal(0, manager.CountActiveThreads);
+            Assert.True(aborted);
             Assert.NotEqual(0, directOn);
             Assert.NotEqual(testThread, directOn);
             Assert.Equal(0, finishedOn);

@@ -57,23 +57,33 @@ namespace CALSARIO.Library.Threading
             tr.Description = description;
             tr.DoWhat = delegate
             {
-                doWhat();
-                if (tr.DoWhenFinished != null)
+                try
                 {
-                    if (doWhenFinishedInDispatcher)
+                    doWhat();
+                    if (tr.DoWhenFinished != null)
                     {
-                        Deployment.Current.Dispatcher.BeginInvoke(doWhenFinished);
-                    }
-                    else
-                    {
-                        tr.DoWhenFinished();
-                    }
+                        if (doWhenFinishedInDispatcher)
+                        {
+                            Deployment.Current.Dispatcher.BeginInvoke(doWhenFinished);
+                        }
+                        else
+                        {
+                            tr.DoWhenFinished();
+                        }
 
+                    }
                 }
-
-                lock (locker)
+                catch (Exception)
                 {
-                    threadRepresentations.Remove(tr);
+                    if (tr.DoWhenAborted != null)
+                        tr.DoWhenAborted();
+                }
+                finally
+                {
+                    lock (locker)
+                    {
+                        threadRepresentations.Remove(tr);
+                    }
                 }
             };
 
