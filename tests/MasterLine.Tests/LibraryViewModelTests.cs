@@ -83,6 +83,21 @@ namespace MasterLine.Tests
         }
 
         [Fact]
+        public void FailedBackgroundWorkHidesProgressAndLetsTheNextTaskRun()
+        {
+            var vm = new Worker();
+            var results = new ConcurrentQueue<object>();
+            vm.Run(arg => { throw new InvalidOperationException(); }, r => results.Enqueue(r));
+            WaitFor(() => !SystemTray.ProgressIndicator.IsVisible);
+            vm.RunIndependent("x", arg => { throw new InvalidOperationException(); }, r => results.Enqueue(r));
+            WaitFor(() => !SystemTray.ProgressIndicator.IsVisible);
+            vm.Run(arg => "a", r => results.Enqueue(r));
+            vm.RunIndependent("x", arg => "x", r => results.Enqueue(r));
+            WaitFor(() => results.Count == 2);
+            Assert.Equal(new object[] { "a", "x" }, results.OrderBy(r => r).ToArray());
+        }
+
+        [Fact]
         public void DispatcherWorkRunsWhenTheDispatcherRuns()
         {
             var vm = new Worker();

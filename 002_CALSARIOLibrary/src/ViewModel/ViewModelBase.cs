@@ -38,7 +38,7 @@ namespace CALSARIO.Library.ViewModel
         /// </summary>
         /// <param name="doBefore">Methodes to run before background worker starts</param>
         /// <param name="doInBackground">Methodes to run in the background</param>
-        /// <param name="doAfter">Methodes to run after background worker finished</param>
+        /// <param name="doAfter">Methodes to run after background worker finished without error</param>
         protected void DoInBackgroundWorker(Func<Object> doBefore, Func<Object, Object> doInBackground, Action<Object> doAfter)
         {
             if (isInBackgroundTask == false || OneBackgroundTaskAtOnce == false)
@@ -63,7 +63,7 @@ namespace CALSARIO.Library.ViewModel
                 };
                 worker.RunWorkerCompleted += (s, eargs) =>
                  {
-                     if (doAfter != null)
+                     if (doAfter != null && eargs.Error == null)
                          doAfter(eargs.Result);
 
                      HideProgress(false);
@@ -119,7 +119,7 @@ namespace CALSARIO.Library.ViewModel
             };
             worker.RunWorkerCompleted += (s, eargs) =>
             {
-                if (doAfter != null)
+                if (doAfter != null && eargs.Error == null)
                     doAfter(eargs.Result);
 
                 lock (locker)
