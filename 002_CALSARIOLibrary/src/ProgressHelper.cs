@@ -25,11 +25,10 @@ namespace CALSARIO.Library
 
                         _progressIndicator.IsVisible = true;
                         _progressIndicator.IsIndeterminate = true;
-
-                        SystemTray.ProgressIndicator = _progressIndicator;
                     }
 
                     _progressIndicator.IsIndeterminate = true;
+                    SystemTray.ProgressIndicator = _progressIndicator;
                 }
             }
             catch (System.Exception)

@@ -68,6 +68,7 @@ namespace CALSARIO.Library.Page
                 progressIndicator.Value = progress;
                 if (text != null)
                     progressIndicator.Text = text;
+                SystemTray.ProgressIndicator = progressIndicator;
             }
         }
 
