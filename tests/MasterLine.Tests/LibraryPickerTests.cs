@@ -18,7 +18,7 @@ namespace MasterLine.Tests
     public class LibraryPickerTests
     {
         // a NumericUpDownSelect's buttons as shown: +StepBig, +StepNormal, +StepSmall, -StepBig, -StepNormal, -StepSmall
-        private const int PlusBig = 0, PlusSmall = 2, MinusBig = 3, MinusSmall = 5;
+        private const int PlusBig = 0, PlusNormal = 1, PlusSmall = 2, MinusBig = 3, MinusSmall = 5;
 
         private PhoneHost host;
 
@@ -88,16 +88,20 @@ namespace MasterLine.Tests
         }
 
         [Theory]
-        [InlineData(12, PlusSmall, true, 1)]
-        [InlineData(1, MinusSmall, true, 12)]
-        [InlineData(8, PlusBig, true, 6)]
-        [InlineData(3, MinusBig, true, 5)]
-        [InlineData(12, PlusSmall, false, 12)]
-        [InlineData(1, MinusSmall, false, 1)]
-        public void NumericUpDownSelectWrapsOrStopsAtBothEnds(int start, int button, bool overflow, int expected)
+        [InlineData(1, 12, 12, PlusSmall, true, 1)]
+        [InlineData(1, 12, 1, MinusSmall, true, 12)]
+        [InlineData(1, 12, 8, PlusBig, true, 6)]
+        [InlineData(1, 12, 3, MinusBig, true, 5)]
+        [InlineData(1, 12, 12, PlusSmall, false, 12)]
+        [InlineData(1, 12, 1, MinusSmall, false, 1)]
+        [InlineData(10, 20, 19, PlusNormal, true, 13)]
+        [InlineData(1, 0, 1, PlusSmall, true, 1)]
+        [InlineData(1, 0, 1, MinusSmall, true, 1)]
+        public void NumericUpDownSelectWrapsOrStopsAtBothEnds(int min, int max, int start, int button, bool overflow, int expected)
         {
             var picker = Host<NumericUpDownSelect>();
-            picker.MaxValue = 12;
+            picker.MaxValue = max;
+            picker.MinValue = min;
             picker.ValueOverflow = overflow;
             picker.Value = start;
             Tap(picker, button);
@@ -142,10 +146,17 @@ namespace MasterLine.Tests
             Assert.Equal(date.Day.ToString(), Shows(Picker("Day")));
         }
 
+        private string[] DateShown()
+        {
+            return new[] { "DayControl", "MonthControl", "YearControl", "HourControl", "MinuteControl" }.Select(n => Shows(Picker(n))).ToArray();
+        }
+
         [Fact]
         public void ComplexDateTimeSelectPickersGiveDateAndTime()
         {
             var select = Host<ComplexDateTimeSelect>();
+            var shown = DateShown().Select(int.Parse).ToArray();
+            Assert.Equal(new DateTime(shown[2], shown[1], shown[0], shown[3], shown[4], 0), select.SelectedDateTime);
             var changes = new List<DateTime>();
             var old = DateTime.MinValue;
             select.SelectedDateTimeChanged += (s, e) => { changes.Add(e.NewValue); old = e.OldValue; };
@@ -153,15 +164,14 @@ namespace MasterLine.Tests
             select.SelectedDateTime = new DateTime(2024, 3, 31, 8, 30, 0);
             Assert.Equal(new DateTime(2024, 3, 31, 8, 30, 0), select.SelectedDateTime);
             Assert.Equal(new DateTime(2024, 2, 10, 8, 30, 0), old);
-            Assert.Equal(new[] { "31", "3", "2024", "8", "30" },
-                new[] { "DayControl", "MonthControl", "YearControl", "HourControl", "MinuteControl" }.Select(n => Shows(Picker(n))));
+            Assert.Equal(new[] { "31", "3", "2024", "8", "30" }, DateShown());
 
             Tap(Picker("MonthControl"), MinusSmall);
             Tap(Picker("HourControl"), PlusBig);
             Tap(Picker("MinuteControl"), MinusBig);
 
             Assert.Equal(new DateTime(2024, 2, 29, 18, 20, 0), select.SelectedDateTime);
-            Assert.Equal(select.SelectedDateTime, changes.Last());
+            Assert.Equal(new[] { new DateTime(2024, 2, 29, 8, 30, 0), new DateTime(2024, 2, 29, 18, 30, 0), select.SelectedDateTime }, changes.Skip(2));
             Assert.Equal("29", Shows(Picker("DayControl")));
             TestPhone.NoErrors();
         }

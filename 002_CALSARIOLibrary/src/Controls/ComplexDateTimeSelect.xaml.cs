@@ -139,7 +139,7 @@ namespace CALSARIO.Library.Controls
 
             hours = now.Hour;
 
-
+            SelectedDateTime = new DateTime(year, month, day, hours, minutes, 0);
 
             
 

@@ -23,6 +23,7 @@ namespace CALSARIO.Library.Controls
             yearValue = DateTime.Now.Year;
             monthValue = DateTime.Now.Month;
             dayValue = DateTime.Now.Day;
+            SelectedDateTime = new DateTime(yearValue, monthValue, dayValue);
             InitializeComponent();
         }
 

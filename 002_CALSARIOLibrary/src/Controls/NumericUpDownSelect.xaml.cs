@@ -245,9 +245,9 @@ namespace CALSARIO.Library.Controls
         {
             if (this.Value + value > this.MaxValue)
             {
-                if (this.ValueOverflow)
+                if (this.ValueOverflow && value != 0)
                 {
-                    int _newValue = (this.Value + value) % (this.MaxValue - this.MinValue + 1);
+                    int _newValue = this.MinValue + (this.Value + value - this.MinValue) % Math.Max(1, this.MaxValue - this.MinValue + 1);
 
                     if (_newValue < this.MinValue)
                     {
@@ -271,13 +271,13 @@ namespace CALSARIO.Library.Controls
         {
             if (this.Value - value < this.MinValue)
             {
-                if (this.ValueOverflow)
+                if (this.ValueOverflow && value != 0)
                 {
                     int _newValue = this.Value - value;
 
                     while (_newValue < this.MinValue)
                     {
-                        _newValue += this.MaxValue - this.MinValue + 1;
+                        _newValue += Math.Max(1, this.MaxValue - this.MinValue + 1);
                     }
 
                     this.Value = _newValue;
