@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using System.Windows;
 using CALSARIO.Library.Feeds;
@@ -138,6 +140,27 @@ namespace MasterLine.Tests
             }
         }
 
+        [Fact]
+        public void NewsStayBusyAndLoadOnceUntilBothFeedsHaveArrived()
+        {
+            var feedHost = new TcpListener(IPAddress.Loopback, 0);
+            feedHost.Start();
+            Environment.SetEnvironmentVariable("CALSARIO_FEED_BASE_URI", "http://127.0.0.1:" + ((IPEndPoint)feedHost.LocalEndpoint).Port + "/");
+            var news = new FeedsPageViewModel();
+            news.LoadFeedEntries("ML", CALSARIO.Library.Controls.InputBoard.Language.English);
+            using (feedHost.AcceptTcpClient())
+            {
+                // the general feed is asked for and not answered yet
+                Deployment.Current.Dispatcher.PumpFor(TimeSpan.FromMilliseconds(300));
+                news.LoadFeedEntries("ML", CALSARIO.Library.Controls.InputBoard.Language.English);
+                Assert.False(SpinWait.SpinUntil(feedHost.Pending, 2000));
+                Assert.True(Microsoft.Phone.Shell.SystemTray.ProgressIndicator.IsVisible);
+                feedHost.Stop();
+            }
+            PumpUntil(() => !Microsoft.Phone.Shell.SystemTray.ProgressIndicator.IsVisible);
+            Assert.False(Microsoft.Phone.Shell.SystemTray.ProgressIndicator.IsVisible);
+        }
+
         [Theory]
         [InlineData("a.xml")]
         [InlineData("missing.xml")]
@@ -159,7 +182,7 @@ namespace MasterLine.Tests
                 Assert.Null(entry.TargetApplication);
                 Assert.Equal(CALSARIO.Library.Controls.InputBoard.Language.English, entry.Language);
                 Assert.Equal(Guid.Empty, entry.UniqueEntryId);
-                Assert.True((DateTime.Now - entry.EntryDate.Value).TotalSeconds < 5);
+                Assert.Null(entry.EntryDate);
             }
         }
     }

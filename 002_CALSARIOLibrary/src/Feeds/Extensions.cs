@@ -23,7 +23,7 @@ namespace CALSARIO.Library.Feeds
       XElement a = x.Element(name.ToXName());
       DateTime dateTime;
       if (a != null && DateTime.TryParse(a.Value, out dateTime)) return dateTime;
-      return DateTime.Now;
+      return null;
     }
     public static Language GetLanguageValue(this XElement x, string name)
     {

@@ -127,8 +127,8 @@ namespace CALSARIO.Library.Feeds
                                 isModeActive = false;
                                 break;
                             // Outside a bracket a colon is ordinary text. Inside one, the buffered
-                            // letters before it name the mode, checked by containment, so "ab" and
-                            // "ba" mean the same.
+                            // letters before the first colon name the mode, checked by containment,
+                            // so "ab" and "ba" mean the same; later colons are text.
                             case ':':
                                 if (isModeActive)
                                 {
@@ -136,6 +136,7 @@ namespace CALSARIO.Library.Feeds
                                     if (mode.Contains("a")) isColored = true;
                                     if (mode.Contains("b")) isBold = true;
                                     sb.Clear();
+                                    isModeActive = false;
                                 }
                                 else
                                 {

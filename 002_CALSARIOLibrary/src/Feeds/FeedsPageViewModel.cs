@@ -78,6 +78,8 @@ namespace CALSARIO.Library.Feeds
 
                 {
 
+                    var loaded = new System.Threading.ManualResetEvent(false);
+
                     var reader = new FeedReader();
 
                     reader.GetFeedsAsync(Consts.GetGeneralNewsUri(), (fe) =>
@@ -94,13 +96,23 @@ namespace CALSARIO.Library.Feeds
 
                              AddLanguageItemsToAllEntries(appLanguage, fes);
 
-                             AllEntries.Sort(FeedEntry.Comparer);
+                             lock (this.AllEntries)
+
+                             {
+
+                                 AllEntries.Sort(FeedEntry.Comparer);
+
+                             }
 
                              HideProgress(true);
+
+                             loaded.Set();
 
                          });
 
                     });
+
+                    loaded.WaitOne();
 
                 };
 
@@ -176,15 +188,21 @@ namespace CALSARIO.Library.Feeds
 
 
 
-            foreach (var entry in this.AllEntries)
+            lock (this.AllEntries)
 
             {
 
-                if (entry.TargetApplication == appSymbol)
+                foreach (var entry in this.AllEntries)
 
                 {
 
-                    this.FeedEntries.Add(entry);
+                    if (entry.TargetApplication == appSymbol)
+
+                    {
+
+                        this.FeedEntries.Add(entry);
+
+                    }
 
                 }
 
@@ -200,15 +218,21 @@ namespace CALSARIO.Library.Feeds
 
 
 
-            foreach (var entry in this.AllEntries)
+            lock (this.AllEntries)
 
             {
 
-                if (entry.TargetApplication == "All")
+                foreach (var entry in this.AllEntries)
 
                 {
 
-                    this.FeedEntries.Add(entry);
+                    if (entry.TargetApplication == "All")
+
+                    {
+
+                        this.FeedEntries.Add(entry);
+
+                    }
 
                 }
 
