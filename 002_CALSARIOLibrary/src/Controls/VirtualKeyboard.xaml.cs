@@ -35,6 +35,7 @@ namespace CALSARIO.Library.Controls
 
         public void SetLanguage(InputBoard.Language language)
         {
+            Language = language;
             if (language == InputBoard.Language.German)
             {
                 sSButton.Visibility = Visibility.Visible;

@@ -51,12 +51,14 @@ namespace CALSARIO.Library.Controls
         {
             InitializeComponent();
             InitKeyboard();
+            this.Language = Language.German;
         }
 
         public Language Language { get; private set; }
 
         public void SetLanguage(Language language)
         {
+            this.Language = language;
             if (language == Language.German)
             {
                 this.sz.Visibility = Visibility.Visible;

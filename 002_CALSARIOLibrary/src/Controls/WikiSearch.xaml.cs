@@ -24,9 +24,9 @@ namespace CALSARIO.Library.Controls
 
         public void SearchWiki(Language language, string searchFor)
         {
-            // Spaces become '+', the query-string form of a space; other characters are inserted
-            // as given.
-            searchFor = searchFor.Replace(" ", "+");
+            // Spaces become '+', the query-string form of a space; other characters are escaped for
+            // the query string.
+            searchFor = Uri.EscapeDataString(searchFor).Replace("%20", "+");
             string url = null;
             if (language == InputBoard.Language.English)
             {

@@ -54,11 +54,11 @@ namespace CALSARIO.Library.GraphPath
 
 
 
-            var x = double.Parse(parms[0]);
+            var x = double.Parse(parms[0], System.Globalization.CultureInfo.InvariantCulture);
 
 
 
-            var y = double.Parse(parms[1]);
+            var y = double.Parse(parms[1], System.Globalization.CultureInfo.InvariantCulture);
 
 
 
