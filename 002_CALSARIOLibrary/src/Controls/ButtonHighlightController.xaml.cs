@@ -72,11 +72,11 @@ namespace CALSARIO.Library.Controls
 
     private void button_MouseEnter(object sender, MouseEventArgs e)
     {
-      MyButton b = sender as MyButton;
-      if (b.IsClickInGroupEnabled)
+      MyButton button = sender as MyButton;
+      if (button.IsClickInGroupEnabled)
       {
-        this.ShowValue(b.descriptionText.Text);
-        lastActiveButton = b;
+        this.ShowValue(button.descriptionText.Text);
+        lastActiveButton = button;
       }
       else
       {

@@ -21,18 +21,18 @@ namespace CALSARIO.Library.Controls
             DependencyProperty.Register("CloseableContent", typeof (UIElement), typeof (CloseableControl),
                                         new PropertyMetadata(new PropertyChangedCallback((depObj, e) =>
                                                                                              {
-                                                                                                 var contentPresenter =
+                                                                                                 var contentPanel =
                                                                                                      (depObj as
                                                                                                       CloseableControl).
                                                                                                          contentStackPanel;
                                                                                                  // Clearing first detaches the previous element, so
                                                                                                  // that element can be hosted somewhere else
                                                                                                  // afterward.
-                                                                                                 contentPresenter.
+                                                                                                 contentPanel.
                                                                                                      Children.Clear();
                                                                                                  if (e.NewValue!=null)
                                                                                                  {
-                                                                                                     contentPresenter.
+                                                                                                     contentPanel.
                                                                                                          Children.Add(
                                                                                                          e.NewValue as
                                                                                                          UIElement);

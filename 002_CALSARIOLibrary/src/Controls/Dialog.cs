@@ -115,12 +115,12 @@ namespace CALSARIO.Library.Controls
             typeof(Dialog),
             new PropertyMetadata(new PropertyChangedCallback((depObj, propCh) => 
                 {
-                    var obj = depObj as Dialog;
+                    var dialog = depObj as Dialog;
                     var newValue = propCh.NewValue as UIElement;
-                    obj.ClearContentGrid();
+                    dialog.ClearContentGrid();
                     if (newValue != null)
                     {
-                        obj.AddToContentGrid(newValue);
+                        dialog.AddToContentGrid(newValue);
                     }
                 })));
 

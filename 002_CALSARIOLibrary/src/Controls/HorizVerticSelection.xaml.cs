@@ -45,8 +45,8 @@ namespace CALSARIO.Library.Controls
             DependencyProperty.Register("ButtonWidth", typeof(double), typeof(HorizVerticSelection),
             new PropertyMetadata(20.0, (depObj, e) =>
             {
-                var obj = depObj as HorizVerticSelection;
-                obj.saveWordBtn.Width = obj.helpBtn.Width = (double)e.NewValue;
+                var selection = depObj as HorizVerticSelection;
+                selection.saveWordBtn.Width = selection.helpBtn.Width = (double)e.NewValue;
             })
         );
 
