@@ -41,22 +41,22 @@ namespace CALSARIO.Library.Controls
             isInSelect = false;
         }
 
-        private void RoundButton_Click(object sender, RoutedEventArgs e)
+        private void NextYearButton_Click(object sender, RoutedEventArgs e)
         {
             Calendar.SelectedDate = Calendar.SelectedDate.AddMonths(12);
         }
 
-        private void RoundButton_Click_1(object sender, RoutedEventArgs e)
+        private void PreviousYearButton_Click(object sender, RoutedEventArgs e)
         {
             Calendar.SelectedDate = Calendar.SelectedDate.AddMonths(-12);
         }
 
-        private void RoundButton_Click_2(object sender, RoutedEventArgs e)
+        private void NextMonthButton_Click(object sender, RoutedEventArgs e)
         {
             Calendar.SelectedDate = Calendar.SelectedDate.AddMonths(1);
         }
 
-        private void RoundButton_Click_3(object sender, RoutedEventArgs e)
+        private void PreviousMonthButton_Click(object sender, RoutedEventArgs e)
         {
             Calendar.SelectedDate = Calendar.SelectedDate.AddMonths(-1);
         }
