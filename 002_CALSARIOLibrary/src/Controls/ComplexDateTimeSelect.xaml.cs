@@ -91,9 +91,7 @@ namespace CALSARIO.Library.Controls
 
 
 
-            var maxDays = gregorianCalendar.GetDaysInMonth(_this.Year, _this.Month);
-
-            _this.MaxDays = maxDays;
+            _this.MaxDays = gregorianCalendar.GetDaysInMonth(_this.Year, _this.Month);
 
 
 

@@ -54,8 +54,7 @@ namespace CALSARIO.Library.Controls
             dts.MonthSubValue = string.Format("{0:MMMM}",date);
             dts.YearValue = date.Year;
             dts.YearSubValue = " ";
-            int maxDays = dts.gregorianCalendar.GetDaysInMonth(dts.YearValue, dts.MonthValue);
-            dts.MaxDays = maxDays;
+            dts.MaxDays = dts.gregorianCalendar.GetDaysInMonth(dts.YearValue, dts.MonthValue);
             if (dts.SelectedDateTimeChanged != null)
             {
                 dts.SelectedDateTimeChanged(dts, new RoutedPropertyChangedEventArgs<DateTime>((DateTime)e.OldValue, date));
