@@ -37,7 +37,7 @@ namespace CALSARIO.Library.Controls
 
         public object Header
         {
-            get { return (object)GetValue(HeaderProperty); }
+            get { return GetValue(HeaderProperty); }
             set { SetValue(HeaderProperty, value); }
         }
 

@@ -50,13 +50,13 @@ namespace CALSARIO.Library.Controls
 		/// Visible by default, which matches VisibleContent's default of Content1, so the first
 		/// state is consistent before any change.
 		/// </summary>
-		public static readonly DependencyProperty VisibilityContent1Property = DependencyProperty.Register("VisibilityContent1", typeof(Visibility), typeof(TwoSideControl), new PropertyMetadata((Visibility)Visibility.Visible));
+		public static readonly DependencyProperty VisibilityContent1Property = DependencyProperty.Register("VisibilityContent1", typeof(Visibility), typeof(TwoSideControl), new PropertyMetadata(Visibility.Visible));
 		public Visibility VisibilityContent1
 		{
 			get { return (Visibility)GetValue(VisibilityContent1Property); }
 			set { SetValue(VisibilityContent1Property, value); }
 		}
-		public static readonly DependencyProperty VisibilityContent2Property = DependencyProperty.Register("VisibilityContent2", typeof(Visibility), typeof(TwoSideControl), new PropertyMetadata((Visibility)Visibility.Collapsed));
+		public static readonly DependencyProperty VisibilityContent2Property = DependencyProperty.Register("VisibilityContent2", typeof(Visibility), typeof(TwoSideControl), new PropertyMetadata(Visibility.Collapsed));
 		public Visibility VisibilityContent2
 		{
 			get { return (Visibility)GetValue(VisibilityContent2Property); }
