@@ -53,15 +53,15 @@ namespace CALSARIO.Library.Controls.Chart
         public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
-            var g = this.GetTemplateChild("ScaleTransform") as ScaleTransform;
-            if (g != null)
+            var scaleTransform = this.GetTemplateChild("ScaleTransform") as ScaleTransform;
+            if (scaleTransform != null)
             {
-                var b = new Binding()
+                var binding = new Binding()
                 {
                     Source = this,
                     Path = new System.Windows.PropertyPath("ColumnValue", new object[0])
                 };
-                var t = BindingOperations.SetBinding(g, ScaleTransform.ScaleXProperty, b);
+                BindingOperations.SetBinding(scaleTransform, ScaleTransform.ScaleXProperty, binding);
             }
             {
                 var rectangle = this.GetTemplateChild("Rectangle") as Rectangle;
