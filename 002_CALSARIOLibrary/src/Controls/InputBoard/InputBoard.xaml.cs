@@ -34,8 +34,8 @@ namespace CALSARIO.Library.Controls.InputBoard
 			//Definition of Rows and Cols
 			this.fieldGrid.ColumnDefinitions.Clear();
 			this.fieldGrid.RowDefinitions.Clear();
-			parameter.Cols.Do(row => this.fieldGrid.ColumnDefinitions.Add(new ColumnDefinition {Width = new GridLength(parameter.BoardPixeWidth)}));
-			parameter.Rows.Do(col => this.fieldGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(parameter.BoardPixelHeight) }));
+			parameter.Cols.Do(col => this.fieldGrid.ColumnDefinitions.Add(new ColumnDefinition {Width = new GridLength(parameter.BoardPixeWidth)}));
+			parameter.Rows.Do(row => this.fieldGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(parameter.BoardPixelHeight) }));
 			
 			//Filling Borad with input fields
 			for (var row = 0; row < parameter.Rows; row++)
