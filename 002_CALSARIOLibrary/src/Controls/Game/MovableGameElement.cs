@@ -94,8 +94,8 @@ namespace CALSARIO.Library.Controls.Game
 				this.DoubleAnimationTop.To = toMoveTop;
 				this.DoubleAnimatinoLeft.BeginTime = null;
 				this.DoubleAnimationTop.BeginTime = null;
-				double pixelsPerMillisecond = distance / this.DistanceinPixelPerMillisecond;
-				var duration = new TimeSpan(0, 0, 0, 0, (int)pixelsPerMillisecond);
+				double milliseconds = distance / this.DistanceinPixelPerMillisecond;
+				var duration = new TimeSpan(0, 0, 0, 0, (int)milliseconds);
 				this.DoubleAnimatinoLeft.Duration = duration;
 				this.DoubleAnimationTop.Duration = duration;
 				this.DoubleAnimationRotation.Duration = duration;
