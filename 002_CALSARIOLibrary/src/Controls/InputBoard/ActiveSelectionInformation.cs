@@ -113,9 +113,9 @@ namespace CALSARIO.Library.Controls.InputBoard
 
         public void ActivateFirstEmptyPosition()
         {
-            SingleField ls;
+            SingleField firstEmptyField;
             int pos;
-            ActivateFirstEmptyPosition(out ls,out pos);
+            ActivateFirstEmptyPosition(out firstEmptyField,out pos);
         }
         public void ActivateFirstEmptyPosition(out SingleField firstEmptyField, out int pos, bool resetWhenNotFound = true, int startPosition = 0)
         {
