@@ -59,7 +59,7 @@ namespace CALSARIO.Library.Controls.Chart
                 var binding = new Binding()
                 {
                     Source = this,
-                    Path = new System.Windows.PropertyPath("ColumnValue", new object[0])
+                    Path = new PropertyPath("ColumnValue")
                 };
                 BindingOperations.SetBinding(scaleTransform, ScaleTransform.ScaleXProperty, binding);
             }
@@ -70,7 +70,7 @@ namespace CALSARIO.Library.Controls.Chart
                     rectangle.SetBinding(Rectangle.RenderTransformOriginProperty, new Binding()
                     {
                         Source = this,
-                        Path = new System.Windows.PropertyPath("ColumnDirection", new object[0]),
+                        Path = new PropertyPath("ColumnDirection"),
                         Converter = new FlowDirectionToRenderTransformOrigin()
                     });
                 }
