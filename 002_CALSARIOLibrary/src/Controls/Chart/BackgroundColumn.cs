@@ -53,15 +53,15 @@ namespace CALSARIO.Library.Controls.Chart
         public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
-            var g = this.GetTemplateChild("ScaleTransform") as ScaleTransform;
-            if (g != null)
+            var scaleTransform = this.GetTemplateChild("ScaleTransform") as ScaleTransform;
+            if (scaleTransform != null)
             {
-                var b = new Binding()
+                var binding = new Binding()
                 {
                     Source = this,
-                    Path = new System.Windows.PropertyPath("ColumnValue", new object[0])
+                    Path = new PropertyPath("ColumnValue")
                 };
-                var t = BindingOperations.SetBinding(g, ScaleTransform.ScaleXProperty, b);
+                BindingOperations.SetBinding(scaleTransform, ScaleTransform.ScaleXProperty, binding);
             }
             {
                 var rectangle = this.GetTemplateChild("Rectangle") as Rectangle;
@@ -70,7 +70,7 @@ namespace CALSARIO.Library.Controls.Chart
                     rectangle.SetBinding(Rectangle.RenderTransformOriginProperty, new Binding()
                     {
                         Source = this,
-                        Path = new System.Windows.PropertyPath("ColumnDirection", new object[0]),
+                        Path = new PropertyPath("ColumnDirection"),
                         Converter = new FlowDirectionToRenderTransformOrigin()
                     });
                 }
