@@ -37,11 +37,11 @@ namespace CALSARIO.Library.Animation
 
     public void Add(Action doBeforeAction, Action theAction, Action doAfterAction)
     {
-      AnimationItem a = new AnimationItem();
-      a.doBefore = doBeforeAction;
-      a.doAfter = doAfterAction;
-      a.theAction = theAction;
-      AddItem(a);
+      AnimationItem item = new AnimationItem();
+      item.doBefore = doBeforeAction;
+      item.doAfter = doAfterAction;
+      item.theAction = theAction;
+      AddItem(item);
     }
 
     public void Add(Action doBeforeAction, Storyboard[] parallelStoryboards, Action doAfterAction)
@@ -50,11 +50,11 @@ namespace CALSARIO.Library.Animation
       {
         throw new ArgumentNullException("parallelStoryboards");
       }
-      AnimationItem a = new AnimationItem();
-      a.doBefore = doBeforeAction;
-      a.doAfter = doAfterAction;
-      a.storyBoards = parallelStoryboards;
-      this.AddItem(a);
+      AnimationItem item = new AnimationItem();
+      item.doBefore = doBeforeAction;
+      item.doAfter = doAfterAction;
+      item.storyBoards = parallelStoryboards;
+      this.AddItem(item);
     }
 
     public void Add(Action doBeforeAction, Storyboard storyboard, Action doAfterAction)
@@ -63,11 +63,11 @@ namespace CALSARIO.Library.Animation
       {
         throw new ArgumentNullException("storyboard");
       }
-      AnimationItem a = new AnimationItem();
-      a.doBefore = doBeforeAction;
-      a.doAfter = doAfterAction;
-      a.storyBoards = new Storyboard[] { storyboard };
-      this.AddItem(a);
+      AnimationItem item = new AnimationItem();
+      item.doBefore = doBeforeAction;
+      item.doAfter = doAfterAction;
+      item.storyBoards = new Storyboard[] { storyboard };
+      this.AddItem(item);
     }
 
     private void AddItem(AnimationItem item)
