@@ -13,24 +13,24 @@ namespace CALSARIO.Library.Feeds
 
     public static string GetValue(this XElement x, string name)
     {
-      XElement a = x.Element(name.ToXName());
-      if (a != null) return a.Value;
+      XElement element = x.Element(name.ToXName());
+      if (element != null) return element.Value;
       return null;
     }
 
     public static DateTime? GetDateTimeValue(this XElement x, string name)
     {
-      XElement a = x.Element(name.ToXName());
+      XElement element = x.Element(name.ToXName());
       DateTime dateTime;
-      if (a != null && DateTime.TryParse(a.Value, out dateTime)) return dateTime;
+      if (element != null && DateTime.TryParse(element.Value, out dateTime)) return dateTime;
       return null;
     }
     public static Language GetLanguageValue(this XElement x, string name)
     {
-      XElement a = x.Element(name.ToXName());
-      if (a != null) 
+      XElement element = x.Element(name.ToXName());
+      if (element != null) 
       {
-        if( a.Value == "DE")
+        if( element.Value == "DE")
         {
           return Language.German;
         }
@@ -44,9 +44,9 @@ namespace CALSARIO.Library.Feeds
 
     public static Guid GetGuidValue(this XElement x, string name)
     {
-      XElement a = x.Element(name.ToXName());
+      XElement element = x.Element(name.ToXName());
       Guid guidValue;
-      if (a != null && Guid.TryParse(a.Value, out guidValue)) return guidValue;
+      if (element != null && Guid.TryParse(element.Value, out guidValue)) return guidValue;
       return Guid.Empty;
     }
   }
