@@ -54,11 +54,11 @@ namespace CALSARIO.Library.GraphPath
 
 
 
-            var x = double.Parse(parms[0], System.Globalization.CultureInfo.InvariantCulture);
+            var height = double.Parse(parms[0], System.Globalization.CultureInfo.InvariantCulture);
 
 
 
-            var y = double.Parse(parms[1], System.Globalization.CultureInfo.InvariantCulture);
+            var distanceX = double.Parse(parms[1], System.Globalization.CultureInfo.InvariantCulture);
 
 
 
@@ -66,7 +66,7 @@ namespace CALSARIO.Library.GraphPath
 
 
 
-            var pf = PathCreator.CreateOpenPathZ(points, x, y, true, isConnect2EdgesPoints);
+            var pf = PathCreator.CreateOpenPathZ(points, height, distanceX, true, isConnect2EdgesPoints);
 
 
 
