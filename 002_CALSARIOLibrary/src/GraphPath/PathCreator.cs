@@ -22,9 +22,8 @@ namespace CALSARIO.Library.GraphPath
             Point? endPoint = null;
             Point? startPoint = null;
             double xValue = left;
-            foreach (var darr in relativeData)
+            foreach (double d in relativeData)
             {
-                double d = darr;
                 if (d != 0 || !ignore0D)
                 {
                     Point dPoint = new Point(xValue, YValue(d, height));
