@@ -64,7 +64,7 @@ namespace CALSARIO.Library.Feeds
 
                 var bw = new BackgroundWorker();
 
-                bw.RunWorkerCompleted += (e, a) =>
+                bw.RunWorkerCompleted += (sender, args) =>
 
                 {
 
@@ -82,19 +82,19 @@ namespace CALSARIO.Library.Feeds
 
                     var reader = new FeedReader();
 
-                    reader.GetFeedsAsync(Consts.GetGeneralNewsUri(), (fe) =>
+                    reader.GetFeedsAsync(Consts.GetGeneralNewsUri(), (generalEntries) =>
 
                     {
 
-                        AddLanguageItemsToAllEntries(appLanguage, fe);
+                        AddLanguageItemsToAllEntries(appLanguage, generalEntries);
 
-                        var reader2 = new FeedReader();
+                        var appReader = new FeedReader();
 
-                        reader2.GetFeedsAsync(Consts.GetSpecificNewsUri(appSymbol), (fes) =>
+                        appReader.GetFeedsAsync(Consts.GetSpecificNewsUri(appSymbol), (appEntries) =>
 
                          {
 
-                             AddLanguageItemsToAllEntries(appLanguage, fes);
+                             AddLanguageItemsToAllEntries(appLanguage, appEntries);
 
                              lock (this.AllEntries)
 
@@ -144,11 +144,11 @@ namespace CALSARIO.Library.Feeds
 
 
 
-        private void AddLanguageItemsToAllEntries(Language language, List<FeedEntry> en)
+        private void AddLanguageItemsToAllEntries(Language language, List<FeedEntry> entries)
 
         {
 
-            if (en != null)
+            if (entries != null)
 
             {
 
@@ -156,7 +156,7 @@ namespace CALSARIO.Library.Feeds
 
                 {
 
-                    foreach (var entry in en)
+                    foreach (var entry in entries)
 
                     {
 
