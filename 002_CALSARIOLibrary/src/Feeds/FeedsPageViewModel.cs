@@ -226,7 +226,7 @@ namespace CALSARIO.Library.Feeds
 
                 {
 
-                    if (entry.TargetApplication == "All")
+                    if (entry.TargetApplication == Consts.AppSymbolGeneralNews)
 
                     {
 
