@@ -16,24 +16,24 @@ namespace CALSARIO.Library.Collections
             }
             else
             {
-                var temp = new Dictionary<TKey, GroupingLayer<TKey, TElement>>();
+                var groupsByKey = new Dictionary<TKey, GroupingLayer<TKey, TElement>>();
                 foreach (var g in groupedItems)
                 {
-                    temp.Add(g.Key, g);
+                    groupsByKey.Add(g.Key, g);
                 }
 
                 foreach (var key in whishedGroups)
                 {
-                    if (!temp.ContainsKey(key))
+                    if (!groupsByKey.ContainsKey(key))
                     {
-                        temp.Add(key, new GroupingLayer<TKey, TElement>(key, null));
+                        groupsByKey.Add(key, new GroupingLayer<TKey, TElement>(key, null));
                     }
                 }
                 foreach (var key in whishedGroups)
                 {
-                    if (temp.ContainsKey(key))
+                    if (groupsByKey.ContainsKey(key))
                     {
-                        Add(temp[key]);
+                        Add(groupsByKey[key]);
                     }
                 }
             }
