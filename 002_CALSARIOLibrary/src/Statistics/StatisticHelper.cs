@@ -37,7 +37,7 @@ namespace CALSARIO.Library.Statistics
                 sum += x;
             }
             _sum = sum;
-            return count == 0 ? (double)sum : (double)sum / count;
+            return count == 0 ? sum : sum / count;
         }
 
         public static decimal CalculateAverage<T>(this IEnumerable<T> en, Func<T, decimal> entry, out decimal _sum)
@@ -53,7 +53,7 @@ namespace CALSARIO.Library.Statistics
                 sum += x;
             }
             _sum = sum;
-            return count == 0 ? sum : (decimal)sum / count;
+            return count == 0 ? sum : sum / count;
         }
         public static double[] CalculateAverage<T>(this IEnumerable<T> en, int countMultipleElements, Func<T, double[]> entry, out double[] _sums)
         {
@@ -176,7 +176,7 @@ namespace CALSARIO.Library.Statistics
 
             _min = min;
             _max = max;
-            _avg = sumCount > 0 ? (double)sum / sumCount : 0;
+            _avg = sumCount > 0 ? sum / sumCount : 0;
             _sum = sum;
         }
 
