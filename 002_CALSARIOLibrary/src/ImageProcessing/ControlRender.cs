@@ -64,11 +64,7 @@ namespace CALSARIO.Library.ImageProcessing
 
 
 
-           var stream = ControlToPng.RenderAsPNGStream(content);
-
-
-
-           return stream;
+           return ControlToPng.RenderAsPNGStream(content);
 
         }
 

@@ -17,9 +17,7 @@ namespace CALSARIO.Library.Page
 
             if (rootFrame != null)
             {
-                PhoneApplicationPage currentPage = rootFrame.Content as PhoneApplicationPage;
-
-                return currentPage;
+                return rootFrame.Content as PhoneApplicationPage;
             }
 
             return null;

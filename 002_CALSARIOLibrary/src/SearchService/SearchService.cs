@@ -8,8 +8,7 @@ namespace CALSARIO.Library.SearchService
 
     public SearchServiceResult Search(SearchServiceParameter parameter)
     {
-      SearchServiceResult result = new SearchServiceResult();
-      return result;
+      return new SearchServiceResult();
     }
   }
 }
