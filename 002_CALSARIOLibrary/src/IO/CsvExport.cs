@@ -39,10 +39,10 @@ namespace CALSARIO.Library.IO
             try
             {
                 WriteCsvLine(sr, header);
-                foreach (var l1 in data)
+                foreach (var item in data)
                 {
                     l++;
-                    WriteCsvLine(sr, dataToString(l1));
+                    WriteCsvLine(sr, dataToString(item));
                 }
                 sr.Flush();
                 sr.Close();
