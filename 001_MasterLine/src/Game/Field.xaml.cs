@@ -98,10 +98,10 @@ namespace Master_Line.Game
                          grid.Opacity = 0;
                      });
 
-            Grid grid0 = GetFieldType(fieldType);
-            if (grid0 == null) return;
-            grid0.Visibility = Visibility.Visible;
-            grid0.Opacity = 1;
+            Grid fieldTypeGrid = GetFieldType(fieldType);
+            if (fieldTypeGrid == null) return;
+            fieldTypeGrid.Visibility = Visibility.Visible;
+            fieldTypeGrid.Opacity = 1;
         }
 
         private void border_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)

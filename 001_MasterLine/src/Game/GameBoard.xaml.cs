@@ -48,8 +48,8 @@ namespace Master_Line.Game
 			this.LayoutRoot.ColumnDefinitions.Clear();
 			this.LayoutRoot.RowDefinitions.Clear();
 
-			GridLength westeGridLength = new GridLength(GameBoard.completeWidth / game.LogicBoard.GetRows());
-			GridLength nordostenGridLength = new GridLength(GameBoard.completeWidth / game.LogicBoard.GetCols());
+			GridLength rowHeight = new GridLength(GameBoard.completeWidth / game.LogicBoard.GetRows());
+			GridLength columnWidth = new GridLength(GameBoard.completeWidth / game.LogicBoard.GetCols());
 
 			if (game.GameType == GameType.ML_Rotated_Easy || game.GameType == GameType.ML_Rotated_Normal || game.GameType == GameType.ML_Rotated_Hard ||
 				game.GameType == GameType.ML_Auto_Rotate_Easy || game.GameType == GameType.ML_Auto_Rotate_Normal)
@@ -60,28 +60,28 @@ namespace Master_Line.Game
 				double Length = Math.Sqrt(Math.Pow(GameBoard.completeWidth, 2) / 2);
 				double Width = Math.Sqrt(Math.Pow(GameBoard.completeHeight, 2) / 2);
 
-				westeGridLength = new GridLength((Length) / game.LogicBoard.GetRows());
-				nordostenGridLength = new GridLength((Width) / game.LogicBoard.GetCols());
+				rowHeight = new GridLength((Length) / game.LogicBoard.GetRows());
+				columnWidth = new GridLength((Width) / game.LogicBoard.GetCols());
 			}
 			else
 			{
 
-				westeGridLength = new GridLength(GameBoard.completeWidth / game.LogicBoard.GetRows());
-				nordostenGridLength = new GridLength(GameBoard.completeHeight / game.LogicBoard.GetCols());
+				rowHeight = new GridLength(GameBoard.completeWidth / game.LogicBoard.GetRows());
+				columnWidth = new GridLength(GameBoard.completeHeight / game.LogicBoard.GetCols());
 
 			}
 
 			for (int i = 0; i < game.LogicBoard.GetRows(); i++)
 			{
 				RowDefinition rd = new RowDefinition();
-				rd.Height = westeGridLength;
+				rd.Height = rowHeight;
 				this.LayoutRoot.RowDefinitions.Add(rd);
 			}
 
 			for (int i = 0; i < game.LogicBoard.GetCols(); i++)
 			{
 				ColumnDefinition cd = new ColumnDefinition();
-				cd.Width = nordostenGridLength;
+				cd.Width = columnWidth;
 				this.LayoutRoot.ColumnDefinitions.Add(cd);
 			}
 

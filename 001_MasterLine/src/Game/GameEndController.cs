@@ -7,13 +7,13 @@ namespace Master_Line.Game
             int ranking;
             HighScore.HighScoreManager.Instance.AddHighScore(gameType, hsitem, out ranking);
 
-            var ge = new GameEndControl { DataContext = gameType };
-            ge.SetHighScore(ranking, hsitem, gameType);
+            var gameEndControl = new GameEndControl { DataContext = gameType };
+            gameEndControl.SetHighScore(ranking, hsitem, gameType);
 
             var gameEndMessagePrompt = new Coding4Fun.Phone.Controls.MessagePrompt
             {
                 Title = string.Empty,
-                Body = ge,
+                Body = gameEndControl,
                 IsCancelVisible = true,
             };
             gameEndMessagePrompt.Completed += Dialog_Completed;

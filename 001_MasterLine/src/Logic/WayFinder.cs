@@ -28,7 +28,7 @@ namespace Master_Line.Logic
         }
         public bool ExistsWay(LogicField from, LogicField to)
         {
-            hs.Clear();
+            visitedFields.Clear();
             LastWayFound.Clear();
             LastWayFound.Add(from);
             var found = ExistsWayF(from, to);
@@ -37,7 +37,7 @@ namespace Master_Line.Logic
                 LastWayFound.Clear();
             return found;
         }
-        CALSARIO.Library.Collections.HashSet<LogicField> hs = new CALSARIO.Library.Collections.HashSet<LogicField>();
+        CALSARIO.Library.Collections.HashSet<LogicField> visitedFields = new CALSARIO.Library.Collections.HashSet<LogicField>();
         public System.Collections.Generic.List<LogicField> LastWayFound { get; private set; }
        
 
@@ -45,10 +45,10 @@ namespace Master_Line.Logic
         {
             if (from == to)
                 return true;
-            hs.Add(from);
+            visitedFields.Add(from);
             foreach (var field in Neighbors(from))
             {
-                if (!hs.Contains(field)
+                if (!visitedFields.Contains(field)
                     && field.FieldType == LogicFieldType.None
                     && ExistsWayF(field, to))
                 {
@@ -131,10 +131,10 @@ namespace Master_Line.Logic
                             TryFindFieldsOfSameTypeInARow(Board[row, col], direction, fieldsToRemove);
                             if (fieldsToRemove.Count >= howManyInARow)
                             {
-                                foreach (var temp in fieldsToRemove)
+                                foreach (var field in fieldsToRemove)
                                 {
-                                    if (fieldsToRemoveDic.ContainsKey(temp) == false)
-                                        fieldsToRemoveDic.Add(temp, true);
+                                    if (fieldsToRemoveDic.ContainsKey(field) == false)
+                                        fieldsToRemoveDic.Add(field, true);
                                 }
                             }
                         }
