@@ -12,8 +12,7 @@ namespace Master_Line.Logic
 	{
 		public static PhoneApplicationPage CurrentPage()
 		{
-			var page = ((App)Application.Current).RootFrame.Content as PhoneApplicationPage;
-			return page;
+			return ((App)Application.Current).RootFrame.Content as PhoneApplicationPage;
 		}
 
 		public static T CurrentPageAndCast<T>() where T:class
