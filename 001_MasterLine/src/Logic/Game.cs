@@ -160,7 +160,7 @@ namespace Master_Line.Logic
                         selectedField = null;
 
                     }
-                    else if (field.FieldType != LogicFieldType.None) // Wenn man auf ein Feld tappt, auf dem ein Objekt ist => Selektiertes Objekt wird auf das neue Objekt Ã¤ndern!
+                    else if (field.FieldType != LogicFieldType.None) // Wenn man auf ein Feld tappt, auf dem ein Objekt ist => Selektiertes Objekt wird auf das neue Objekt ändern!
                     {
                         selectedField.IsSelected = false;
                         selectedField = field;
