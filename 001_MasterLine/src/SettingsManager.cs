@@ -69,9 +69,9 @@ namespace Master_Line
             try
             {
                 using (var fs = isolatedStorageFile.OpenFile(fileName, FileMode.Open))
-                using (var bw = new BinaryReader(fs, Encoding.Unicode))
+                using (var br = new BinaryReader(fs, Encoding.Unicode))
                 {
-                    action(bw);
+                    action(br);
                 }
             }
             catch (Exception)
