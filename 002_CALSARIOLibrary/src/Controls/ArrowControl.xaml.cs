@@ -5,7 +5,7 @@ namespace CALSARIO.Library.Controls
 {
     public partial class ArrowControl : UserControl
     {
-        public static readonly DependencyProperty ArrowDirectionProperty = DependencyProperty.Register("ArrowDirection", typeof(ArrowDirection), typeof(ArrowControl), new PropertyMetadata(ArrowDirection.Right, PropertyChangedEventHandler));
+        public static readonly DependencyProperty ArrowDirectionProperty = DependencyProperty.Register("ArrowDirection", typeof(ArrowDirection), typeof(ArrowControl), new PropertyMetadata(ArrowDirection.Right, ArrowDirectionChanged));
 
         public ArrowDirection ArrowDirection
         {
@@ -13,7 +13,7 @@ namespace CALSARIO.Library.Controls
             set { SetValue(ArrowDirectionProperty, value); }
         }
 
-        private static void PropertyChangedEventHandler(DependencyObject sender, DependencyPropertyChangedEventArgs e)
+        private static void ArrowDirectionChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
             var value = (ArrowDirection)e.NewValue;
             var arrowControl = sender as ArrowControl;
