@@ -76,7 +76,7 @@ namespace Master_Line
                     {
                         ProgressHelper.Show();
                     });
-                    OnlineHighScoreManager.GetLeaderBoardAsyncPage(GameType, ++currentPage, (gameType, scores, count) =>
+                    OnlineHighScoreManager.GetLeaderBoardAsyncPage(GameType, ++currentPage, (gameType, scores, page) =>
                     {
                         Deployment.Current.Dispatcher.BeginInvoke(() =>
                         {

@@ -22,11 +22,11 @@ namespace Master_Line
         /// <param name="e"></param>
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
-            bool an = !SettingsManager.Instance.GetAnimationDisabled();
-            GState.WayAnimation = an;
-            GState.FieldTypeChangeAnimation = an;
-            GState.DisapearAnimation = an;
-            GState.ApearAnimation = an;
+            bool animationEnabled = !SettingsManager.Instance.GetAnimationDisabled();
+            GState.WayAnimation = animationEnabled;
+            GState.FieldTypeChangeAnimation = animationEnabled;
+            GState.DisapearAnimation = animationEnabled;
+            GState.ApearAnimation = animationEnabled;
             base.OnNavigatedTo(e);
         }
 
@@ -49,15 +49,15 @@ namespace Master_Line
         {
             if (SettingsManager.SaveGameFileExists(gameType))
             {
-                var mb = new MessagePrompt { DataContext = gameType, Message = Master_Line.Languages.Language.RepeatGame, IsCancelVisible = true };
-                mb.Completed += mb_Completed;
-                mb.Show();
+                var prompt = new MessagePrompt { DataContext = gameType, Message = Master_Line.Languages.Language.RepeatGame, IsCancelVisible = true };
+                prompt.Completed += prompt_Completed;
+                prompt.Show();
                 return;
             }
             StartNewGame(gameType);
         }
 
-        void mb_Completed(object sender, PopUpEventArgs<string, PopUpResult> e)
+        void prompt_Completed(object sender, PopUpEventArgs<string, PopUpResult> e)
         {
             GameType gameType = (GameType)(sender as MessagePrompt).DataContext;
             if (e.PopUpResult == PopUpResult.Ok)

@@ -139,11 +139,11 @@ namespace Master_Line.HighScore
 		/// </summary>
 		public static void GetPages(GameType gameType, Action<GameType, int> callback, LeaderboardScope scope)
 		{
-			Mogade.GetLeaderboardCount(OnlineHighScoreManager.LeaderboardIdForGameType(gameType), scope, v =>
+			Mogade.GetLeaderboardCount(OnlineHighScoreManager.LeaderboardIdForGameType(gameType), scope, res =>
 			{
-				if (v.Success)
+				if (res.Success)
 				{
-					callback(gameType, (v.Data + SettingsManager.Instance.HighScoreRecordsToDisplay - 1) / SettingsManager.Instance.HighScoreRecordsToDisplay);
+					callback(gameType, (res.Data + SettingsManager.Instance.HighScoreRecordsToDisplay - 1) / SettingsManager.Instance.HighScoreRecordsToDisplay);
 				}
 				else
 				{

@@ -361,9 +361,7 @@ namespace Master_Line.Logic
         {
             doAfterControlThingsToRemove = doAfter;
 
-            List<LogicField> fieldsToRemove = LogicBoard.WayFinder.FieldsToRemove(ParameterForGameType.HowManyInARow(GameType));
-
-            controlThingsToRemoveFields = fieldsToRemove;
+            controlThingsToRemoveFields = LogicBoard.WayFinder.FieldsToRemove(ParameterForGameType.HowManyInARow(GameType));
 
             ControlThingsToRemoveStep1();
         }

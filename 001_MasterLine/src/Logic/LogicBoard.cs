@@ -32,13 +32,13 @@ namespace Master_Line.Logic
             WayFinder = new WayFinder(LogicFields);
         }
 
-        public void ForEachLogicalField(Action<int, int, LogicField> a)
+        public void ForEachLogicalField(Action<int, int, LogicField> action)
         {
             for (int row = 0; row < LogicFields.GetLength(0); row++)
             {
                 for (int col = 0; col < LogicFields.GetLength(1); col++)
                 {
-                    a.Invoke(row, col, LogicFields[row, col]);
+                    action.Invoke(row, col, LogicFields[row, col]);
                 }
             }
         }
