@@ -102,7 +102,7 @@ namespace CALSARIO.Library.Controls.InputBoard
 
         public bool HelpOnActivePosition()
         {
-            if (FieldsOfSelection[inputPosition].SetTextValue != ' ' && FieldsOfSelection[inputPosition].SetTextValue.ToString().ToUpper() == SolutionWord.Value[inputPosition].ToString().ToUpper())
+            if (FieldsOfSelection[inputPosition].SetTextValue != BoardController.NonValue && FieldsOfSelection[inputPosition].SetTextValue.ToString().ToUpper() == SolutionWord.Value[inputPosition].ToString().ToUpper())
             {
                 return false;
             }
@@ -125,7 +125,7 @@ namespace CALSARIO.Library.Controls.InputBoard
             bool activated = false;
             for (int i = startPosition; i < FieldsOfSelection.Length; i++)
             {
-                if (FieldsOfSelection[i].SetTextValue == ' ')
+                if (FieldsOfSelection[i].SetTextValue == BoardController.NonValue)
                 {
                     firstEmptyField = FieldsOfSelection[i];
                     inputPosition = i;
@@ -157,7 +157,7 @@ namespace CALSARIO.Library.Controls.InputBoard
         public void GoNext()
         {
             bool goToNextPosition = true;
-            if (Parameter.IntelligentGoNext && FieldsOfSelection[inputPosition].SetTextValue != ' ')
+            if (Parameter.IntelligentGoNext && FieldsOfSelection[inputPosition].SetTextValue != BoardController.NonValue)
             {
                 SingleField field;
                 int pos;

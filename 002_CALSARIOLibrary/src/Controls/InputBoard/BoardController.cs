@@ -255,10 +255,10 @@ namespace CALSARIO.Library.Controls.InputBoard
         {
             if (e.WordsInRowAndCol.Count > 0)
             {
-                var w_o = HorizontalOrFirst(e.WordOrientation);
-                HorizontalVerticalSelection.SetActiveOrientation(w_o.Value, e.WordsInRowAndCol.Count == 1);
+                var wordOrientation = HorizontalOrFirst(e.WordOrientation);
+                HorizontalVerticalSelection.SetActiveOrientation(wordOrientation.Value, e.WordsInRowAndCol.Count == 1);
 
-                ActivateSelectionForOrientation(w_o.Value);
+                ActivateSelectionForOrientation(wordOrientation.Value);
             }
         }
 

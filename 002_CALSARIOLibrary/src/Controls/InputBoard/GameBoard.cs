@@ -309,8 +309,8 @@ namespace CALSARIO.Library.Controls.InputBoard
         public static GameBoard Load(BinaryReader br)
         {
             int version = br.ReadInt32();
-            int row = br.ReadInt32();
-            int col = br.ReadInt32();
+            int rows = br.ReadInt32();
+            int cols = br.ReadInt32();
             int amountWords = br.ReadInt32();
             Dictionary<int, Word> dicNrToWord = new Dictionary<int, Word>();
             for (int i = 0; i < amountWords; i++)
@@ -319,19 +319,19 @@ namespace CALSARIO.Library.Controls.InputBoard
                 Word w = LoadWord(br);
                 dicNrToWord.Add(nr, w);
             }
-            GameBoard result = new GameBoard(row, col);
-            for (int rw = 0; rw < row; rw++)
+            GameBoard result = new GameBoard(rows, cols);
+            for (int row = 0; row < rows; row++)
             {
-                for (int cl = 0; cl < col; cl++)
+                for (int col = 0; col < cols; col++)
                 {
                     if (br.ReadBoolean())
                     {
                         char c = br.ReadChar();
-                        result.Board[rw, cl].Value = c;
+                        result.Board[row, col].Value = c;
                         int amountWordsOfField = br.ReadInt32();
                         for (int i = 0; i < amountWordsOfField; i++)
                         {
-                            result.Board[rw, cl].WordsOfField.Add(dicNrToWord[br.ReadInt32()]);
+                            result.Board[row, col].WordsOfField.Add(dicNrToWord[br.ReadInt32()]);
                         }
                     }
                 }

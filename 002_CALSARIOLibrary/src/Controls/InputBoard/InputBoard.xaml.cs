@@ -61,7 +61,7 @@ namespace CALSARIO.Library.Controls.InputBoard
 			this.PlayBoard.Do((row, col, item) => item.FieldIsDisabled = true);
 
 			var usedWords = gameBoard.WordsInField();
-            var isInputBoard = true;
+            var borderEnabled = true;
 			foreach (var word in usedWords)
 			{
 				var fieldUsedByWord = word.AllFieldsOfWord(gameBoard);
@@ -72,23 +72,23 @@ namespace CALSARIO.Library.Controls.InputBoard
 
 					if (field.IsFieldUp(word, gameBoard)) //Wortordentlichung und Richtungszuordnung dieses und die Öffnung des darüber liegenden Felds
 					{
-                        field.Representing(this).SetBorder(isInputBoard, SingleField.BorderOpenDirection.Top);
-						field.FieldUp(gameBoard).Representing(this).SetBorder(isInputBoard, SingleField.BorderOpenDirection.Down);
+                        field.Representing(this).SetBorder(borderEnabled, SingleField.BorderOpenDirection.Top);
+						field.FieldUp(gameBoard).Representing(this).SetBorder(borderEnabled, SingleField.BorderOpenDirection.Down);
 					}
 					else if (field.IsFieldDown(word, gameBoard))               //Wortordentlichung und Richtungszuordnung dieses und die Öffnung des drunter liegenden Felds
 					{
-                        field.Representing(this).SetBorder(isInputBoard, SingleField.BorderOpenDirection.Down);
-						field.FieldDown(gameBoard).Representing(this).SetBorder(isInputBoard, SingleField.BorderOpenDirection.Top);
+                        field.Representing(this).SetBorder(borderEnabled, SingleField.BorderOpenDirection.Down);
+						field.FieldDown(gameBoard).Representing(this).SetBorder(borderEnabled, SingleField.BorderOpenDirection.Top);
 					}
 					else if (field.IsFieldLeft(word, gameBoard))                     //Wortordentlichung und Richtungszuordnung dieses und die Öffnung des links liegenden Felds
 					{
-                        field.Representing(this).SetBorder(isInputBoard, SingleField.BorderOpenDirection.Left);
-						field.FieldLeft(gameBoard).Representing(this).SetBorder(isInputBoard, SingleField.BorderOpenDirection.Right);
+                        field.Representing(this).SetBorder(borderEnabled, SingleField.BorderOpenDirection.Left);
+						field.FieldLeft(gameBoard).Representing(this).SetBorder(borderEnabled, SingleField.BorderOpenDirection.Right);
 					}
 					else if (field.IsFieldRight(word, gameBoard))
 					{
-                        field.Representing(this).SetBorder(isInputBoard, SingleField.BorderOpenDirection.Right);
-						field.FieldRight(gameBoard).Representing(this).SetBorder(isInputBoard, SingleField.BorderOpenDirection.Left);
+                        field.Representing(this).SetBorder(borderEnabled, SingleField.BorderOpenDirection.Right);
+						field.FieldRight(gameBoard).Representing(this).SetBorder(borderEnabled, SingleField.BorderOpenDirection.Left);
 					}
 				}
 			}

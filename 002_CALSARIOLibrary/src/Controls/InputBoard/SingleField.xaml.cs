@@ -8,17 +8,17 @@ namespace CALSARIO.Library.Controls.InputBoard
   {
     private const double StdBorderThickness = 2;
     private const double StdCornerRadius = 5;
-    private InputBoardParameter board;
+    private InputBoardParameter parameter;
 
     public SingleField()
     {
       InitializeComponent();
     }
 
-    public SingleField(InputBoardParameter board)
+    public SingleField(InputBoardParameter parameter)
       : this()
     {
-      this.board = board;
+      this.parameter = parameter;
     }
 
     public int Col { get; set; }
@@ -35,7 +35,7 @@ namespace CALSARIO.Library.Controls.InputBoard
         }
         else
         {
-          return ' ';
+          return BoardController.NonValue;
         }
       }
       set
@@ -49,19 +49,19 @@ namespace CALSARIO.Library.Controls.InputBoard
       switch (direction)
       {
         case BorderOpenDirection.Top:
-          this.top.Fill = enabled ? board.BorderWhenFieldIsEnabled : board.BackgroundWhenFieldIsDisabled;
+          this.top.Fill = enabled ? parameter.BorderWhenFieldIsEnabled : parameter.BackgroundWhenFieldIsDisabled;
           break;
 
         case BorderOpenDirection.Down:
-          this.bottom.Fill = enabled ? board.BorderWhenFieldIsEnabled : board.BackgroundWhenFieldIsDisabled;
+          this.bottom.Fill = enabled ? parameter.BorderWhenFieldIsEnabled : parameter.BackgroundWhenFieldIsDisabled;
           break;
 
         case BorderOpenDirection.Left:
-          this.left.Fill = enabled ? board.BorderWhenFieldIsEnabled : board.BackgroundWhenFieldIsDisabled;
+          this.left.Fill = enabled ? parameter.BorderWhenFieldIsEnabled : parameter.BackgroundWhenFieldIsDisabled;
           break;
 
         case BorderOpenDirection.Right:
-          this.right.Fill = enabled ? board.BorderWhenFieldIsEnabled : board.BackgroundWhenFieldIsDisabled;
+          this.right.Fill = enabled ? parameter.BorderWhenFieldIsEnabled : parameter.BackgroundWhenFieldIsDisabled;
           break;
       }
     }
@@ -107,7 +107,7 @@ namespace CALSARIO.Library.Controls.InputBoard
         isInputSelected = value;
         if (isInputSelected)
         {
-          this.grid.Background = board.BackgroundWhenFieldIsActive;
+          this.grid.Background = parameter.BackgroundWhenFieldIsActive;
         }
         if (!isInputSelected)
         {
@@ -130,13 +130,13 @@ namespace CALSARIO.Library.Controls.InputBoard
           isSelected = value;
           if (isSelected)
           {
-            this.grid.Background = board.BackgroundWhenFieldIsSelected;
-            this.representingText.Foreground = board.ForegroundWhenFieldIsSelected;
+            this.grid.Background = parameter.BackgroundWhenFieldIsSelected;
+            this.representingText.Foreground = parameter.ForegroundWhenFieldIsSelected;
           }
           else
           {
-            this.grid.Background = board.BackgroundWhenFieldIsEnabled;
-            this.representingText.Foreground = board.Foreground;
+            this.grid.Background = parameter.BackgroundWhenFieldIsEnabled;
+            this.representingText.Foreground = parameter.Foreground;
             this.isInputSelected = false;
           }
         }
@@ -145,9 +145,9 @@ namespace CALSARIO.Library.Controls.InputBoard
 
     private void grid_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
     {
-      if (board.DoWhenClickOnASingleField != null)
+      if (parameter.DoWhenClickOnASingleField != null)
       {
-        board.DoWhenClickOnASingleField(this.Row, this.Col);
+        parameter.DoWhenClickOnASingleField(this.Row, this.Col);
       }
     }
   }
