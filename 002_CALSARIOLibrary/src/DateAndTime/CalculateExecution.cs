@@ -116,8 +116,8 @@ namespace CALSARIO.Library.DateAndTime
             int day = task.Monthly_EveryDay;
             int every = task.Monthly_EveryMonth;
             DateTime check = relativeTo;
-            int numOfDaysInMonth = GetNumberOfDaysInMonth(day, check.Month, check.Year);
-            check = new DateTime(check.Year, check.Month, numOfDaysInMonth);
+            int dayInMonth = ClampDayToMonth(day, check.Month, check.Year);
+            check = new DateTime(check.Year, check.Month, dayInMonth);
 
             // Re-clamps after every AddMonths so a wish of 31 recovers: January 31 becomes
             // February 28 in a common year, then AddMonths gives March 28, which is corrected to
@@ -125,8 +125,8 @@ namespace CALSARIO.Library.DateAndTime
             while (check <= now)
             {
                 check = check.AddMonths(every);
-                numOfDaysInMonth = GetNumberOfDaysInMonth(day, check.Month, check.Year);
-                check = new DateTime(check.Year, check.Month, numOfDaysInMonth);
+                dayInMonth = ClampDayToMonth(day, check.Month, check.Year);
+                check = new DateTime(check.Year, check.Month, dayInMonth);
 
 
             }
@@ -141,11 +141,11 @@ namespace CALSARIO.Library.DateAndTime
             DateTime check = relativeTo;
             // The first candidate is the wished month and day in the start year; a February 29
             // wish gives February 28 in common years and the 29th again in leap years.
-            check = new DateTime(check.Year, month, GetNumberOfDaysInMonth(day, month, check.Year));
+            check = new DateTime(check.Year, month, ClampDayToMonth(day, month, check.Year));
             while (check <= now)
             {
                 check = check.AddYears(every);
-                check = new DateTime(check.Year, check.Month, GetNumberOfDaysInMonth(day, check.Month, check.Year));
+                check = new DateTime(check.Year, check.Month, ClampDayToMonth(day, check.Month, check.Year));
             }
             return check;
         }
@@ -154,7 +154,7 @@ namespace CALSARIO.Library.DateAndTime
         /// <summary>
         /// Returns the wished day, capped at the month's last day: 31 in April gives 30.
         /// </summary>
-        private static int GetNumberOfDaysInMonth(int wishedDay, int month, int year)
+        private static int ClampDayToMonth(int wishedDay, int month, int year)
         {
             int maxDays = gregorianCalendar.GetDaysInMonth(year, month);
             if (wishedDay > maxDays)

@@ -72,12 +72,10 @@ namespace CALSARIO.Library.GameLogic
 
 		private static double Distance2D(double x1, double y1, double x2, double y2)
 		{
-			double distance = 0;
 			double varPow1 = Math.Pow((x2 - x1), 2);
 			double varPow2 = Math.Pow((y2 - y1), 2);
 			double summarized = varPow1 + varPow2;
-			distance = Math.Sqrt(summarized);
-			return distance;
+			return Math.Sqrt(summarized);
 		}
 
         public static double Angle(Point p1, Point p2)

@@ -35,13 +35,13 @@ namespace CALSARIO.Library.IO
 
         public static int Export<T>(StreamWriter sr, string[] header, IEnumerable<T> data, Func<T, string[]> dataToString, Action<Exception> doIfError = null)
         {
-            int l = 0;
+            int rowCount = 0;
             try
             {
                 WriteCsvLine(sr, header);
                 foreach (var item in data)
                 {
-                    l++;
+                    rowCount++;
                     WriteCsvLine(sr, dataToString(item));
                 }
                 sr.Flush();
@@ -58,7 +58,7 @@ namespace CALSARIO.Library.IO
             {
                 using (sr) { }
             }
-            return l;
+            return rowCount;
         }
 
         public static int Export(string fileName, string[] header, IEnumerable<string[]> data, Action<Exception> doIfError = null)

@@ -14,27 +14,27 @@ namespace CALSARIO.Library.Persistence
   {
     public static void CopyInto<T>(this T original, T copyInto, Func<DuplicateAttribute, bool> condition = null, object locker = null)
     {
-      Type ta = typeof(DuplicateAttribute);
+      Type attributeType = typeof(DuplicateAttribute);
       Type t = typeof(T);
       var pInfos = t.GetProperties();
       foreach (var p in pInfos)
       {
-        var g = p.GetGetMethod(true);
-        var s = p.GetSetMethod(true);
-        if (g != null && s != null)
+        var getter = p.GetGetMethod(true);
+        var setter = p.GetSetMethod(true);
+        if (getter != null && setter != null)
         {
 
-          foreach (DuplicateAttribute a in p.GetCustomAttributes(ta, true))
+          foreach (DuplicateAttribute a in p.GetCustomAttributes(attributeType, true))
           {
             if (condition == null)
             {
-              s.Invoke(copyInto, new object[] { g.Invoke(original, null) });
+              setter.Invoke(copyInto, new object[] { getter.Invoke(original, null) });
             }
             else
             {
               if (condition(a))
               {
-                s.Invoke(copyInto, new object[] { g.Invoke(original, null) });
+                setter.Invoke(copyInto, new object[] { getter.Invoke(original, null) });
               }
             }
           }

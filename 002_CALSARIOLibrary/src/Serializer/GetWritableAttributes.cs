@@ -79,7 +79,7 @@ namespace CALSARIO.Library.Serializer
 		{
 			lock (PropertyAccess)
 			{
-				int test = (SilverlightSerializer.IsChecksum ? 1 : 0) + (SilverlightSerializer.IsChecksum && SilverlightSerializer.IgnoreIds ? 1 : 0);
+				int index = (SilverlightSerializer.IsChecksum ? 1 : 0) + (SilverlightSerializer.IsChecksum && SilverlightSerializer.IgnoreIds ? 1 : 0);
 				GetSet[][][] arrOp;
 				if (!PropertyAccess.TryGetValue(type, out arrOp))
 				{
@@ -87,7 +87,7 @@ namespace CALSARIO.Library.Serializer
 					PropertyAccess[type] = arrOp;
 				}
 
-				GetSet[][] ret = arrOp[test];
+				GetSet[][] ret = arrOp[index];
 				if (ret == null)
 				{
 					object vanilla = GetVanilla(type);
@@ -115,7 +115,7 @@ namespace CALSARIO.Library.Serializer
 						list.Add(getSet);
 					}
 					ret[1] = list.ToArray();
-					arrOp[test] = ret;
+					arrOp[index] = ret;
 				}
 				return ret;
 			}
