@@ -241,13 +241,22 @@ namespace CALSARIO.Library.Controls
             SubstractValue(0);
         }
 
+        /// <summary>
+        /// How many values lie in MinValue..MaxValue, the step a wrap takes; at least 1, so an
+        /// empty range neither hangs nor divides by zero.
+        /// </summary>
+        private int RangeLength
+        {
+            get { return Math.Max(1, this.MaxValue - this.MinValue + 1); }
+        }
+
         public void AddValue(int value)
         {
             if (this.Value + value > this.MaxValue)
             {
                 if (this.ValueOverflow && value != 0)
                 {
-                    int _newValue = this.MinValue + (this.Value + value - this.MinValue) % Math.Max(1, this.MaxValue - this.MinValue + 1);
+                    int _newValue = this.MinValue + (this.Value + value - this.MinValue) % this.RangeLength;
 
                     if (_newValue < this.MinValue)
                     {
@@ -277,7 +286,7 @@ namespace CALSARIO.Library.Controls
 
                     while (_newValue < this.MinValue)
                     {
-                        _newValue += Math.Max(1, this.MaxValue - this.MinValue + 1);
+                        _newValue += this.RangeLength;
                     }
 
                     this.Value = _newValue;
